@@ -9,6 +9,15 @@ using SimpleJSON;
 /// </summary>
 public class Blacksmith
 {
+    // Ordre des compétences de l'académie (même tableau que Constants.SKILL_ID)
+    public enum SKILL
+    {
+        BOUST = 0,
+        STRENGTH,
+        INTELLIGENCE,
+        CRITICAL_STRIKE,
+        NB_SKILL = Constants.SKILLS_NUMBER,
+    }
 
     /// <summary>
     /// Created when the class is first touched, so the hero and legendary databases, PlayerInfo,

@@ -27,6 +27,13 @@ public static class Constants
     public const short SEASON_ID_SUMMER = 2;
     public const short SEASON_ID_FALL = 3;
     public const short SEASON_ID_WINTER = 4;
+    public enum SEASON_IDS
+    {
+        SPRING = SEASON_ID_SPRING,
+        SUMMER = SEASON_ID_SUMMER,
+        FALL = SEASON_ID_FALL,
+        WINTER = SEASON_ID_WINTER,
+    }
 
     //Magie
     public const short MAGIC_TYPE_NUMBER = 4;
@@ -63,6 +70,12 @@ public static class Constants
     public const short MOLT_HANDLE_ID = 1;
     public const short MOLT_PLATE_ID = 2;
     public const short MOLT_GEM_ID = 3;
+    public enum MOLD_TYPE
+    {
+        BLADE = MOLT_BLADE_ID,
+        HANDLE = MOLT_HANDLE_ID,
+        SHIELD = MOLT_PLATE_ID,
+    }
 
     public const short ACHIEVEMENTS_NUMBER = 17;
 
@@ -207,6 +220,27 @@ public static class Constants
         FIDELITY_CARD,
         HAGGLE,
         RACK,
+    }
+
+    // Emplacements du même tableau de compétences que SKILL_ID
+    public enum WORK_ID
+    {
+        COOPER_STOVE = (int)SKILL_ID.MINERAL_MASTER,
+        MORTAR = (int)SKILL_ID.JEWELER,
+        HAND_PLATE = (int)SKILL_ID.ICE_ANVIL,
+    }
+
+    // Sauvegarde du board : type 0 = slot vide
+    public enum OBJECT_TYPE
+    {
+        ELEMENT = 1,
+        WEAPON = 2,
+    }
+
+    // Pages du menu Stats
+    public enum STAT_ID
+    {
+        LEGENDARY = 2,
     }
 
     public enum BET_TYPE_ID

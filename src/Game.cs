@@ -687,7 +687,7 @@ public class Game : MonoBehaviour
     /// <summary>
     /// Displays the tuto event popup.
     /// </summary>
-    public PopupTutoEvent displayPopupTutoEvent(string pTitle, string pDescription, Sprite pSprite)
+    public PopupTutoEvent displayPopupTutoEvent(string pTitle, string pDescription, Sprite pSprite = null)
     {
         PopupTutoEvent tPopup = Instantiate(popupTutoEventPrefab, new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, -5), Quaternion.identity) as PopupTutoEvent;
         tPopup.init(pTitle, pDescription, pSprite);
@@ -1329,7 +1329,7 @@ public class Game : MonoBehaviour
         // before the board opens.
         if (!session.hasDoneTuto() && session.getCurrentTutoState() == 16) 
         {
-            if (Blacksmith.Instance.getSkillLevel(Constants.SKILL_ID.BATTLE_TECHNIQUE) >= 1) // convering special quest to normal quest
+            if (Blacksmith.Instance.getSkillLevel((short)Constants.SKILL_ID.MINERAL_MASTER) >= 1) // convering special quest to normal quest
             {
                 session.updateAndCheckTuto();
             }
@@ -2223,7 +2223,7 @@ public class Game : MonoBehaviour
         Stats tStats = screenManager.getCurrentScreen().GetComponent<Stats>();
 
         yield return new WaitForSeconds(0.8f);
-        tStats.display(Constants.STAT_ID.LEGENDARY);
+        tStats.display((int)Constants.STAT_ID.LEGENDARY);
 
         buttonLegentaryUnknown tButtonBtWeapon = tStats.menu[2].GetComponent<LegendaryWeapons>().findPageOfWeapon(1, pWeaponId);
         // Shows one part fewer first. The count goes up to the real value when the flying piece
@@ -2263,7 +2263,7 @@ public class Game : MonoBehaviour
         displayStats();
         Stats tStats = screenManager.getCurrentScreen().GetComponent<Stats>();
 
-        tStats.display(Constants.STAT_ID.LEGENDARY);
+        tStats.display((int)Constants.STAT_ID.LEGENDARY);
 
     }
 }

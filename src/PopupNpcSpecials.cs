@@ -27,7 +27,7 @@ public class PopupNpcSpecials : MonoBehaviour
 				switch (pTypeNpc) {
 
 						//ladron
-						case Constants.NPC_VILLAGE_SPECIAL.LADRON:
+						case Constants.NPC_VILLAGE_SPECIAL.THIEF:
 			
 								if (pHasReward) {
 										thiefRewardTransform.gameObject.SetActive (true);

@@ -38,7 +38,7 @@ public class QuestsDataBase
 
     /// <summary>
     /// Column 5 is the quest type and column 4 the minimum blacksmith level. Passing
-    /// QuestPanel.welviVexuestId returns every type.
+    /// QuestPanel.tuesdayQuestId returns every type.
     /// </summary>
     public List<short> getQuestByType(short pType)
     {
@@ -47,7 +47,7 @@ public class QuestsDataBase
         foreach (KeyValuePair<string, string[]> pair in questsData)
         {
             lType = (short)(int.Parse(pair.Value[5]));
-            if (lType == pType || pType == QuestPanel.welviVexuestId)
+            if (lType == pType || pType == QuestPanel.tuesdayQuestId)
             {
                 if (Blacksmith.Instance.getLevel() >= int.Parse(pair.Value[4]))
                 {

@@ -9,6 +9,10 @@ using System.Linq;
 /// </summary>
 public class TutorialManager
 {
+    public enum TUTO_STATE
+    {
+        LOST_LIFE_POP_POP_UP = 14,
+    }
 
     public static short LEVEL_FOR_UNLOCK_ACADEMY = 2;
     public static short LEVEL_FOR_UNLOCK_SHOP = 3;

@@ -210,7 +210,7 @@ public class Weapon : MonoBehaviour {
 		}
 		if(magicFX != null)
 		{
-			magicFX.GetComponent<TransformSortingLayer>().setSortingLayerName("UI");						
+			magicFX.GetComponent<TrailSortingLayer>().setSortingLayerName("UI");						
 		}
 		
 		
@@ -226,7 +226,7 @@ public class Weapon : MonoBehaviour {
 		}		
 		if(magicFX != null)
 		{
-			magicFX.GetComponent<TransformSortingLayer>().setSortingLayerName("Elements");
+			magicFX.GetComponent<TrailSortingLayer>().setSortingLayerName("Elements");
 		}
 		
 		iTween.MoveTo(gameObject, initPosition, 0.3F);
@@ -601,8 +601,8 @@ public class Weapon : MonoBehaviour {
 		mustDisplayMagic();
 		if(magicFX != null)
 		{
-			magicFX.GetComponent<TransformSortingLayer>().sortingLayer = "UI";
-			magicFX.GetComponent<TransformSortingLayer>().order += 6;
+			magicFX.GetComponent<TrailSortingLayer>().sortingLayer = "UI";
+			magicFX.GetComponent<TrailSortingLayer>().order += 6;
 		}
 		transform.localScale = new Vector3(1, 1, 1);
 		
@@ -748,7 +748,7 @@ public class Weapon : MonoBehaviour {
 	public JSONNode getJSONNode(){
 		
 		JSONNode rJSONNode = JSON.Parse("{}");			
-		rJSONNode["type"].AsInt = (int)ITEM_TYPE.WEAPON;				
+		rJSONNode["type"].AsInt = (int)Constants.OBJECT_TYPE.WEAPON;				
 		rJSONNode["id"].AsInt = (int)getType();				
 		rJSONNode["qlty"].AsInt = (int)getQuality();							
 		rJSONNode["magicType"].AsInt = (int)getMagicType();														
@@ -826,7 +826,7 @@ public class Weapon : MonoBehaviour {
 				Claw newClaw = Instantiate(game.board.clawPrefab) as Claw;
 				newClaw.setNature(pNature1, pNature2, pNature3);
 				return newClaw.GetComponent<Weapon>();
-			case (short)Constants.WEAPON_ID.SHIELD_BLADE:
+			case (short)Constants.WEAPON_ID.SHIELDBLADE:
 				ShieldBlade newShieldBlade = Instantiate(game.board.shieldBladePrefab) as ShieldBlade;
 				newShieldBlade.setNature(pNature1, pNature2, pNature3);
 				return newShieldBlade.GetComponent<Weapon>();
@@ -873,7 +873,7 @@ public class Weapon : MonoBehaviour {
 			Claw newClaw = Instantiate(game.board.clawPrefab) as Claw;
 			newClaw.setNatureForPres(pNature);
 			return newClaw.GetComponent<Weapon>();
-		case (short)Constants.WEAPON_ID.SHIELD_BLADE:
+		case (short)Constants.WEAPON_ID.SHIELDBLADE:
 			ShieldBlade newShieldBlade = Instantiate(game.board.shieldBladePrefab) as ShieldBlade;
 			newShieldBlade.setNatureForPres(pNature);
 			return newShieldBlade.GetComponent<Weapon>();

@@ -1,0 +1,147 @@
+// The host: it plays Unity's part for the game's scripts and no more. It registers the scene
+// builders, starts the splash scene, runs the frame loop and turns typed commands into the
+// player's input (clicks, drags, the Escape key, waiting) and into prints of what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class GameHost
+{
+	/// <summary>Starts the game as on a phone: the splash scene, which loads the game scene.</summary>
+	/// <param name="prefsPath">the file that keeps PlayerPrefs and the cloud slot beside it; null keeps them in memory</param>
+	public static void Start(string prefsPath)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		if (prefsPath != null) Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefsPath)));
+		PlayerPrefs.FilePath = prefsPath;
+		GooglePlayGames.PlayGamesPlatform.SaveDirectory = prefsPath == null ? null : Path.GetDirectoryName(Path.GetFullPath(prefsPath));
+		Scenes.Register();
+		Engine.LoadScene("splash");
+		for (int i = 0; i < 600 && Application.loadedLevel == 0 && !Engine.QuitRequested; i++) Engine.Frame();
+		Engine.Run(1f);
+	}
+
+	/// <summary>The first active object of that name in the scene.</summary>
+	public static GameObject Find(string name)
+	{
+		return Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+	}
+
+	static void PointAt(GameObject go)
+	{
+		Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+	}
+	static bool Clickable(GameObject go)
+	{
+		Collider2D c = go.GetComponent<Collider2D>();
+		return c != null && c.enabled;
+	}
+
+	/// <summary>Mouse down and up over the object.</summary>
+	public static void Click(GameObject go)
+	{
+		PointAt(go);
+		Input.SetMouseButton(true);
+		Engine.Send(go, "OnMouseEnter");
+		Engine.Send(go, "OnMouseDown");
+		Engine.Frame();
+		Input.SetMouseButton(false);
+		Engine.Send(go, "OnMouseUp");
+		Engine.Send(go, "OnMouseUpAsButton");
+		Engine.Frame();
+	}
+
+	/// <summary>Mouse down on the first object, a drag of half a second to the second, up over it.</summary>
+	public static void Drag(GameObject from, GameObject to)
+	{
+		Vector3 start = Camera.main.WorldToScreenPoint(from.transform.position);
+		Vector3 end = Camera.main.WorldToScreenPoint(to.transform.position);
+		Input.mousePosition = start;
+		Input.held = from;
+		Input.SetMouseButton(true);
+		Engine.Send(from, "OnMouseDown");
+		Engine.Frame();
+		int steps = 15;
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.mousePosition = Vector3.Lerp(start, end, (float)i / steps);
+			Engine.Send(from, "OnMouseDrag");
+			Engine.Frame();
+		}
+		Input.SetMouseButton(false);
+		Engine.Send(from, "OnMouseUp");
+		if (from == to) Engine.Send(from, "OnMouseUpAsButton");
+		Input.held = null;
+		Engine.Frame();
+	}
+
+	/// <summary>The texts of the TextMeshes under the object, with their object names.</summary>
+	public static string Show(GameObject go)
+	{
+		return string.Join("\n", go.GetComponentsInChildren<TextMesh>(false).Select(t => t.name + ": " + t.text.Replace("\n", " ")));
+	}
+
+	/// <summary>Plays one typed command; false when the host should end.</summary>
+	public static bool Execute(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		string command = words[0].ToLowerInvariant(), rest = words.Length > 1 ? words[1].Trim() : "";
+		try
+		{
+			switch (command)
+			{
+				case "quit":
+					PlayerPrefs.Save();
+					return false;
+				case "wait":
+					float seconds;
+					if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) { output.WriteLine("error: wait takes seconds"); break; }
+					Engine.Run(seconds);
+					break;
+				case "key":
+					if (rest.ToLowerInvariant() != "escape") { output.WriteLine("error: unknown key " + rest); break; }
+					Input.ReleaseKey(KeyCode.Escape);
+					Engine.Frame();
+					break;
+				case "click":
+				case "show":
+				{
+					GameObject go = Find(rest);
+					if (go == null) { output.WriteLine("error: no active object named " + rest); break; }
+					if (command == "show") { output.WriteLine(Show(go)); break; }
+					if (!Clickable(go)) { output.WriteLine("error: " + rest + " has no enabled collider"); break; }
+					Click(go);
+					break;
+				}
+				case "drag":
+				{
+					GameObject from = null, to = null;
+					string[] names = rest.Split(' ');
+					for (int i = 1; i < names.Length && from == null; i++)
+					{
+						from = Find(string.Join(" ", names.Take(i)));
+						to = Find(string.Join(" ", names.Skip(i)));
+						if (from == null || to == null) from = null;
+					}
+					if (from == null) { output.WriteLine("error: drag takes two active object names"); break; }
+					if (!Clickable(from)) { output.WriteLine("error: " + from.name + " has no enabled collider"); break; }
+					Drag(from, to);
+					break;
+				}
+				default:
+					output.WriteLine("error: unknown command " + command);
+					break;
+			}
+		}
+		catch (Exception e)
+		{
+			output.WriteLine("exception: " + e);
+		}
+		return !Engine.QuitRequested;
+	}
+}
