@@ -6,8 +6,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
+	/// <summary>Called when the game scene's camera is awake, before the rest wakes (tests start the singletons again here, as at a new launch).</summary>
+	public static Action BeforeWake;
+
 	public static void Register()
 	{
 		if (Engine.Scenes.Count > 0) return;
@@ -39,6 +42,7 @@ public static class Scenes
 		SceneFill.Hit.Add("Npc");
 		SceneFill.ArrayLengths["XpGauge.stars"] = 5;
 		SceneFill.ArrayLengths["Session.npcPrefabs"] = 24;
+		EditorBoard(); EditorCustomers(); EditorDay(); EditorShop(); EditorVillage(); EditorServices(); EditorTutorial();
 		SceneFill.ArrayLengths["Village.npcsSprites"] = 24;
 		SceneFill.ArrayLengths["TileSpriteManager.boostIcon"] = 12;
 		SceneFill.ArrayLengths["Inventory.slotsMerchantPosition"] = 14;
@@ -80,12 +84,29 @@ public static class Scenes
 		SceneFill.Fill(cam);
 		foreach (Component c in roots) SceneFill.Fill(c.gameObject);
 		SetEditorValues(game);
+		BuildBoard(game); BuildCustomers(game); BuildDay(game); BuildShop(game); BuildVillage(game); BuildServices(game); BuildTutorial(game);
 		// Game.Awake finds the sound and popup managers, and runs before QuestPanel.Awake; Game.Start
 		// runs before MainTitle.Start as the camera wakes first.
 		roots[0].gameObject.SetActive(true);
 		roots[1].gameObject.SetActive(true);
 		cam.SetActive(true);
+		if (BeforeWake != null) BeforeWake();
 		foreach (Component c in roots) c.gameObject.SetActive(true);
+	}
+
+	// Each job's editor values, in its own file (Scenes.<Job>.cs): settings before the fill, then the scene's objects after it.
+	static partial void EditorBoard(); static partial void BuildBoard(Game game);
+	static partial void EditorCustomers(); static partial void BuildCustomers(Game game);
+	static partial void EditorDay(); static partial void BuildDay(Game game);
+	static partial void EditorShop(); static partial void BuildShop(Game game);
+	static partial void EditorVillage(); static partial void BuildVillage(Game game);
+	static partial void EditorServices(); static partial void BuildServices(Game game);
+	static partial void EditorTutorial(); static partial void BuildTutorial(Game game);
+
+	/// <summary>An object the editor put under another one (a button inside a popup prefab ...), filled.</summary>
+	public static T Child<T>(Component parent, string name) where T : Component
+	{
+		return (T)SceneFill.Child(parent, name, typeof(T));
 	}
 
 	static void SetEditorValues(Game game)

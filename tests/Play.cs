@@ -19,17 +19,46 @@ public static class Play
 		Restart();
 	}
 
+	/// <summary>A player past the tutorial, on a phone with only that saved.</summary>
+	public static void Veteran()
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true}");
+		Restart();
+	}
+
+	/// <summary>The title clicked, then the village's play button: the forge board.</summary>
+	public static void ToBoard()
+	{
+		Do("click MainTitle", "wait 5", "click btPlay", "wait 3");
+	}
+
 	/// <summary>The app started again on the same phone (PlayerPrefs kept, statics gone as at a new launch).</summary>
 	public static void Restart()
 	{
-		foreach (Type t in typeof(Game).Assembly.GetTypes())
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly && (f.FieldType == t) && !t.IsGenericTypeDefinition) f.SetValue(null, null);
+		Game.Instance = null;
+		Renew(typeof(PlayerInfo));
+		Scenes.BeforeWake = () => { if (launched) { Renew(typeof(Blacksmith)); Renew(typeof(BetManager)); Renew(typeof(AchievementManager)); } };
 		Engine.QuitRequested = false;
 		Engine.Errors.Clear();
 		Time.timeScale = 1f;
 		UnityEngine.Random.InitState(7);
 		GameHost.Start(null);
+		launched = true;
+	}
+	static bool launched;
+
+	/// <summary>A singleton held in a static readonly field starts again as at a new launch: a new one's fields go into it.</summary>
+	static void Renew(Type type)
+	{
+		FieldInfo holder = type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).First(f => f.FieldType == type);
+		object current = holder.GetValue(null);
+		if (current == null) return;
+		object fresh = Activator.CreateInstance(type, true);
+		for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				f.SetValue(current, f.GetValue(fresh));
 	}
 
 	/// <summary>Plays the commands; an exception or an error line fails the test.</summary>

@@ -42,6 +42,17 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>An object under another one (in its prefab or its scene), carrying that component, filled.</summary>
+		public static Component Child(Component parent, string name, Type type)
+		{
+			GameObject go = new GameObject(name, parent.gameObject.inScene);
+			go.transform.parentTransform = parent.transform;
+			parent.transform.children.Add(go.transform);
+			Component c = type == typeof(Transform) ? go.transform : Add(go, type);
+			Fill(go, 1);
+			return c;
+		}
+
 		public static Component Add(GameObject go, Type type)
 		{
 			Component c = go.GetComponent(type);
