@@ -53,15 +53,16 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 		static string path;
-		/// <summary>The file that keeps the prefs between runs (null: memory only). Setting it reads it.</summary>
+		/// <summary>The file that keeps the prefs between runs (null: memory only, kept as they are). Setting a file reads it.</summary>
 		public static string FilePath
 		{
 			get { return path; }
 			set
 			{
 				path = value;
+				if (path == null) return;
 				values.Clear();
-				if (path != null && File.Exists(path))
+				if (File.Exists(path))
 					foreach (KeyValuePair<string, string> kv in System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)))
 						values[kv.Key] = kv.Value;
 			}
