@@ -1,0 +1,30 @@
+// The village screens' and services' editor values: the options page's check boxes and their
+// actions, the village's options button, the academy's reset button and its price, and the bank's
+// share, video and in-app buttons.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void EditorVillage()
+	{
+		// Academy.init makes its rows; the editor left the array empty.
+		SceneFill.ArrayLengths["Academy.skillViewList"] = 0;
+		SceneFill.Carries["ScreenManager.optionsPrefab"] = new[] { typeof(Options) };
+		foreach (string f in new[] { "Options.soundButton", "Options.musicButton", "Options.batteryButton" })
+			SceneFill.Carries[f] = new[] { typeof(buttonOptions) };
+	}
+
+	static partial void BuildVillage(Game game)
+	{
+		ScreenManager screens = game.GetComponent<ScreenManager>();
+		Child<buttonOptions>(game.village, "buttonOptions");
+		Options options = screens.optionsPrefab.GetComponent<Options>();
+		options.soundButton.GetComponent<buttonOptions>().action = "sound";
+		options.musicButton.GetComponent<buttonOptions>().action = "music";
+		options.batteryButton.GetComponent<buttonOptions>().action = "battery";
+		Child<buttonReinitSkill>(screens.academyPrefab, "buttonReinitSkill").priceLabel.text = "100";
+		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
+		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
+		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");
+	}
+}
