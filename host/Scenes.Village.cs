@@ -1,5 +1,5 @@
 // The village screens' and services' editor values: the options page's check boxes and their
-// actions, the village's options button, the academy's reset button and its price, and the bank's
+// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, and the bank's
 // share, video and in-app buttons.
 using UnityEngine;
 
@@ -12,11 +12,15 @@ public static partial class Scenes
 		SceneFill.Carries["ScreenManager.optionsPrefab"] = new[] { typeof(Options) };
 		foreach (string f in new[] { "Options.soundButton", "Options.musicButton", "Options.batteryButton" })
 			SceneFill.Carries[f] = new[] { typeof(buttonOptions) };
+		SceneFill.Carries["PopupGoldAndGem"] = new[] { typeof(Popup) };
+		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
 	}
 
 	static partial void BuildVillage(Game game)
 	{
 		ScreenManager screens = game.GetComponent<ScreenManager>();
+		for (int i = 0; i < game.questPanel.currentQuests.Length; i++)
+			game.questPanel.currentQuests[i].buttonReclame.GetComponent<buttonReclameQuest>().index = i;
 		Child<buttonOptions>(game.village, "buttonOptions");
 		Options options = screens.optionsPrefab.GetComponent<Options>();
 		options.soundButton.GetComponent<buttonOptions>().action = "sound";

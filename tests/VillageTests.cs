@@ -1,0 +1,138 @@
+// The village screens (academy, quests) and the services reached from them (options, bank, ads, Facebook share).
+using Soomla.Store;
+using UnityEngine;
+using Xunit;
+
+public class VillageTests
+{
+	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
+	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string quest = "")
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":2520,"
+			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + quest + "}");
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5");
+	}
+
+	static Academy OpenAcademy()
+	{
+		Play.Do("click btAcademy", "wait 1");
+		return (Academy)Object.FindObjectOfType(typeof(Academy));
+	}
+
+	static string Popup() { return Game.Instance.currentPopup == null ? null : Game.Instance.currentPopup.name; }
+
+	[Fact]
+	public void AcademySkillBoughtWithGemsTakesEffect()
+	{
+		Village(500, 3);
+		int rack = Blacksmith.Instance.getNumberOfWeaponSlotInInventory();
+		GameHost.Click(OpenAcademy().skillViewList[7].gameObject);
+		Assert.Equal("1", ((PopupSkill)Object.FindObjectOfType(typeof(PopupSkill))).price.text);
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(1, Blacksmith.Instance.getSkillLevel(7));
+		Assert.Equal(2, Blacksmith.Instance.getSkillGemNumber());
+		Assert.True(Blacksmith.Instance.getNumberOfWeaponSlotInInventory() > rack);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AcademySkillWithTooFewGemsOpensTheGemPopup()
+	{
+		Village(500, 0);
+		GameHost.Click(OpenAcademy().skillViewList[5].gameObject);
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(0, Blacksmith.Instance.getSkillLevel(5));
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupGoldAndGem>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AcademyResetGivesTheGemsBackForGoldOnly()
+	{
+		Village(50, 0, "3,1,1,0,0,0,0,0");
+		OpenAcademy();
+		Play.Do("click buttonReinitSkill", "wait 1");
+		Assert.Equal(3, Blacksmith.Instance.getSkillLevel(0));
+		Assert.Equal(50, PlayerInfo.Instance.getGold());
+		PlayerInfo.Instance.addGold(450);
+		Play.Do("click buttonReinitSkill", "wait 1");
+		Assert.Equal(0, Blacksmith.Instance.getSkillLevel(0));
+		Assert.Equal(8, Blacksmith.Instance.getSkillGemNumber());
+		Assert.Equal(400, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void QuestClaimPaysXpAndGoldOnlyWhenDone()
+	{
+		string quests = ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0},"
+			+ "{\"type\":8,\"currentValue\":3,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0},{\"type\":8,\"currentValue\":0,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0}]";
+		Village(500, 0, quest: quests);
+		Play.Do("click btQuest", "wait 1");
+		Assert.Contains("Forge 30 shields", GameHost.Show(Game.Instance.questPanel.gameObject));
+		GameHost.Click(Game.Instance.questPanel.currentQuests[1].buttonReclame.gameObject);
+		Assert.Equal(500, PlayerInfo.Instance.getGold());
+		GameHost.Click(Game.Instance.questPanel.currentQuests[0].buttonReclame.gameObject);
+		Play.Do("wait 2");
+		Assert.Equal(850, PlayerInfo.Instance.getGold());
+		Assert.Equal(2720, Blacksmith.Instance.getXp());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void OptionsSoundSwitchPersistsAcrossARestart()
+	{
+		Village(500, 0);
+		Play.Do("click buttonOptions", "wait 1", "click soundButton", "wait 1");
+		Assert.False(PlayerInfo.Instance.isSoundOn());
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5", "click buttonOptions", "wait 1");
+		Assert.False(PlayerInfo.Instance.isSoundOn());
+		Assert.False(GameHost.Find("soundButton").GetComponent<ButtonCheckBox>().isChecked());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PurchaseEndsUnpaidAndOnlyARaisedOneGrants()
+	{
+		Village(500, 0);
+		Play.Do("click btBank", "wait 1", "click ButtonBuyInApp", "wait 1");
+		Assert.Equal(500, PlayerInfo.Instance.getGold());
+		Assert.True(PlayerInfo.Instance.shouldDisplayAds());
+		StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.NO_ADDS);
+		Play.Do("wait 1");
+		// Each launch's handler stays subscribed (StoreEventHandler), so earlier launches of the run credit too.
+		Assert.True(PlayerInfo.Instance.getGold() >= 500 + PuzzleForgeStoreAssets.GOLD_NUMBER_PREMIUM);
+		Assert.False(PlayerInfo.Instance.shouldDisplayAds());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RewardedVideoAddsItsGold()
+	{
+		Village(500, 0);
+		Play.Do("click btBank", "wait 1", "click buttonVideoAds", "wait 1");
+		Assert.Equal(500 + ChartboostSDK.Chartboost.REWARD, PlayerInfo.Instance.getGold());
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupReward>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FacebookShareAdds200GoldOnceADay()
+	{
+		Village(500, 0);
+		Play.Do("click btBank", "wait 1", "click ButtonShareFacebook", "wait 1");
+		Assert.Equal(700, PlayerInfo.Instance.getGold());
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5", "click btBank", "wait 1");
+		int gold = PlayerInfo.Instance.getGold();
+		Engine.Send(GameHost.Find("ButtonShareFacebook"), "OnMouseUpAsButton");
+		Play.Do("wait 1");
+		Assert.False(GameHost.Find("ButtonShareFacebook").GetComponent<BoxCollider2D>().enabled);
+		Assert.Equal(gold, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+}
