@@ -1,5 +1,5 @@
 // The village screens' and services' editor values: the options page's check boxes and their
-// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, and the bank's
+// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, Korek's button and his chest's type and price in gems, and the bank's
 // share, video and in-app buttons.
 using UnityEngine;
 
@@ -13,6 +13,7 @@ public static partial class Scenes
 		foreach (string f in new[] { "Options.soundButton", "Options.musicButton", "Options.batteryButton" })
 			SceneFill.Carries[f] = new[] { typeof(buttonOptions) };
 		SceneFill.Carries["PopupGoldAndGem"] = new[] { typeof(Popup) };
+		SceneFill.Carries["PopupKorek"] = new[] { typeof(Popup) };
 		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
 	}
 
@@ -27,6 +28,10 @@ public static partial class Scenes
 		options.musicButton.GetComponent<buttonOptions>().action = "music";
 		options.batteryButton.GetComponent<buttonOptions>().action = "battery";
 		Child<buttonReinitSkill>(screens.academyPrefab, "buttonReinitSkill").priceLabel.text = "100";
+		Child<buttonMasterKorek>(screens.academyPrefab, "buttonMasterKorek");
+		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");
+		chest.typeChest = Constants.CHEST_TYPE.BOSS;
+		chest.nbGem = 5;
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
 		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");

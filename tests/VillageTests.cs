@@ -6,11 +6,11 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string quest = "")
+	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string quest = "", int xp = 2520)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":2520,"
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
 			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + quest + "}");
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5");
@@ -62,6 +62,23 @@ public class VillageTests
 		Assert.Equal(0, Blacksmith.Instance.getSkillLevel(0));
 		Assert.Equal(8, Blacksmith.Instance.getSkillGemNumber());
 		Assert.Equal(400, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void KorekSellsOneChestADayFromLevel10()
+	{
+		Village(500, 6);
+		OpenAcademy();
+		Play.Do("click buttonMasterKorek", "wait 1", "click buttonKorekBuyChest", "wait 1");
+		Assert.Equal(1, Blacksmith.Instance.getSkillGemNumber());
+		Assert.True(Blacksmith.Instance.HasBoughtKorekChest);
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupReward>());
+		Village(500, 6, xp: 2080);
+		OpenAcademy();
+		Play.Do("click buttonMasterKorek", "wait 1");
+		Assert.Contains("level 10", ((PopupKorek)Object.FindObjectOfType(typeof(PopupKorek))).description.text.Replace("\n", " "));
+		Assert.Equal(6, Blacksmith.Instance.getSkillGemNumber());
 		Assert.Empty(Engine.Errors);
 	}
 
