@@ -1,5 +1,5 @@
 // The village screens' and services' editor values: the options page's check boxes and their
-// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, Korek's button and his chest's type and price in gems, the thief's three mission buttons and its confirm button, and the bank's
+// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, Korek's button and his chest's type and price in gems, the stats' page tabs, the thief's three mission buttons and its confirm button, and the bank's
 // share, video and in-app buttons.
 using UnityEngine;
 
@@ -36,6 +36,7 @@ public static partial class Scenes
 		ThiefChoose thief = game.village.tinyThief.popupNpcSpecialsPrefab.thiefChooseTransform;
 		for (int i = 0; i < 3; i++) Child<buttonThiefChoose>(thief, "buttonThiefChoose" + i).myType = i;
 		Child<buttonThiefValide>(thief, "buttonThiefValide");
+		for (int i = 0; i < screens.statsPrefab.buttonTab.Length; i++) screens.statsPrefab.buttonTab[i].menuType = i;
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
 		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");

@@ -83,6 +83,19 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void StatsShowTheCountsAndTurnPages()
+	{
+		Village(500, 0, quest: ",\"nbWeaponForged\":12");
+		Play.Do("click btStats", "wait 1");
+		Assert.Contains("weaponsForged: 12", GameHost.Show(GameHost.Find("statsPrefab(Clone)")));
+		Play.Do("click buttonTab1", "wait 1");
+		Stats stats = (Stats)Object.FindObjectOfType(typeof(Stats));
+		Assert.True(stats.menu[1].gameObject.activeSelf);
+		Assert.False(stats.menu[0].gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void QuestClaimPaysXpAndGoldOnlyWhenDone()
 	{
 		string quests = ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0},"
