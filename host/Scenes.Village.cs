@@ -1,5 +1,7 @@
-// The village screens' and services' editor values: the options page's check boxes and their
-// actions, the village's options button, the quests' claim buttons, the gold and gem popup's frame, the academy's reset button and its price, Korek's button and his chest's type and price in gems, the stats' page tabs, the thief's three mission buttons and its confirm button, and the bank's
+// The village screens' and services' editor values: the options page's check boxes and buttons
+// (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
+// popup's frame, the academy's reset button and its price, Korek's button and his chest's type and
+// price in gems, the stats' page tabs, the thief's mission and confirm buttons, and the bank's
 // share, video and in-app buttons.
 using UnityEngine;
 
@@ -28,6 +30,8 @@ public static partial class Scenes
 		options.soundButton.GetComponent<buttonOptions>().action = "sound";
 		options.musicButton.GetComponent<buttonOptions>().action = "music";
 		options.batteryButton.GetComponent<buttonOptions>().action = "battery";
+		foreach (string action in new[] { "restore", "www", "twitter", "facebook", "facebook_connection", "more_games", "team" })
+			Child<buttonOptions>(options, "options_" + action).action = action;
 		Child<buttonReinitSkill>(screens.academyPrefab, "buttonReinitSkill").priceLabel.text = "100";
 		Child<buttonMasterKorek>(screens.academyPrefab, "buttonMasterKorek");
 		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");

@@ -126,6 +126,19 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void OptionsBatteryLinksAndFacebookLogout()
+	{
+		Village(500, 0);
+		FB.Login("email", null);
+		string output = Play.Do("click buttonOptions", "wait 1", "click batteryButton", "wait 1", "click options_www", "wait 1", "click options_facebook_connection", "wait 1");
+		Assert.Equal(30, Application.targetFrameRate);
+		Assert.Equal(1, PlayerPrefs.GetInt("batteryConserveOn"));
+		Assert.Contains("OpenURL http://www.studio.example", output);
+		Assert.False(FB.IsLoggedIn);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void PurchaseEndsUnpaidAndOnlyARaisedOneGrants()
 	{
 		Village(500, 0);
