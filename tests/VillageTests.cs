@@ -6,12 +6,13 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string quest = "", int xp = 2520)
+	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
-			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + quest + "}");
+			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + extra + "}");
+		if (signedIn) PlayerPrefs.SetInt("logOnGooglePlay", 1);
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5");
 	}
@@ -85,7 +86,7 @@ public class VillageTests
 	[Fact]
 	public void StatsShowTheCountsAndTurnPages()
 	{
-		Village(500, 0, quest: ",\"nbWeaponForged\":12");
+		Village(500, 0, extra: ",\"nbWeaponForged\":12");
 		Play.Do("click btStats", "wait 1");
 		Assert.Contains("weaponsForged: 12", GameHost.Show(GameHost.Find("statsPrefab(Clone)")));
 		Play.Do("click buttonTab1", "wait 1");
@@ -100,7 +101,7 @@ public class VillageTests
 	{
 		string quests = ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0},"
 			+ "{\"type\":8,\"currentValue\":3,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0},{\"type\":8,\"currentValue\":0,\"goalValue\":30,\"xp\":200,\"gold\":350,\"qType\":0}]";
-		Village(500, 0, quest: quests);
+		Village(500, 0, extra: quests);
 		Play.Do("click btQuest", "wait 1");
 		Assert.Contains("Forge 30 shields", GameHost.Show(Game.Instance.questPanel.gameObject));
 		GameHost.Click(Game.Instance.questPanel.currentQuests[1].buttonReclame.gameObject);
@@ -150,6 +151,23 @@ public class VillageTests
 		// Each launch's handler stays subscribed (StoreEventHandler), so earlier launches of the run credit too.
 		Assert.True(PlayerInfo.Instance.getGold() >= 500 + PuzzleForgeStoreAssets.GOLD_NUMBER_PREMIUM);
 		Assert.False(PlayerInfo.Instance.shouldDisplayAds());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CloudSaveStoredThenLoadedOnANewPhone()
+	{
+		Village(500, 0, extra: ",\"nbMineralCraft\":5", signedIn: true);
+		Play.Do("click btPlay", "wait 3");
+		StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.GOLD_PACK_1);
+		Play.Do("wait 1");
+		int gold = PlayerInfo.Instance.getGold();
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("logOnGooglePlay", 1);
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5");
+		Assert.Equal(gold, PlayerInfo.Instance.getGold());
+		Assert.Equal(2520, Blacksmith.Instance.getXp());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -3,7 +3,8 @@
 // only; it is not the plugin. Sign-in is accepted at once; reported scores are recorded in
 // ReportedScores and answered true; the achievements and leaderboard screens show nothing. The
 // cloud save slots are kept in files in SaveDirectory (set by the host, beside PlayerPrefs), or
-// in memory when it is null. Every answer is given at once, inside the call.
+// in memory when it is null. Saved-game answers come on the next frame, as the real service's do;
+// the others at once, inside the call.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,9 +94,11 @@ namespace GooglePlayGames
 		/// <summary>Answers OnStateLoaded(true, slot, data); data is null for an empty slot.</summary>
 		public void LoadState(int slot, OnStateLoadedListener listener)
 		{
-			byte[] data = ReadSlot(slot);
-			knownSlots[slot] = data;
-			listener.OnStateLoaded(true, slot, data);
+			Engine.Later.Enqueue(delegate {
+				byte[] data = ReadSlot(slot);
+				knownSlots[slot] = data;
+				listener.OnStateLoaded(true, slot, data);
+			});
 		}
 
 		/// <summary>
@@ -105,15 +108,17 @@ namespace GooglePlayGames
 		/// </summary>
 		public void UpdateState(int slot, byte[] data, OnStateLoadedListener listener)
 		{
-			byte[] server = ReadSlot(slot);
-			byte[] known;
-			knownSlots.TryGetValue(slot, out known);
-			if (server != null && (known == null || !server.SequenceEqual(known))) {
-				data = listener.OnStateConflict(slot, data, server);
-			}
-			WriteSlot(slot, data);
-			knownSlots[slot] = data;
-			listener.OnStateSaved(true, slot);
+			Engine.Later.Enqueue(delegate {
+				byte[] server = ReadSlot(slot);
+				byte[] known;
+				knownSlots.TryGetValue(slot, out known);
+				if (server != null && (known == null || !server.SequenceEqual(known))) {
+					data = listener.OnStateConflict(slot, data, server);
+				}
+				WriteSlot(slot, data);
+				knownSlots[slot] = data;
+				listener.OnStateSaved(true, slot);
+			});
 		}
 
 		private static string SlotPath(int slot)

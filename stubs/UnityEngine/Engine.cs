@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static int FrameCount;
 		/// <summary>The exceptions that the game's messages threw (logged, as Unity does).</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
+		/// <summary>Answers of outside services that come on a later frame (run as the next frame starts).</summary>
+		public static readonly Queue<Action> Later = new Queue<Action>();
 
 		class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until; public Coroutine handle; }
 		class Invocation { public MonoBehaviour owner; public string method; public float time; public float repeat; }
@@ -139,6 +141,11 @@ namespace UnityEngine
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameStep;
+			for (int n = Later.Count; n > 0; n--)
+			{
+				try { Later.Dequeue()(); }
+				catch (Exception e) { Errors.Add(e); Console.WriteLine("exception: " + e); }
+			}
 
 			foreach (Invocation inv in invocations.ToArray())
 			{
