@@ -114,6 +114,22 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void LegendQuestClaimUnlocksARecipePartInsteadOfGold()
+	{
+		Village(500, 0, extra: ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":0,\"gold\":0,\"qType\":1}]");
+		Play.Do("click btQuest", "wait 1");
+		GameHost.Click(Game.Instance.questPanel.currentQuests[0].buttonReclame.gameObject);
+		Play.Do("wait 1");
+		int parts = 0;
+		for (short i = 0; i < Constants.LEGENDARY_WEAPON_NUMBER; i++)
+			foreach (bool part in Blacksmith.Instance.getLegendaryRecipeBoolArray(i)) if (part) parts++;
+		Assert.Equal(1, parts);
+		Assert.Equal(500, PlayerInfo.Instance.getGold());
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<LegendaryRecipe>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void OptionsSoundSwitchPersistsAcrossARestart()
 	{
 		Village(500, 0);
