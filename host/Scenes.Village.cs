@@ -1,0 +1,48 @@
+// The village screens' and services' editor values: the options page's check boxes and buttons
+// (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
+// popup's frame, the academy's reset button and its price, Korek's button and his chest's type and
+// price in gems, the stats' page tabs, the thief's mission and confirm buttons, and the bank's
+// share, video and in-app buttons.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void EditorVillage()
+	{
+		// Academy.init makes its rows; the editor left the array empty.
+		SceneFill.ArrayLengths["Academy.skillViewList"] = 0;
+		SceneFill.Carries["ScreenManager.optionsPrefab"] = new[] { typeof(Options) };
+		foreach (string f in new[] { "Options.soundButton", "Options.musicButton", "Options.batteryButton" })
+			SceneFill.Carries[f] = new[] { typeof(buttonOptions) };
+		SceneFill.Carries["PopupGoldAndGem"] = new[] { typeof(Popup) };
+		SceneFill.Carries["PopupKorek"] = new[] { typeof(Popup) };
+		SceneFill.Carries["PopupNpcSpecials"] = new[] { typeof(Popup) };
+		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
+	}
+
+	static partial void BuildVillage(Game game)
+	{
+		ScreenManager screens = game.GetComponent<ScreenManager>();
+		for (int i = 0; i < game.questPanel.currentQuests.Length; i++)
+			game.questPanel.currentQuests[i].buttonReclame.GetComponent<buttonReclameQuest>().index = i;
+		Child<buttonOptions>(game.village, "buttonOptions");
+		Options options = screens.optionsPrefab.GetComponent<Options>();
+		options.soundButton.GetComponent<buttonOptions>().action = "sound";
+		options.musicButton.GetComponent<buttonOptions>().action = "music";
+		options.batteryButton.GetComponent<buttonOptions>().action = "battery";
+		foreach (string action in new[] { "restore", "www", "twitter", "facebook", "facebook_connection", "more_games", "team" })
+			Child<buttonOptions>(options, "options_" + action).action = action;
+		Child<buttonReinitSkill>(screens.academyPrefab, "buttonReinitSkill").priceLabel.text = "100";
+		Child<buttonMasterKorek>(screens.academyPrefab, "buttonMasterKorek");
+		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");
+		chest.typeChest = Constants.CHEST_TYPE.BOSS;
+		chest.nbGem = 5;
+		ThiefChoose thief = game.village.tinyThief.popupNpcSpecialsPrefab.thiefChooseTransform;
+		for (int i = 0; i < 3; i++) Child<buttonThiefChoose>(thief, "buttonThiefChoose" + i).myType = i;
+		Child<buttonThiefValide>(thief, "buttonThiefValide");
+		for (int i = 0; i < screens.statsPrefab.buttonTab.Length; i++) screens.statsPrefab.buttonTab[i].menuType = i;
+		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
+		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
+		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");
+	}
+}
