@@ -1,0 +1,87 @@
+// The forge board: firing minerals on named slots, their fusion, burnt slots, a full board.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BoardTests
+{
+	static Board Board { get { return Game.Instance.board; } }
+	static Slot Slot(int i) { return Board.getSlot((short)i); }
+
+	static void AtBoard(short stoveLevel)
+	{
+		Play.Veteran();
+		Play.ToBoard();
+		Blacksmith.Instance.setSkillLevel((short)Constants.WORK_ID.COOPER_STOVE, stoveLevel);
+	}
+
+	[Fact]
+	public void ATapFiresTheGunsNextMineralAndTheGunReloads()
+	{
+		AtBoard(0);
+		Mineral first = Board.mineralGun.getCurrentMineral(), second = Board.mineralGun.mineralsQueue[1];
+		int turn = Game.Instance.session.getNbTurn();
+		Play.Do("click Slot7", "wait 1");
+		Assert.Same(first, Slot(7).getMineral());
+		Assert.Same(second, Board.mineralGun.getCurrentMineral());
+		Assert.All(Board.mineralGun.mineralsQueue, m => Assert.True(m.getNature() > 0));
+		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
+		// a taken slot refuses the next mineral: no turn passes
+		Play.Do("click Slot7", "wait 1");
+		Assert.Same(first, Slot(7).getMineral());
+		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ThreeSameMineralsSideBySideFuseIntoTheNextNature()
+	{
+		AtBoard(1);
+		Play.Do("click Slot0", "wait 1", "click Slot1", "wait 1", "click Slot2", "wait 2");
+		Assert.Equal(2, Slot(2).getMineralNature());
+		Assert.True(Slot(0).isEmpty() && Slot(1).isEmpty());
+		Assert.Contains("scoreValue: 2", Play.Do("show gameViewPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FusionNeedsTheSkillAndOrthogonalNeighbours()
+	{
+		AtBoard(0);
+		Play.Do("click Slot0", "wait 1", "click Slot1", "wait 1", "click Slot2", "wait 2");
+		Assert.Equal(new short[] { 1, 1, 1 }, new[] { Slot(0), Slot(1), Slot(2) }.Select(s => s.getMineralNature()));
+		Blacksmith.Instance.setSkillLevel((short)Constants.WORK_ID.COOPER_STOVE, 1);
+		// diagonal neighbours only: Slot9 touches Slot14 and Slot16 corner to corner
+		Play.Do("click Slot14", "wait 1", "click Slot16", "wait 1", "click Slot9", "wait 2");
+		Assert.Equal(new short[] { 1, 1, 1 }, new[] { Slot(14), Slot(16), Slot(9) }.Select(s => s.getMineralNature()));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABurntSlotRefusesMineralsUntilItsCountdownEnds()
+	{
+		AtBoard(0);
+		Slot(3).setBurn(2, false);
+		int turn = Game.Instance.session.getNbTurn();
+		Play.Do("click Slot3", "wait 1");
+		Assert.True(Slot(3).isEmpty());
+		Assert.Equal(turn, Game.Instance.session.getNbTurn());
+		Assert.Contains("burnTurnTxt: 2", Play.Do("show Slot3"));
+		Play.Do("click Slot10", "wait 1");
+		Assert.Contains("burnTurnTxt: 1", Play.Do("show Slot3"));
+		Play.Do("click Slot11", "wait 1", "click Slot3", "wait 1");
+		Assert.False(Slot(3).isBurnt());
+		Assert.True(Slot(3).isMineral());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AFullBoardEndsTheGame()
+	{
+		AtBoard(0);
+		for (int i = 0; i < 30; i++) Play.Do("click Slot" + i, "wait 0.5");
+		Play.Do("wait 2");
+		Assert.True(Game.Instance.gameIsOver());
+		Assert.Empty(Engine.Errors);
+	}
+}
