@@ -84,4 +84,19 @@ public class BoardTests
 		Assert.True(Game.Instance.gameIsOver());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void MoldsFilledFromMineralsFuseIntoAWeaponOfTheirParts()
+	{
+		AtBoard(0);
+		Board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
+		// a mold is held 0.7 above the finger: dragged to Slot6 it lands on Slot0
+		for (int c = 0; c < 3; c++)
+			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
+		Play.Do("wait 3");
+		Weapon weapon = Enumerable.Range(0, 30).Select(i => Slot(i).getWeapon()).Single(w => w != null);
+		Assert.NotNull(weapon.GetComponent<Sword>());
+		Assert.True(Slot(6).isEmpty() && Slot(14).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
 }
