@@ -99,4 +99,34 @@ public class BoardTests
 		Assert.True(Slot(6).isEmpty() && Slot(14).isEmpty());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void AHeavyMineralIsFiredOnlyByAHold()
+	{
+		AtBoard(0);
+		Mineral heavy = Board.mineralGun.getCurrentMineral();
+		heavy.setNature(2);
+		Play.Do("click Slot4", "wait 1");
+		Assert.True(Slot(4).isEmpty());
+		Play.Do("drag Slot4 Slot4", "wait 1");
+		Assert.Same(heavy, Slot(4).getMineral());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMoldGoesBackWhereItCannotFillAndAGemMoldMakesAGem()
+	{
+		AtBoard(0);
+		Molt first = Board.slotMolds.getCurrentMold();
+		Play.Do("click Slot6", "wait 1", "drag slotMolds Slot12", "wait 1");
+		Assert.NotNull(Slot(6).getMineral());
+		Play.Do("drag slotMolds Slot18", "wait 1");
+		Assert.True(Slot(12).isEmpty());
+		Assert.Same(first, Board.slotMolds.getCurrentMold());
+		Board.slotMolds.init(new[] { 3, 0, 1 });
+		Play.Do("click Slot7", "wait 1", "drag slotMolds Slot6", "wait 2");
+		Assert.Equal(1, Slot(0).getGem().getNature());
+		Assert.True(Slot(6).isEmpty() && Slot(7).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
 }
