@@ -129,4 +129,22 @@ public class BoardTests
 		Assert.True(Slot(6).isEmpty() && Slot(7).isEmpty());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void AWaterDropCoolsABurntSlotAndAFrozenSlotRefusesMinerals()
+	{
+		AtBoard(0);
+		for (int i = 0; i < 30; i++) Slot(i).setBurn(9, false);
+		Board.addWaterDrop();
+		Play.Do("wait 2");
+		Assert.Equal(29, Enumerable.Range(0, 30).Count(i => Slot(i).isBurnt()));
+		Board.deburnAllSlots();
+		Board.freezeRandomSlot();
+		Slot frozen = Enumerable.Range(0, 30).Select(Slot).Single(s => s.isFrozen());
+		int turn = Game.Instance.session.getNbTurn();
+		Play.Do("click " + frozen.name, "wait 1");
+		Assert.True(frozen.isEmpty());
+		Assert.Equal(turn, Game.Instance.session.getNbTurn());
+		Assert.Empty(Engine.Errors);
+	}
 }
