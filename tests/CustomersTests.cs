@@ -1,0 +1,79 @@
+// Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CustomersTests
+{
+	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
+	static void Day(int life, int turns)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}]}");
+		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
+		Play.Restart();
+		Play.Restart();
+		Play.ToBoard();
+	}
+
+	/// <summary>A bronze weapon made by the game's own code, put on the board's first slot.</summary>
+	static Weapon Forge(Constants.WEAPON_ID id)
+	{
+		Weapon w = Weapon.createWeapon((short)id, 1, 1, 1);
+		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
+		w.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		Engine.Run(0.5f);
+		return w;
+	}
+
+	static int Lives() { return Engine.SceneObjects.Count(g => g.activeInHierarchy && g.GetComponent<Life>() != null && g.GetComponent<Life>().isActive()); }
+
+	[Fact]
+	public void TheWantedWeaponDraggedOntoTheCustomerPaysItsPriceAndTheCustomerLeaves()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		int gold = Blacksmith.Instance.getGoldWithModificator(w.getPrice());
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 3");
+		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
+		Assert.True(gold > 0);
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWrongWeaponIsRefusedAndTheBubbleSaysWhy()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 0.5");
+		Assert.Contains("goldValue: 0", Play.Do("show gameViewPrefab(Clone)"));
+		Assert.NotNull(GameHost.Find("Npc3(Clone)"));
+		Assert.Contains(LanguageManager.Instance.getString("message_bad_type"), Play.Do("show BubbleManager"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PatienceRunningOutCostsALife()
+	{
+		Day(3, 1);
+		int lives = Lives();
+		Game.Instance.updateTurn();
+		Play.Do("wait 2");
+		Assert.Equal(lives - 1, Lives());
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLastLifeLostEndsTheGame()
+	{
+		Day(1, 1);
+		Game.Instance.updateTurn();
+		Play.Do("wait 2");
+		Assert.True(Game.Instance.gameIsOver());
+		Assert.Empty(Engine.Errors);
+	}
+}
