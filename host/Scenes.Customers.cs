@@ -1,9 +1,16 @@
 // Editor values of the customers job: the flags of each NPC prefab (guards 0-1, heroes, bosses, the adventurer 23)
-// and the scripts the editor put on the dragon and the adventurer.
+// the scripts the editor put on the dragon and the adventurer, and the Weapon of each weapon prefab.
 using UnityEngine;
 
 public static partial class Scenes
 {
+	static partial void EditorCustomers()
+	{
+		// Each weapon prefab carries its Weapon beside its shape script.
+		foreach (System.Type t in new[] { typeof(Sword), typeof(Armor), typeof(Shield), typeof(Mace), typeof(Axe), typeof(Claw), typeof(ShieldBlade), typeof(Shovel), typeof(Spear), typeof(Stick) })
+			if (!SceneFill.Carries.ContainsKey(t.Name)) SceneFill.Carries[t.Name] = new[] { typeof(Weapon) };
+	}
+
 	static partial void BuildCustomers(Game game)
 	{
 		Npc[] npcs = game.session.npcPrefabs;
@@ -12,6 +19,10 @@ public static partial class Scenes
 			npcs[i].isAdventurer = i == Constants.ADVENTURER_ID;
 			npcs[i].isHero = i > 1 && !npcs[i].isAdventurer;
 			npcs[i].isBoss = Constants.isABoss(i);
+			// a customer's box covers the standing figure, above its feet, where a dragged weapon is dropped
+			BoxCollider2D box = npcs[i].GetComponent<BoxCollider2D>();
+			box.size = new Vector2(1.5f, 2.5f);
+			box.center = new Vector2(0f, 1f);
 		}
 		SceneFill.Add(npcs[Constants.BOSS_DRAGON].gameObject, typeof(BossDragon));
 		SceneFill.Add(npcs[Constants.ADVENTURER_ID].gameObject, typeof(Adventurer));

@@ -51,7 +51,7 @@ public class CustomersTests
 		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 0.5");
 		Assert.Contains("goldValue: 0", Play.Do("show gameViewPrefab(Clone)"));
 		Assert.NotNull(GameHost.Find("Npc3(Clone)"));
-		Assert.Contains(LanguageManager.Instance.getString("message_bad_type"), Play.Do("show BubbleManager"));
+		Assert.Contains(LanguageManager.Instance.getString("message_bad_type"), Play.Do("show dynamicBubblePrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 
