@@ -18,10 +18,10 @@ public class CustomersTests
 		Play.ToBoard();
 	}
 
-	/// <summary>A bronze weapon made by the game's own code, put on the board's first slot.</summary>
+	/// <summary>A bronze weapon made by the board's own code (as from a save), put on the board's first slot.</summary>
 	static Weapon Forge(Constants.WEAPON_ID id)
 	{
-		Weapon w = Weapon.createWeapon((short)id, 1, 1, 1);
+		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1}"));
 		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
 		w.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		Engine.Run(0.5f);
