@@ -9,6 +9,9 @@ public static partial class Scenes
 		// Each weapon prefab carries its Weapon beside its shape script.
 		foreach (System.Type t in new[] { typeof(Sword), typeof(Armor), typeof(Shield), typeof(Mace), typeof(Axe), typeof(Claw), typeof(ShieldBlade), typeof(Shovel), typeof(Spear), typeof(Stick) })
 			if (!SceneFill.Carries.ContainsKey(t.Name)) SceneFill.Carries[t.Name] = new[] { typeof(Weapon) };
+		// The hero bubble's skip button is the "no thanks" button, which points back at its bubble.
+		SceneFill.Carries["PopupBubble.buttonSkip"] = new[] { typeof(buttonNoThanks) };
+		SceneFill.Skipped.Add("buttonNoThanks.popup");
 	}
 
 	static partial void BuildCustomers(Game game)
@@ -24,6 +27,8 @@ public static partial class Scenes
 			box.size = new Vector2(1.5f, 2.5f);
 			box.center = new Vector2(0f, 1f);
 		}
+		foreach (PopupBubble bubble in new[] { game.popupBubbleWeaponnPrefab, game.popupBubbleGuard, game.popupBubbleAdventurer })
+			if (bubble.buttonSkip.GetComponent<buttonNoThanks>() != null) bubble.buttonSkip.GetComponent<buttonNoThanks>().popup = bubble;
 		SceneFill.Add(npcs[Constants.BOSS_DRAGON].gameObject, typeof(BossDragon));
 		SceneFill.Add(npcs[Constants.ADVENTURER_ID].gameObject, typeof(Adventurer));
 		SceneFill.Fill(npcs[Constants.BOSS_DRAGON].gameObject);

@@ -76,4 +76,19 @@ public class CustomersTests
 		Assert.True(Game.Instance.gameIsOver());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void TheBubbleOpensAndClosesOnAClickAndNoThanksCostsALife()
+	{
+		Day(3, 5);
+		int lives = Lives();
+		Play.Do("click Npc3(Clone)", "wait 0.5");
+		Assert.Contains("npcName: " + LanguageManager.Instance.getStringArray("heros_names[]", 3), Play.Do("show popupBubbleWeaponnPrefab(Clone)"));
+		Play.Do("click Npc3(Clone)", "wait 0.5");
+		Assert.Null(Game.Instance.currentPopup);
+		Play.Do("click Npc3(Clone)", "wait 0.5", "click buttonSkip", "wait 2");
+		Assert.Equal(lives - 1, Lives());
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
 }
