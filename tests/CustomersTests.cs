@@ -1,4 +1,5 @@
-// Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over.
+// Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
+// the end of the day: recap, next day, the save read back at a new start.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +7,7 @@ using Xunit;
 public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
-	static void Day(int life, int turns)
+	internal static void Day(int life, int turns)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
@@ -19,7 +20,7 @@ public class CustomersTests
 	}
 
 	/// <summary>A bronze weapon made by the board's own code (as from a save), put on the board's first slot.</summary>
-	static Weapon Forge(Constants.WEAPON_ID id)
+	internal static Weapon Forge(Constants.WEAPON_ID id)
 	{
 		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1}"));
 		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
@@ -89,6 +90,36 @@ public class CustomersTests
 		Play.Do("click Npc3(Clone)", "wait 0.5", "click buttonSkip", "wait 2");
 		Assert.Equal(lives - 1, Lives());
 		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLastCustomerServedOpensTheRecapAndNextGoesToTheNextDay()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
+		Assert.True(Blacksmith.Instance.getXp() > 0);
+		Assert.Contains("currentXp: " + Blacksmith.Instance.getXp() + "/", Play.Do("show recapPrefab(Clone)"));
+		Play.Do("click btRecapNext", "wait 10");
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.NotNull(GameHost.Find("btPlay"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ANewStartContinuesTheSavedDayWithItsGoldAndCustomers()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15", "click btRecapNext", "wait 10", "quit");
+		int gold = PlayerInfo.Instance.getGold();
+		string customers = string.Join(",", Game.Instance.session.getListOfWaitingAndCurrentNpc());
+		Play.Restart();
+		Play.ToBoard();
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.Equal(customers, string.Join(",", Game.Instance.session.getListOfWaitingAndCurrentNpc()));
+		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 }

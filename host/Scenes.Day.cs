@@ -1,0 +1,19 @@
+// Editor values of the end-of-day job: the recap's next button points back at its own recap, the village's walkers.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void EditorDay()
+	{
+		SceneFill.Skipped.Add("buttonRecapNext.recap");
+		SceneFill.Skipped.Add("buttonRecapNext.recapAdventurer");
+		// the village walks in every customer of the new day (up to three in the queue and seven waiting)
+		if (!SceneFill.ArrayLengths.ContainsKey("Village.npcs")) SceneFill.ArrayLengths["Village.npcs"] = 10;
+	}
+
+	static partial void BuildDay(Game game)
+	{
+		ScreenManager screens = game.GetComponent<ScreenManager>();
+		screens.recapPrefab.btRecapNext.recap = screens.recapPrefab;
+	}
+}
