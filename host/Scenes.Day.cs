@@ -1,4 +1,5 @@
-// Editor values of the end-of-day job: the recap's next button points back at its own recap, the village's walkers.
+// Editor values of the end-of-day job: the recap's next button points back at its own recap, the village's walkers,
+// the game-over screen and its back button (also on the victory screen).
 using UnityEngine;
 
 public static partial class Scenes
@@ -8,6 +9,7 @@ public static partial class Scenes
 		SceneFill.Skipped.Add("buttonRecapNext.recap");
 		SceneFill.Skipped.Add("buttonRecapNext.recapAdventurer");
 		// the village walks in every customer of the new day (up to three in the queue and seven waiting)
+		SceneFill.Carries["ScreenManager.gameoverPrefab"] = new[] { typeof(GameOverScreen) };
 		if (!SceneFill.ArrayLengths.ContainsKey("Village.npcs")) SceneFill.ArrayLengths["Village.npcs"] = 10;
 	}
 
@@ -15,5 +17,7 @@ public static partial class Scenes
 	{
 		ScreenManager screens = game.GetComponent<ScreenManager>();
 		screens.recapPrefab.btRecapNext.recap = screens.recapPrefab;
+		Child<buttonVictoryBack>(screens.gameoverPrefab, "buttonVictoryBack");
+		Child<buttonVictoryBack>(screens.victoryPrefab, "buttonVictoryBack");
 	}
 }

@@ -69,12 +69,18 @@ public class CustomersTests
 	}
 
 	[Fact]
-	public void TheLastLifeLostEndsTheGame()
+	public void TheLastLifeLostEndsTheGameAndBackRestartsOnDayOne()
 	{
 		Day(1, 1);
 		Game.Instance.updateTurn();
-		Play.Do("wait 2");
+		Play.Do("wait 15", "click btRecapNext", "wait 3");
 		Assert.True(Game.Instance.gameIsOver());
+		Assert.Contains(LanguageManager.Instance.getString("gameover_message").Replace("@", "5").Substring(0, 10), Play.Do("show gameoverPrefab(Clone)"));
+		int xp = Blacksmith.Instance.getXp();
+		Play.Do("click buttonVictoryBack", "wait 3");
+		Play.ToBoard();
+		Assert.Equal(1, Game.Instance.session.getId());
+		Assert.Equal(xp, Blacksmith.Instance.getXp());
 		Assert.Empty(Engine.Errors);
 	}
 
