@@ -128,4 +128,18 @@ public class CustomersTests
 		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void TheSaveRulesNothingBeforeTheTutorialIsDoneAndAnOlderSaveHasNoThief()
+	{
+		Play.Fresh();
+		Game.Instance.saveGame();
+		Assert.False(PlayerPrefs.HasKey("sessionData"));
+		Assert.False(PlayerPrefs.HasKey("gameData"));
+		Day(3, 5);
+		Assert.Equal(-1, Game.Instance.getThiefNbDays());
+		Game.Instance.saveGame();
+		Assert.Contains("\"thiefDays\":-1", PlayerPrefs.GetString("gameData"));
+		Assert.Empty(Engine.Errors);
+	}
 }
