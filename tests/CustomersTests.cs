@@ -1,5 +1,5 @@
 // Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
-// the end of the day: recap, next day, the save read back at a new start.
+// the end of the day: recap, next day, the save read back at a new start, the adventurer's fight.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,12 +7,13 @@ using Xunit;
 public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
-	internal static void Day(int life, int turns)
+	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
+	internal static void Day(int life, string customer)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}]}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		Play.Restart();
 		Play.Restart();
@@ -140,6 +141,17 @@ public class CustomersTests
 		Assert.Equal(-1, Game.Instance.getThiefNbDays());
 		Game.Instance.saveGame();
 		Assert.Contains("\"thiefDays\":-1", PlayerPrefs.GetString("gameData"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWeaponSoldToTheAdventurerWinsItsQuestAndRaisesTheQuestLevel()
+	{
+		Day(3, "{\"id\":23,\"pos\":0,\"wStatAdv\":0}");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc23(Clone)", "wait 30");
+		Assert.Equal(2, Blacksmith.Instance.getAdventurerQuestLevel());
+		Assert.Contains(LanguageManager.Instance.getString("adventure_title") + "1", Play.Do("show recapAdventurerPrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 }
