@@ -86,6 +86,19 @@ public class CustomersTests
 	}
 
 	[Fact]
+	public void ATapOnAWeaponShowsItAndAGuardTakesAnyWeapon()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}");
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("click " + w.name, "wait 0.5");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupWeapon>());
+		Game.Instance.currentPopup.GetComponent<PopupWeapon>().close();
+		Play.Do("wait 1", "drag " + w.name + " Npc1(Clone)", "wait 3");
+		Assert.Contains("goldValue: " + Blacksmith.Instance.getGoldWithModificator(w.getPrice()), Play.Do("show gameViewPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBubbleOpensAndClosesOnAClickAndNoThanksCostsALife()
 	{
 		Day(3, 5);
