@@ -8,12 +8,12 @@ public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
 	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
-	internal static void Day(int life, string customer)
+	internal static void Day(int life, string customer, int day = 5)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[" + customer + "]}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		Play.Restart();
 		Play.Restart();
@@ -165,6 +165,18 @@ public class CustomersTests
 		Play.Do("drag " + w.name + " Npc23(Clone)", "wait 30");
 		Assert.Equal(2, Blacksmith.Instance.getAdventurerQuestLevel());
 		Assert.Contains(LanguageManager.Instance.getString("adventure_title") + "1", Play.Do("show recapAdventurerPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AfterDayFiftyTheVictoryScreenShowsAndBackGoesOn()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", Constants.FINAL_BOSS_SESSION_ID);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 3");
+		Assert.NotNull(GameHost.Find("victoryPrefab(Clone)"));
+		Play.Do("click buttonVictoryBack", "wait 10");
+		Assert.Equal(Constants.FINAL_BOSS_SESSION_ID + 1, Game.Instance.session.getId());
 		Assert.Empty(Engine.Errors);
 	}
 }
