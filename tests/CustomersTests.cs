@@ -1,0 +1,182 @@
+// Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
+// the end of the day: recap, next day, the save read back at a new start, the adventurer's fight.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CustomersTests
+{
+	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
+	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
+	internal static void Day(int life, string customer, int day = 5)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"NpcsDisplayed\":[" + customer + "]}");
+		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
+		Play.Restart();
+		Play.Restart();
+		Play.ToBoard();
+	}
+
+	/// <summary>A bronze weapon made by the board's own code (as from a save), put on the board's first slot.</summary>
+	internal static Weapon Forge(Constants.WEAPON_ID id)
+	{
+		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1}"));
+		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
+		w.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		Engine.Run(0.5f);
+		return w;
+	}
+
+	static int Lives() { return Engine.SceneObjects.Count(g => g.activeInHierarchy && g.GetComponent<Life>() != null && g.GetComponent<Life>().isActive()); }
+
+	[Fact]
+	public void TheWantedWeaponDraggedOntoTheCustomerPaysItsPriceAndTheCustomerLeaves()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		int gold = Blacksmith.Instance.getGoldWithModificator(w.getPrice());
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 3");
+		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
+		Assert.True(gold > 0);
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWrongWeaponIsRefusedAndTheBubbleSaysWhy()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 0.5");
+		Assert.Contains("goldValue: 0", Play.Do("show gameViewPrefab(Clone)"));
+		Assert.NotNull(GameHost.Find("Npc3(Clone)"));
+		Assert.Contains(LanguageManager.Instance.getString("message_bad_type"), Play.Do("show dynamicBubblePrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PatienceRunningOutCostsALife()
+	{
+		Day(3, 1);
+		int lives = Lives();
+		Game.Instance.updateTurn();
+		Play.Do("wait 2");
+		Assert.Equal(lives - 1, Lives());
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLastLifeLostEndsTheGameAndBackRestartsOnDayOne()
+	{
+		Day(1, 1);
+		Game.Instance.updateTurn();
+		Play.Do("wait 15", "click btRecapNext", "wait 3");
+		Assert.True(Game.Instance.gameIsOver());
+		Assert.Contains(LanguageManager.Instance.getString("gameover_message").Replace("@", "5").Substring(0, 10), Play.Do("show gameoverPrefab(Clone)"));
+		int xp = Blacksmith.Instance.getXp();
+		Play.Do("click buttonVictoryBack", "wait 3");
+		Play.ToBoard();
+		Assert.Equal(1, Game.Instance.session.getId());
+		Assert.Equal(xp, Blacksmith.Instance.getXp());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ATapOnAWeaponShowsItAndAGuardTakesAnyWeapon()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}");
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("click " + w.name, "wait 0.5");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupWeapon>());
+		Game.Instance.currentPopup.GetComponent<PopupWeapon>().close();
+		Play.Do("wait 1", "drag " + w.name + " Npc1(Clone)", "wait 3");
+		Assert.Contains("goldValue: " + Blacksmith.Instance.getGoldWithModificator(w.getPrice()), Play.Do("show gameViewPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheBubbleOpensAndClosesOnAClickAndNoThanksCostsALife()
+	{
+		Day(3, 5);
+		int lives = Lives();
+		Play.Do("click Npc3(Clone)", "wait 0.5");
+		Assert.Contains("npcName: " + LanguageManager.Instance.getStringArray("heros_names[]", 3), Play.Do("show popupBubbleWeaponnPrefab(Clone)"));
+		Play.Do("click Npc3(Clone)", "wait 0.5");
+		Assert.Null(Game.Instance.currentPopup);
+		Play.Do("click Npc3(Clone)", "wait 0.5", "click buttonSkip", "wait 2");
+		Assert.Equal(lives - 1, Lives());
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLastCustomerServedOpensTheRecapAndNextGoesToTheNextDay()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
+		Assert.True(Blacksmith.Instance.getXp() > 0);
+		Assert.Contains("currentXp: " + Blacksmith.Instance.getXp() + "/", Play.Do("show recapPrefab(Clone)"));
+		Play.Do("click btRecapNext", "wait 10");
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.NotNull(GameHost.Find("btPlay"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ANewStartContinuesTheSavedDayWithItsGoldAndCustomers()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15", "click btRecapNext", "wait 10", "quit");
+		int gold = PlayerInfo.Instance.getGold();
+		string customers = string.Join(",", Game.Instance.session.getListOfWaitingAndCurrentNpc());
+		Play.Restart();
+		Play.ToBoard();
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.Equal(customers, string.Join(",", Game.Instance.session.getListOfWaitingAndCurrentNpc()));
+		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSaveRulesNothingBeforeTheTutorialIsDoneAndAnOlderSaveHasNoThief()
+	{
+		Play.Fresh();
+		Game.Instance.saveGame();
+		Assert.False(PlayerPrefs.HasKey("sessionData"));
+		Assert.False(PlayerPrefs.HasKey("gameData"));
+		Day(3, 5);
+		Assert.Equal(-1, Game.Instance.getThiefNbDays());
+		Game.Instance.saveGame();
+		Assert.Contains("\"thiefDays\":-1", PlayerPrefs.GetString("gameData"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWeaponSoldToTheAdventurerWinsItsQuestAndRaisesTheQuestLevel()
+	{
+		Day(3, "{\"id\":23,\"pos\":0,\"wStatAdv\":0}");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " Npc23(Clone)", "wait 30");
+		Assert.Equal(2, Blacksmith.Instance.getAdventurerQuestLevel());
+		Assert.Contains(LanguageManager.Instance.getString("adventure_title") + "1", Play.Do("show recapAdventurerPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AfterDayFiftyTheVictoryScreenShowsAndBackGoesOn()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", Constants.FINAL_BOSS_SESSION_ID);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 3");
+		Assert.NotNull(GameHost.Find("victoryPrefab(Clone)"));
+		Play.Do("click buttonVictoryBack", "wait 10");
+		Assert.Equal(Constants.FINAL_BOSS_SESSION_ID + 1, Game.Instance.session.getId());
+		Assert.Empty(Engine.Errors);
+	}
+}
