@@ -18,4 +18,86 @@ public class TutorialTests
 		Assert.All(Game.Instance.board.mineralGun.mineralsQueue, m => Assert.True(m.getNature() > 0));
 		Assert.Empty(Engine.Errors);
 	}
+
+	static Board Board { get { return Game.Instance.board; } }
+	static int State { get { return Game.Instance.session.getCurrentTutoState(); } }
+
+	/// <summary>A tap on a board slot (slots are not named for typing).</summary>
+	static void Tap(int slot) { GameHost.Click(Board.getSlot((short)slot).gameObject); Engine.Run(1); }
+
+	/// <summary>The next mould dragged from the moulds' rail and held over the slot (the mould rides 0.7 above the finger).</summary>
+	static void Mould(int slot)
+	{
+		GameObject rail = Board.slotMolds.gameObject;
+		Input.held = rail;
+		Input.mousePosition = Camera.main.WorldToScreenPoint(rail.transform.position);
+		Input.SetMouseButton(true);
+		Engine.Send(rail, "OnMouseDown");
+		Engine.Frame();
+		Input.mousePosition = Camera.main.WorldToScreenPoint(Board.getSlot((short)slot).transform.position - new Vector3(0, 0.7f, 0));
+		for (int i = 0; i < 15; i++) { Engine.Send(rail, "OnMouseDrag"); Engine.Frame(); }
+		Input.SetMouseButton(false);
+		Engine.Send(rail, "OnMouseUp");
+		Input.held = null;
+		Engine.Run(1);
+	}
+
+	/// <summary>A new player: the introduction closed, the board opened, its first popup's Next, two minerals, Next.</summary>
+	static void ToMouldStep()
+	{
+		Play.Fresh();
+		Play.Do("click MainTitle", "wait 5", "click btCloseTutoEvent", "wait 1", "click btPlay", "wait 4", "click popupTutoPrefab(Clone)", "wait 1");
+		Tap(14); Tap(15);
+		Play.Do("click popupTutoPrefab(Clone)", "wait 2", "click btCloseTutoEvent", "wait 1");
+	}
+
+	[Fact]
+	public void NewPlayerFollowsThePopupsToTheFirstWeapon()
+	{
+		ToMouldStep();
+		Assert.Equal(3, State);
+		Mould(9); Tap(14); Tap(16);
+		Assert.Equal(5, State);
+		Mould(15); Tap(7); Tap(13);
+		Assert.Equal(7, State);
+		Mould(8);
+		Assert.Equal(8, State);
+		Slot weapon = Enumerable.Range(0, Board.getNumberOfSlots()).Select(i => Board.getSlot((short)i)).First(s => s.getElement() != null && s.getElement().GetComponent<Weapon>() != null);
+		GameHost.Click(weapon.getElement().gameObject);
+		Play.Do("wait 1", "click btClosePopupWeapon", "wait 2");
+		Assert.Equal(9, State);
+		Assert.Contains("sell", Play.Do("click popupTutoPrefab(Clone)", "wait 2", "show popupTutoEventPrefab(Clone)").ToLowerInvariant());
+		Assert.Equal(10, State);
+		Assert.False(PlayerPrefs.HasKey("blacksmithData"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnOffScriptMineralIsUndone()
+	{
+		ToMouldStep();
+		Tap(9);
+		Assert.Equal(3, State);
+		Assert.Equal(2, Board.nbMineralOnBoard());
+		Assert.True(Board.getSlot(9).isFree());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void EscapeClosesThePopupThenGoesBackThenQuits()
+	{
+		Play.Fresh();
+		Play.Do("click MainTitle", "wait 5");
+		Assert.NotNull(Game.Instance.currentPopup);
+		Play.Do("key escape", "wait 1");
+		Assert.Null(Game.Instance.currentPopup);
+		Assert.False(Engine.QuitRequested);
+		Play.Veteran();
+		Play.ToBoard();
+		Play.Do("key escape", "wait 4");
+		Assert.True(Game.Instance.village.gameObject.activeSelf);
+		Play.Do("key escape");
+		Assert.True(Engine.QuitRequested);
+		Assert.Empty(Engine.Errors);
+	}
 }
