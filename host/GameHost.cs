@@ -55,7 +55,7 @@ public static class GameHost
 		Engine.Frame();
 	}
 
-	/// <summary>Mouse down on the first object, a drag of half a second to the second, up over it.</summary>
+	/// <summary>Mouse down on the first object, a drag of half a second to the second, a rest there, up over it.</summary>
 	public static void Drag(GameObject from, GameObject to)
 	{
 		Vector3 start = Camera.main.WorldToScreenPoint(from.transform.position);
@@ -72,6 +72,8 @@ public static class GameHost
 			Engine.Send(from, "OnMouseDrag");
 			Engine.Frame();
 		}
+		// the finger rests a moment over the target before it lifts
+		for (int i = 0; i < 6; i++) { Engine.Send(from, "OnMouseDrag"); Engine.Frame(); }
 		Input.SetMouseButton(false);
 		Engine.Send(from, "OnMouseUp");
 		if (from == to) Engine.Send(from, "OnMouseUpAsButton");
