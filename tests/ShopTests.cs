@@ -1,0 +1,71 @@
+// The shop and the chest: buying from the merchant, selling, using items, stones on the board, boosters, chests, the save.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	/// <summary>A player at the shop's level with that gold (and that inventory save), in the shop from the village.</summary>
+	static Inventory InShop(int gold, string inventoryData = null)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true}");
+		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5", "click btShop", "wait 2");
+		Assert.True(Game.Instance.isInInventory());
+		return Game.Instance.getInventory();
+	}
+
+	/// <summary>The first shown item for sale (merchant) or in the chest, of that id when given.</summary>
+	static Element Item(bool forSale, int id = -1)
+	{
+		return Engine.SceneObjects.Select(o => o.GetComponent<Element>())
+			.First(e => e != null && e.gameObject.activeInHierarchy && e.collider2D.enabled && e.isForSale() == forSale && (id < 0 || e.getId() == id));
+	}
+
+	static void Click(Component c) { GameHost.Click(c.gameObject); Engine.Run(1f); }
+
+	[Fact]
+	public void BuyingAnItemLowersTheGoldByItsPriceAndRaisesItsCount()
+	{
+		Inventory inventory = InShop(1000);
+		Element item = Item(true);
+		SlotMerchant slot = item.transform.parent.GetComponent<SlotMerchant>();
+		int price = slot.getPrice(), stock = slot.getQte(), count = inventory.getItemQte(item.getId());
+		Click(item);
+		Assert.Contains("itemName: " + item.getName(), Play.Do("show popupItemPrefab(Clone)"));
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(1000 - price, PlayerInfo.Instance.getGold());
+		Assert.Equal(count + 1, inventory.getItemQte(item.getId()));
+		Assert.Equal(stock - 1, slot.getQte());
+		Assert.Null(Game.Instance.currentPopup);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BuyingWithoutEnoughGoldIsRefusedWithTheMessage()
+	{
+		Inventory inventory = InShop(0);
+		Element item = Item(true);
+		int count = inventory.getItemQte(item.getId());
+		Click(item);
+		Assert.Contains("You need more gold!", Play.Do("click buttonBuy", "show textMessagePrefab(Clone)"));
+		Assert.Equal(0, PlayerInfo.Instance.getGold());
+		Assert.Equal(count, inventory.getItemQte(item.getId()));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SellingAnItemOfTheChestRaisesTheGoldByItsSellPrice()
+	{
+		Inventory inventory = InShop(100);
+		Click(Item(false, 6));
+		Play.Do("click buttonSell", "wait 1");
+		// Molds (id 6) sell for 6 in ItemsData; a new chest holds 3 of them.
+		Assert.Equal(106, PlayerInfo.Instance.getGold());
+		Assert.Equal(2, inventory.getItemQte(6));
+		Assert.Empty(Engine.Errors);
+	}
+}
