@@ -68,4 +68,42 @@ public class ShopTests
 		Assert.Equal(2, inventory.getItemQte(6));
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>An inventory save holding those quantities by id (no merchant stock).</summary>
+	static string Saved(params int[] idAndQte)
+	{
+		int[] qte = new int[48];
+		for (int i = 0; i < idAndQte.Length; i += 2) qte[idAndQte[i]] = idAndQte[i + 1];
+		return "{\"qte\":[" + string.Join(",", qte) + "],\"shopState\":0}";
+	}
+
+	[Fact]
+	public void CollectiblesAreSoldOnlyInLotsOfFive()
+	{
+		Inventory inventory = InShop(0, Saved(42, 4, 43, 7));
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 42));
+		Assert.Contains("buttonSell has no enabled collider", Play.Do("click buttonSell"));
+		Play.Do("click buttonClosePopupItem", "wait 1");
+		Click(Item(false, 43));
+		Play.Do("click buttonSell", "wait 1");
+		// Sell price 50 each (ItemsData), a lot of 5.
+		Assert.Equal(250, PlayerInfo.Instance.getGold());
+		Assert.Equal(2, inventory.getItemQte(43));
+		Assert.Equal(4, inventory.getItemQte(42));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void UsingABoosterActivatesItAndConsumesOne()
+	{
+		Inventory inventory = InShop(0, Saved(24, 2));
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 24));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.Equal(1, inventory.getItemQte(24));
+		Assert.Contains((short)24, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.True(Game.Instance.getVillageMode());
+		Assert.Empty(Engine.Errors);
+	}
 }
