@@ -106,4 +106,47 @@ public class ShopTests
 		Assert.True(Game.Instance.getVillageMode());
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>On the board with that stone taken from the chest (popup's use button): it waits in the chest button.</summary>
+	static buttonInventory StoneInHand(int id)
+	{
+		InShop(0, Saved(id, 2));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click btInventory", "wait 2");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.False(Game.Instance.isInInventory());
+		Assert.Equal(1, Game.Instance.getInventory().getItemQte((short)id));
+		return Game.Instance.board.btInventory;
+	}
+
+	static Slot[] Slots() { return Engine.SceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Slot>()).Where(x => x != null).ToArray(); }
+
+	[Fact]
+	public void AStoneDraggedOntoTheBoardDoesWhatItsIdSaysAndTheTurnAdvances()
+	{
+		buttonInventory chest = StoneInHand(12);
+		Slot[] slots = Slots();
+		int turn = Game.Instance.session.getNbTurn();
+		// The burning stone onto the second row: the slot under it (looked up along the drag) burns.
+		GameHost.Drag(chest.gameObject, slots[6].gameObject);
+		Engine.Run(2f);
+		Assert.Equal(1, slots.Count(x => x.isBurnt()));
+		Assert.Null(chest.getItem());
+		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
+		Assert.Equal(1, Game.Instance.getInventory().getItemQte(12));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AStoneWithNothingToActOnSlidesBackToTheChest()
+	{
+		buttonInventory chest = StoneInHand(11);
+		int turn = Game.Instance.session.getNbTurn();
+		// The destroying stone on a free slot.
+		GameHost.Drag(chest.gameObject, Slots()[6].gameObject);
+		Engine.Run(2f);
+		Assert.NotNull(chest.getItem());
+		Assert.Equal(turn, Game.Instance.session.getNbTurn());
+		Assert.Empty(Engine.Errors);
+	}
 }
