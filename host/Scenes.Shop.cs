@@ -21,5 +21,11 @@ public static partial class Scenes
 		Child<buttonInventoryBack>(inventory, "buttonInventoryBack");
 		// The item popup prefab's close button.
 		Child<buttonClosePopupItem>(game.popupItemPrefab, "buttonClosePopupItem").popup = game.popupItemPrefab;
+		// The reward popup's chests: the normal and boss ones draw one item from ItemsData's chest column 1 or 2, the adventurer's five.
+		PopupReward reward = game.popupRewardPrefab;
+		reward.chestNormal.mType = 1;
+		reward.chestBoss.mType = 2;
+		reward.chestNormal.itemsPosition = new[] { reward.chestNormal.itemsPosition[0] };
+		reward.chestBoss.itemsPosition = new[] { reward.chestBoss.itemsPosition[0] };
 	}
 }

@@ -149,4 +149,34 @@ public class ShopTests
 		Assert.Equal(turn, Game.Instance.session.getNbTurn());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void AChestOpenedPutsTheItemItDrewIntoTheInventory()
+	{
+		Inventory inventory = InShop(0, Saved());
+		Play.Do("click buttonInventoryBack", "wait 2");
+		Game.Instance.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, "Chest", -1);
+		Play.Do("wait 1", "click chestNormal", "wait 2");
+		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
+		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
+		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheInventoryAndShopAreSavedAndReadBack()
+	{
+		Inventory inventory = InShop(1000);
+		Element item = Item(true);
+		SlotMerchant slot = item.transform.parent.GetComponent<SlotMerchant>();
+		Click(item);
+		Play.Do("click buttonBuy", "wait 1");
+		int count = inventory.getItemQte(item.getId()), price = slot.getPrice(), stock = slot.getQte();
+		inventory.saveInventoryAndShop();
+		PlayerInfo.Instance.saveCurrentData(false);
+		inventory = InShop(1000, PlayerPrefs.GetString("inventoryData"));
+		Assert.Equal(count, inventory.getItemQte(item.getId()));
+		Assert.Contains(Engine.SceneObjects.Select(o => o.GetComponent<SlotMerchant>()), x => x != null && x.getElement() != null && x.getElement().GetComponent<Element>().getId() == item.getId() && x.getPrice() == price && x.getQte() == stock);
+		Assert.Empty(Engine.Errors);
+	}
 }
