@@ -1,0 +1,182 @@
+// The shop and the chest: buying from the merchant, selling, using items, stones on the board, boosters, chests, the save.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	/// <summary>A player at the shop's level with that gold (and that inventory save), in the shop from the village.</summary>
+	static Inventory InShop(int gold, string inventoryData = null)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true}");
+		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5", "click btShop", "wait 2");
+		Assert.True(Game.Instance.isInInventory());
+		return Game.Instance.getInventory();
+	}
+
+	/// <summary>The first shown item for sale (merchant) or in the chest, of that id when given.</summary>
+	static Element Item(bool forSale, int id = -1)
+	{
+		return Engine.SceneObjects.Select(o => o.GetComponent<Element>())
+			.First(e => e != null && e.gameObject.activeInHierarchy && e.collider2D.enabled && e.isForSale() == forSale && (id < 0 || e.getId() == id));
+	}
+
+	static void Click(Component c) { GameHost.Click(c.gameObject); Engine.Run(1f); }
+
+	[Fact]
+	public void BuyingAnItemLowersTheGoldByItsPriceAndRaisesItsCount()
+	{
+		Inventory inventory = InShop(1000);
+		Element item = Item(true);
+		SlotMerchant slot = item.transform.parent.GetComponent<SlotMerchant>();
+		int price = slot.getPrice(), stock = slot.getQte(), count = inventory.getItemQte(item.getId());
+		Click(item);
+		Assert.Contains("itemName: " + item.getName(), Play.Do("show popupItemPrefab(Clone)"));
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(1000 - price, PlayerInfo.Instance.getGold());
+		Assert.Equal(count + 1, inventory.getItemQte(item.getId()));
+		Assert.Equal(stock - 1, slot.getQte());
+		Assert.Null(Game.Instance.currentPopup);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BuyingWithoutEnoughGoldIsRefusedWithTheMessage()
+	{
+		Inventory inventory = InShop(0);
+		Element item = Item(true);
+		int count = inventory.getItemQte(item.getId());
+		Click(item);
+		Assert.Contains("You need more gold!", Play.Do("click buttonBuy", "show textMessagePrefab(Clone)"));
+		Assert.Equal(0, PlayerInfo.Instance.getGold());
+		Assert.Equal(count, inventory.getItemQte(item.getId()));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SellingAnItemOfTheChestRaisesTheGoldByItsSellPrice()
+	{
+		Inventory inventory = InShop(100);
+		Click(Item(false, 6));
+		Play.Do("click buttonSell", "wait 1");
+		// Molds (id 6) sell for 6 in ItemsData; a new chest holds 3 of them.
+		Assert.Equal(106, PlayerInfo.Instance.getGold());
+		Assert.Equal(2, inventory.getItemQte(6));
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>An inventory save holding those quantities by id (no merchant stock).</summary>
+	static string Saved(params int[] idAndQte)
+	{
+		int[] qte = new int[48];
+		for (int i = 0; i < idAndQte.Length; i += 2) qte[idAndQte[i]] = idAndQte[i + 1];
+		return "{\"qte\":[" + string.Join(",", qte) + "],\"shopState\":0}";
+	}
+
+	[Fact]
+	public void CollectiblesAreSoldOnlyInLotsOfFive()
+	{
+		Inventory inventory = InShop(0, Saved(42, 4, 43, 7));
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 42));
+		Assert.Contains("buttonSell has no enabled collider", Play.Do("click buttonSell"));
+		Play.Do("click buttonClosePopupItem", "wait 1");
+		Click(Item(false, 43));
+		Play.Do("click buttonSell", "wait 1");
+		// Sell price 50 each (ItemsData), a lot of 5.
+		Assert.Equal(250, PlayerInfo.Instance.getGold());
+		Assert.Equal(2, inventory.getItemQte(43));
+		Assert.Equal(4, inventory.getItemQte(42));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void UsingABoosterActivatesItAndConsumesOne()
+	{
+		Inventory inventory = InShop(0, Saved(24, 2));
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 24));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.Equal(1, inventory.getItemQte(24));
+		Assert.Contains((short)24, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.True(Game.Instance.getVillageMode());
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>On the board with that stone taken from the chest (popup's use button): it waits in the chest button.</summary>
+	static buttonInventory StoneInHand(int id)
+	{
+		InShop(0, Saved(id, 2));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click btInventory", "wait 2");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.False(Game.Instance.isInInventory());
+		Assert.Equal(1, Game.Instance.getInventory().getItemQte((short)id));
+		return Game.Instance.board.btInventory;
+	}
+
+	static Slot[] Slots() { return Engine.SceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Slot>()).Where(x => x != null).ToArray(); }
+
+	[Fact]
+	public void AStoneDraggedOntoTheBoardDoesWhatItsIdSaysAndTheTurnAdvances()
+	{
+		buttonInventory chest = StoneInHand(12);
+		Slot[] slots = Slots();
+		int turn = Game.Instance.session.getNbTurn();
+		// The burning stone onto the second row: the slot under it (looked up along the drag) burns.
+		GameHost.Drag(chest.gameObject, slots[6].gameObject);
+		Engine.Run(2f);
+		Assert.Equal(1, slots.Count(x => x.isBurnt()));
+		Assert.Null(chest.getItem());
+		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
+		Assert.Equal(1, Game.Instance.getInventory().getItemQte(12));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AStoneWithNothingToActOnSlidesBackToTheChest()
+	{
+		buttonInventory chest = StoneInHand(11);
+		int turn = Game.Instance.session.getNbTurn();
+		// The destroying stone on a free slot.
+		GameHost.Drag(chest.gameObject, Slots()[6].gameObject);
+		Engine.Run(2f);
+		Assert.NotNull(chest.getItem());
+		Assert.Equal(turn, Game.Instance.session.getNbTurn());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AChestOpenedPutsTheItemItDrewIntoTheInventory()
+	{
+		Inventory inventory = InShop(0, Saved());
+		Play.Do("click buttonInventoryBack", "wait 2");
+		Game.Instance.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, "Chest", -1);
+		Play.Do("wait 1", "click chestNormal", "wait 2");
+		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
+		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
+		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheInventoryAndShopAreSavedAndReadBack()
+	{
+		Inventory inventory = InShop(1000);
+		Element item = Item(true);
+		SlotMerchant slot = item.transform.parent.GetComponent<SlotMerchant>();
+		Click(item);
+		Play.Do("click buttonBuy", "wait 1");
+		int count = inventory.getItemQte(item.getId()), price = slot.getPrice(), stock = slot.getQte();
+		inventory.saveInventoryAndShop();
+		PlayerInfo.Instance.saveCurrentData(false);
+		inventory = InShop(1000, PlayerPrefs.GetString("inventoryData"));
+		Assert.Equal(count, inventory.getItemQte(item.getId()));
+		Assert.Contains(Engine.SceneObjects.Select(o => o.GetComponent<SlotMerchant>()), x => x != null && x.getElement() != null && x.getElement().GetComponent<Element>().getId() == item.getId() && x.getPrice() == price && x.getQte() == stock);
+		Assert.Empty(Engine.Errors);
+	}
+}
