@@ -17,7 +17,7 @@ public static class GameHost
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		if (prefsPath != null) Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefsPath)));
-		if (prefsPath != PlayerPrefs.FilePath) PlayerPrefs.FilePath = prefsPath;
+		PlayerPrefs.FilePath = prefsPath;
 		GooglePlayGames.PlayGamesPlatform.SaveDirectory = prefsPath == null ? null : Path.GetDirectoryName(Path.GetFullPath(prefsPath));
 		Scenes.Register();
 		Engine.LoadScene("splash");
