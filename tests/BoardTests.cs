@@ -85,16 +85,30 @@ public class BoardTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	/// <summary>Molds of these types placed on Slot0..Slot2, each filled with two minerals of its nature fired below it.</summary>
+	static Weapon Fuse(Constants.MOLD_TYPE[] molds, short[] natures, System.Action beforeLast = null)
+	{
+		AtBoard(0);
+		Board.slotMolds.init(molds.Select(m => (int)m).ToArray());
+		for (int c = 0; c < 3; c++)
+		{
+			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1");
+			Slot(6 + c).getMineral().setNature(natures[c]);
+			Slot(12 + c).getMineral().setNature(natures[c]);
+			if (c == 2 && beforeLast != null) beforeLast();
+			// a mold is held 0.7 above the finger: dragged to Slot6 it lands on Slot0
+			Play.Do("drag slotMolds Slot" + (6 + c), "wait 1");
+		}
+		Play.Do("wait 3");
+		return Enumerable.Range(0, 30).Select(i => Slot(i).getWeapon()).Single(w => w != null);
+	}
+
+	static readonly Constants.MOLD_TYPE B = Constants.MOLD_TYPE.BLADE, H = Constants.MOLD_TYPE.HANDLE, P = Constants.MOLD_TYPE.SHIELD;
+
 	[Fact]
 	public void MoldsFilledFromMineralsFuseIntoAWeaponOfTheirParts()
 	{
-		AtBoard(0);
-		Board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
-		// a mold is held 0.7 above the finger: dragged to Slot6 it lands on Slot0
-		for (int c = 0; c < 3; c++)
-			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
-		Play.Do("wait 3");
-		Weapon weapon = Enumerable.Range(0, 30).Select(i => Slot(i).getWeapon()).Single(w => w != null);
+		Weapon weapon = Fuse(new[] { B, B, H }, new short[] { 1, 1, 1 });
 		Assert.NotNull(weapon.GetComponent<Sword>());
 		Assert.True(Slot(6).isEmpty() && Slot(14).isEmpty());
 		Assert.Empty(Engine.Errors);
@@ -145,6 +159,72 @@ public class BoardTests
 		Play.Do("click " + frozen.name, "wait 1");
 		Assert.True(frozen.isEmpty());
 		Assert.Equal(turn, Game.Instance.session.getNbTurn());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheWeaponTypeComesFromThePartsInAnyOrder()
+	{
+		Assert.NotNull(Fuse(new[] { H, B, H }, new short[] { 1, 1, 1 }).GetComponent<Spear>());
+		// one of each part is the only mix the other types leave: an axe
+		Assert.NotNull(Fuse(new[] { P, B, H }, new short[] { 1, 1, 1 }).GetComponent<Axe>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ALegendaryRecipeMakesALegendaryWeaponOtherNaturesDoNot()
+	{
+		// recipe 8 of LegendaryWeaponsData: a stick of bronze, steel and silver handles
+		Weapon weapon = Fuse(new[] { H, H, H }, new short[] { 1, 2, 3 });
+		Assert.Equal(8, weapon.getLegendaryId());
+		Assert.Equal(LanguageManager.Instance.getStringArray("legendary_weapons_names[]", 8), weapon.getName());
+		Assert.False(Fuse(new[] { H, H, H }, new short[] { 1, 1, 1 }).isLegendary());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AGemBesideAMoldGoesOntoTheWeaponWithItsMagic()
+	{
+		Weapon weapon = Fuse(new[] { B, B, H }, new short[] { 1, 1, 1 }, () =>
+		{
+			Gem gem = Object.Instantiate(Board.gemPrefab) as Gem;
+			gem.setNature(2);
+			gem.addMagic(1);
+			Slot(3).addElementDirect(gem.transform);
+		});
+		Assert.Equal(2, weapon.getGem());
+		Assert.Equal(1, weapon.getMagic());
+		Assert.True(Slot(3).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>A saved boss day with the hobbit (6) waiting for this many sausages, and a burnt Slot3.</summary>
+	static Npc HobbitDay(int sausages)
+	{
+		CustomersTests.Day(3, "{\"id\":6,\"pos\":0,\"wId\":0,\"wNat\":0,\"wMagic\":0,\"wGem\":0,\"nbTurn\":30,\"sQte\":" + sausages + "}", 12);
+		Slot(3).setBurn(2, false);
+		return GameHost.Find("Npc6(Clone)").GetComponent<Npc>();
+	}
+
+	[Fact]
+	public void OnTheHobbitDayABurntSlotGrowsASausageThatFeedsTheHobbit()
+	{
+		Npc hobbit = HobbitDay(2);
+		Play.Do("wait 4", "drag sausagePrefab(Clone) Npc6(Clone)", "wait 1");
+		Assert.Equal(1, hobbit.getBubbleWeapon().getQte());
+		Assert.True(Slot(3).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ASausageDroppedOffTheHobbitGoesBackAndTheLastOneSendsTheHobbitAway()
+	{
+		Npc hobbit = HobbitDay(1);
+		Play.Do("wait 4", "drag sausagePrefab(Clone) Slot5", "wait 1");
+		Assert.Equal(1, hobbit.getBubbleWeapon().getQte());
+		Assert.NotNull(Slot(3).getElement().GetComponent<Sausage>());
+		Play.Do("drag sausagePrefab(Clone) Npc6(Clone)", "wait 3");
+		Assert.Null(GameHost.Find("Npc6(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 }
