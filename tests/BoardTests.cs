@@ -201,7 +201,7 @@ public class BoardTests
 	/// <summary>A saved boss day with the hobbit (6) waiting for this many sausages, and a burnt Slot3.</summary>
 	static Npc HobbitDay(int sausages)
 	{
-		CustomersTests.Day(3, "{\"id\":6,\"pos\":0,\"wId\":0,\"wNat\":0,\"wMagic\":0,\"wGem\":0,\"nbTurn\":30,\"sQte\":" + sausages + "}", 12);
+		CustomersTests.Day(3, "{\"id\":6,\"pos\":0,\"wId\":0,\"wNat\":0,\"wMagic\":0,\"wGem\":0,\"nbTurn\":30,\"sQte\":" + sausages + "}");
 		Slot(3).setBurn(2, false);
 		return GameHost.Find("Npc6(Clone)").GetComponent<Npc>();
 	}
