@@ -82,6 +82,26 @@ public class DayTests
 	}
 
 	[Fact]
+	public void ALowerScoreKeepsTheHighScoreADayWithinTheSeasonHasNoBannerAnUnansweredThiefLeavesAndNoBetBelowLevelSeven()
+	{
+		CustomersTests.Day(3, 5);
+		PlayerPrefs.SetInt("highScore", 99999);
+		Play.Restart();
+		Play.ToBoard();
+		Game.Instance.validateThief(0, -1);
+		Sell();
+		Assert.Null(GameHost.Find("newHighscore"));
+		Assert.Equal(99999, PlayerPrefs.GetInt("highScore"));
+		Play.Do("click btRecapNext", "wait 2");
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.Null(GameHost.Find("seasonChangeVIewPrefab(Clone)"));
+		Assert.Equal(-1, Game.Instance.getThiefNbDays());
+		Game.Instance.displayPopupBetInit();
+		Assert.Null(Game.Instance.currentPopup);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBoardGunMineralsAndMoldsAreReadBackAtANewStart()
 	{
 		CustomersTests.Day(3, 5);
