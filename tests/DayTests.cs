@@ -19,10 +19,10 @@ public class DayTests
 	}
 
 	/// <summary>A sword sold to the waiting customer; the recap has run its course.</summary>
-	static string Sell(int customer = 3)
+	static void Sell(int customer = 3)
 	{
 		Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
-		return Play.Do("drag " + w.name + " Npc" + customer + "(Clone)", "wait 15");
+		Play.Do("drag " + w.name + " Npc" + customer + "(Clone)", "wait 15");
 	}
 
 	static Element[] ForSale() { return Engine.SceneObjects.Select(g => g.GetComponent<Element>()).Where(e => e != null && e.isForSale()).ToArray(); }
