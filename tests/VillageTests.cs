@@ -6,7 +6,7 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false)
+	internal static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();

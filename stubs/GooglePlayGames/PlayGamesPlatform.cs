@@ -67,6 +67,12 @@ namespace GooglePlayGames
 			get { return user; }
 		}
 
+		/// <summary>Signs the user out (the plugin's SignOut); the cloud slots stay.</summary>
+		public void SignOut()
+		{
+			user = new PlayGamesLocalUser();
+		}
+
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			ReportedScores.Add(new KeyValuePair<string, long>(board, score));
