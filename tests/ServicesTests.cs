@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using ChartboostSDK;
+using Soomla.Store;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -18,14 +19,23 @@ public class ServicesTests
 	{
 		foreach (bool ads in new[] { true, false })
 		{
-			CustomersTests.Day(3, 5);
-			LocalStoreInfo.shouldDisplayAds = ads;
-			Blacksmith.Instance.addXp(2520);
+			// The guard (no gift from him at the recap) on day 5.
+			CustomersTests.Day(3, "{\"id\":1,\"pos\":0}");
+			// A level 3 player (ads unlocked), on the same day.
+			SimpleJSON.JSONNode save = SimpleJSON.JSON.Parse(PlayerPrefs.GetString("blacksmithData"));
+			save["xp"].AsInt = 300;
+			foreach (string seen in new[] { "bContract", "korek", "bShop" }) save[seen].AsBool = true;
+			PlayerPrefs.SetString("blacksmithData", save.ToString());
+			// Ads are off once the no-ads item is owned (a purchase raised here; other tests may have raised one).
+			StoreInventory.TakeItem(PuzzleForgeStoreAssets.NO_ADDS.ID, StoreInventory.GetItemBalance(PuzzleForgeStoreAssets.NO_ADDS.ID));
+			if (!ads) StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.NO_ADDS);
+			Play.Restart();
+			Play.ToBoard();
 			int shown = 0;
 			System.Action<CBLocation> count = l => shown++;
 			Chartboost.didCloseInterstitial += count;
 			Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
-			Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15", "click btRecapNext", "wait 10");
+			Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10");
 			Chartboost.didCloseInterstitial -= count;
 			Assert.Equal(ads ? 1 : 0, shown);
 			Assert.Equal(6, Game.Instance.session.getId());
@@ -105,6 +115,7 @@ public class ServicesTests
 	{
 		VillageTests.Village(500, 0, signedIn: true);
 		Play.Do("click btPlay", "wait 3");
+		Game.Instance.hideSaveInTheCloudIcon();
 		List<int> uploads = new List<int>();
 		for (int i = 0; i < 10; i++)
 		{

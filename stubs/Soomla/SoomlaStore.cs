@@ -148,6 +148,12 @@ namespace Soomla.Store
 		{
 		}
 
+		/// <summary>Takes the amount of the item back from its balance.</summary>
+		public static void TakeItem(string itemId, int amount)
+		{
+			Give(itemId, -amount);
+		}
+
 		internal static int Give(string itemId, int amount)
 		{
 			int balance = GetItemBalance(itemId) + amount;
