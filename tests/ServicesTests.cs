@@ -45,6 +45,7 @@ public class ServicesTests
 			Assert.Equal(ads, banner != null);
 			Assert.Empty(Engine.Errors);
 		}
+		StoreInventory.TakeItem(PuzzleForgeStoreAssets.NO_ADDS.ID, 1);
 	}
 
 	[Fact]
@@ -75,6 +76,7 @@ public class ServicesTests
 	public void GooglePlaySignInTakesTheCloudCopyWithMoreProgress()
 	{
 		// Another phone, signed in, leaves a copy with more progress in the cloud.
+		PlayGamesPlatform.ClearSlots();
 		VillageTests.Village(500, 0, extra: ",\"nbMineralCraft\":9", xp: 3000, signedIn: true);
 		Play.Do("click btPlay", "wait 3");
 		Game.Instance.saveGame(true);
@@ -90,6 +92,7 @@ public class ServicesTests
 		Assert.Equal(3000, Blacksmith.Instance.getXp());
 		Assert.Null(GameHost.Find("buttonGooglePlay"));
 		Assert.Empty(Engine.Errors);
+		PlayGamesPlatform.ClearSlots();
 	}
 
 	[Fact]

@@ -67,6 +67,13 @@ namespace GooglePlayGames
 			get { return user; }
 		}
 
+		/// <summary>Test hook: the in-memory cloud slots emptied, as for a new account.</summary>
+		public static void ClearSlots()
+		{
+			memorySlots.Clear();
+			knownSlots.Clear();
+		}
+
 		/// <summary>Signs the user out (the plugin's SignOut); the cloud slots stay.</summary>
 		public void SignOut()
 		{
