@@ -98,7 +98,6 @@ public class ServicesTests
 	[Fact]
 	public void AchievementsLeaderboardAndAKeptAchievementValue()
 	{
-		((PlayGamesPlatform)Social.Active).SignOut();
 		VillageTests.Village(500, 0, signedIn: true);
 		((PlayGamesPlatform)Social.Active).SignOut();
 		Play.Do("click buttonShowAchievements", "wait 1");
