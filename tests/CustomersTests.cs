@@ -1,5 +1,6 @@
 // Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
 // the end of the day: recap, next day, the save read back at a new start, the adventurer's fight.
+// A weapon dropped on the chest; the dragon boss; the god on day fifty.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,11 +9,11 @@ public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
 	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
-	internal static void Day(int life, string customer, int day = 5)
+	internal static void Day(int life, string customer, int day = 5, string smith = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
 		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		Play.Restart();
@@ -177,6 +178,61 @@ public class CustomersTests
 		Assert.NotNull(GameHost.Find("victoryPrefab(Clone)"));
 		Play.Do("click buttonVictoryBack", "wait 10");
 		Assert.Equal(Constants.FINAL_BOSS_SESSION_ID + 1, Game.Instance.session.getId());
+		Assert.Empty(Engine.Errors);
+	}
+
+	const string Chest = ",\"xp\":300,\"bShop\":true,\"bContract\":true,\"skill\":[0,0,0,0,0,0,0,";
+
+	[Fact]
+	public void AWeaponDroppedOnTheChestGoesIntoTheInventory()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, Chest + "1]");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " btInventory", "wait 2");
+		Assert.Equal(w.getJSONNode().ToString(), Game.Instance.getInventory().inventoryWeapons[0].ToString());
+		Assert.True(Game.Instance.board.getSlot((short)0).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AChestWithNoRackRefusesTheWeaponWhichGoesBack()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, Chest + "0]");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " btInventory", "wait 2");
+		Assert.Empty(Game.Instance.getInventory().inventoryWeapons);
+		Assert.Equal(Game.Instance.board.getSlot((short)0).transform, w.transform.parent);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheDragonBurnsAColumnEveryTwentyTurnsAndABossNeverRunsOutOfPatience()
+	{
+		Day(3, "{\"id\":20,\"pos\":0,\"wId\":1,\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":3,\"sQte\":1}");
+		int lives = Lives();
+		Assert.Equal(Constants.BOSS_DRAGON, Game.Instance.session.getBossId());
+		Game.Instance.updateTurn();
+		Play.Do("wait 1");
+		Assert.Equal(5, Enumerable.Range(0, 30).Count(i => Game.Instance.board.getSlot((short)i).isBurnt()));
+		for (int i = 0; i < 3; i++) { Game.Instance.updateTurn(); Play.Do("wait 1"); }
+		Assert.NotNull(GameHost.Find("Npc20(Clone)"));
+		Assert.Equal(lives, Lives());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void OnDayFiftyTheGodWantsHisWeaponAndNoThanksCostsNoLife()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", Constants.FINAL_BOSS_SESSION_ID - 1);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10", "click btPlay", "wait 3");
+		int lives = Lives();
+		Assert.Equal(Constants.BOSS_GOD, Game.Instance.session.getBossId());
+		Assert.Contains("magicValue: " + GameHost.Find("Npc22(Clone)").GetComponent<Npc>().getFirstNpcWantedWeapon().magic, Play.Do("show Npc22(Clone)"));
+		Play.Do("click Npc22(Clone)", "wait 0.5", "click buttonSkip", "wait 3");
+		Assert.NotNull(GameHost.Find("Npc22(Clone)"));
+		Assert.Equal(lives, Lives());
+		Assert.Contains(LanguageManager.Instance.getString("message_no_god"), Play.Do("show dynamicBubblePrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 }
