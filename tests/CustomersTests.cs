@@ -22,9 +22,9 @@ public class CustomersTests
 	}
 
 	/// <summary>A bronze weapon made by the board's own code (as from a save), put on the board's first slot.</summary>
-	internal static Weapon Forge(Constants.WEAPON_ID id)
+	internal static Weapon Forge(Constants.WEAPON_ID id, int nat = 1, int magic = 0, int gem = 0)
 	{
-		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1}"));
+		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":" + nat + ",\"natP2\":" + nat + ",\"natP3\":" + nat + ",\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1,\"magic\":" + magic + ",\"gem\":" + gem + "}"));
 		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
 		w.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		Engine.Run(0.5f);
@@ -221,7 +221,7 @@ public class CustomersTests
 	}
 
 	[Fact]
-	public void OnDayFiftyTheGodWantsHisWeaponAndNoThanksCostsNoLife()
+	public void OnDayFiftyTheGodCostsNoLifeOnNoThanksAndTakesHisWeapon()
 	{
 		Day(3, "{\"id\":1,\"pos\":0}", Constants.FINAL_BOSS_SESSION_ID - 1);
 		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
@@ -233,6 +233,12 @@ public class CustomersTests
 		Assert.NotNull(GameHost.Find("Npc22(Clone)"));
 		Assert.Equal(lives, Lives());
 		Assert.Contains(LanguageManager.Instance.getString("message_no_god"), Play.Do("show dynamicBubblePrefab(Clone)"));
+		NpcWantedWeapon wanted = GameHost.Find("Npc22(Clone)").GetComponent<Npc>().getFirstNpcWantedWeapon();
+		w = Forge((Constants.WEAPON_ID)wanted.id, wanted.nature, wanted.magic, wanted.gem);
+		int gold = PlayerInfo.Instance.getGold() + Blacksmith.Instance.getGoldWithModificator(w.getPrice());
+		Play.Do("drag " + w.name + " Npc22(Clone)", "wait 5");
+		Assert.Null(GameHost.Find("Npc22(Clone)"));
+		Assert.Equal(gold, PlayerInfo.Instance.getGold());
 		Assert.Empty(Engine.Errors);
 	}
 }
