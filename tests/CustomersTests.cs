@@ -1,6 +1,6 @@
 // Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
 // the end of the day: recap, next day, the save read back at a new start, the adventurer's fight.
-// A weapon dropped on the chest; the dragon boss; the god on day fifty.
+// A weapon dropped on the chest; a boss day (the hobbit), the dragon, the god on day fifty.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,12 +9,12 @@ public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
 	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
-	internal static void Day(int life, string customer, int day = 5, string smith = "")
+	internal static void Day(int life, string customer, int day = 5, string smith = "", int risk = 0)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"NpcsDisplayed\":[" + customer + "]}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"risk\":" + risk + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		Play.Restart();
 		Play.Restart();
@@ -239,6 +239,19 @@ public class CustomersTests
 		Play.Do("drag " + w.name + " Npc22(Clone)", "wait 5");
 		Assert.Null(GameHost.Find("Npc22(Clone)"));
 		Assert.Equal(gold, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AtFullEncounterRiskTheNextDayBringsABossTheHobbitWhoWantsSausages()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, "", 100);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10", "click btPlay", "wait 3");
+		Assert.Equal(Constants.BOSS_HOBBIT, Game.Instance.session.getBossId());
+		Assert.Contains("qteValue: x" + Game.Instance.session.getNbSaussagesForHobbit(), Play.Do("show Npc6(Clone)"));
+		Game.Instance.saveGame();
+		Assert.Contains("\"risk\":0", PlayerPrefs.GetString("sessionData"));
 		Assert.Empty(Engine.Errors);
 	}
 }
