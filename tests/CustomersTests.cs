@@ -1,5 +1,6 @@
 // Serving customers: a forged weapon dragged onto the customer who wants it, a wrong one, patience, game over;
 // the end of the day: recap, next day, the save read back at a new start, the adventurer's fight.
+// A weapon dropped on the chest; a boss day (the hobbit), the dragon, the god on day fifty.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,12 +9,12 @@ public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
 	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
-	internal static void Day(int life, string customer, int day = 5)
+	internal static void Day(int life, string customer, int day = 5, string smith = "", int risk = 0)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"NpcsDisplayed\":[" + customer + "]}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"risk\":" + risk + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		Play.Restart();
 		Play.Restart();
@@ -21,9 +22,9 @@ public class CustomersTests
 	}
 
 	/// <summary>A bronze weapon made by the board's own code (as from a save), put on the board's first slot.</summary>
-	internal static Weapon Forge(Constants.WEAPON_ID id)
+	internal static Weapon Forge(Constants.WEAPON_ID id, int nat = 1, int magic = 0, int gem = 0)
 	{
-		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1}"));
+		Weapon w = Weapon.createWeapon(SimpleJSON.JSON.Parse("{\"id\":" + (int)id + ",\"natP1\":" + nat + ",\"natP2\":" + nat + ",\"natP3\":" + nat + ",\"qlty\":15,\"damage\":5,\"speed\":5,\"defense\":5,\"legendary\":-1,\"magic\":" + magic + ",\"gem\":" + gem + "}"));
 		Game.Instance.board.getSlot((short)0).addElementDirect(w.transform);
 		w.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		Engine.Run(0.5f);
@@ -177,6 +178,83 @@ public class CustomersTests
 		Assert.NotNull(GameHost.Find("victoryPrefab(Clone)"));
 		Play.Do("click buttonVictoryBack", "wait 10");
 		Assert.Equal(Constants.FINAL_BOSS_SESSION_ID + 1, Game.Instance.session.getId());
+		Assert.Empty(Engine.Errors);
+	}
+
+	const string Chest = ",\"xp\":300,\"bShop\":true,\"bContract\":true,\"skill\":[0,0,0,0,0,0,0,";
+
+	[Fact]
+	public void AWeaponDroppedOnTheChestGoesIntoTheInventory()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, Chest + "1]");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " btInventory", "wait 2");
+		Assert.Equal(w.getJSONNode().ToString(), Game.Instance.getInventory().inventoryWeapons[0].ToString());
+		Assert.True(Game.Instance.board.getSlot((short)0).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AChestWithNoRackRefusesTheWeaponWhichGoesBack()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, Chest + "0]");
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("drag " + w.name + " btInventory", "wait 2");
+		Assert.Empty(Game.Instance.getInventory().inventoryWeapons);
+		Assert.Equal(Game.Instance.board.getSlot((short)0).transform, w.transform.parent);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheDragonBurnsAColumnEveryTwentyTurnsAndABossNeverRunsOutOfPatience()
+	{
+		Day(3, "{\"id\":20,\"pos\":0,\"wId\":1,\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":3,\"sQte\":1}");
+		int lives = Lives();
+		Assert.Equal(Constants.BOSS_DRAGON, Game.Instance.session.getBossId());
+		Game.Instance.updateTurn();
+		Play.Do("wait 1");
+		Assert.Equal(5, Enumerable.Range(0, 30).Count(i => Game.Instance.board.getSlot((short)i).isBurnt()));
+		for (int i = 0; i < 3; i++) { Game.Instance.updateTurn(); Play.Do("wait 1"); }
+		Assert.NotNull(GameHost.Find("Npc20(Clone)"));
+		Assert.Equal(lives, Lives());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void OnDayFiftyTheGodCostsNoLifeOnNoThanksAndTakesHisWeapon()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", Constants.FINAL_BOSS_SESSION_ID - 1);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10", "click btPlay", "wait 3");
+		int lives = Lives();
+		Assert.Equal(Constants.BOSS_GOD, Game.Instance.session.getBossId());
+		Assert.Contains("magicValue: " + GameHost.Find("Npc22(Clone)").GetComponent<Npc>().getFirstNpcWantedWeapon().magic, Play.Do("show Npc22(Clone)"));
+		Play.Do("click Npc22(Clone)", "wait 0.5", "click buttonSkip", "wait 3");
+		Assert.NotNull(GameHost.Find("Npc22(Clone)"));
+		Assert.Equal(lives, Lives());
+		Assert.Contains(LanguageManager.Instance.getString("message_no_god"), Play.Do("show dynamicBubblePrefab(Clone)"));
+		NpcWantedWeapon wanted = GameHost.Find("Npc22(Clone)").GetComponent<Npc>().getFirstNpcWantedWeapon();
+		w = Forge((Constants.WEAPON_ID)wanted.id, wanted.nature, wanted.magic, wanted.gem);
+		int gold = PlayerInfo.Instance.getGold() + Blacksmith.Instance.getGoldWithModificator(w.getPrice());
+		Play.Do("drag " + w.name + " Npc22(Clone)", "wait 5");
+		Assert.Null(GameHost.Find("Npc22(Clone)"));
+		Assert.Equal(gold, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AtFullEncounterRiskTheNextDayBringsABossTheHobbitWhoEatsTheSausagesOfBurntSlots()
+	{
+		Day(3, "{\"id\":1,\"pos\":0}", 5, "", 100);
+		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
+		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10", "click btPlay", "wait 3");
+		Assert.Equal(Constants.BOSS_HOBBIT, Game.Instance.session.getBossId());
+		Assert.Contains("qteValue: x" + Game.Instance.session.getNbSaussagesForHobbit(), Play.Do("show Npc6(Clone)"));
+		Game.Instance.board.burnSlot(Game.Instance.board.getSlot((short)7));
+		Play.Do("wait 4", "drag sausagePrefab(Clone) Npc6(Clone)", "wait 1");
+		Assert.Contains("qteValue: x" + (Game.Instance.session.getNbSaussagesForHobbit() - 1), Play.Do("show Npc6(Clone)"));
+		Game.Instance.saveGame();
+		Assert.Contains("\"risk\":0", PlayerPrefs.GetString("sessionData"));
 		Assert.Empty(Engine.Errors);
 	}
 }
