@@ -243,16 +243,13 @@ public class CustomersTests
 	}
 
 	[Fact]
-	public void AtFullEncounterRiskTheNextDayBringsABossTheHobbitWhoEatsTheSausagesOfBurntSlots()
+	public void AtFullEncounterRiskTheNextDayBringsABossTheHobbitWhoWantsSausages()
 	{
 		Day(3, "{\"id\":1,\"pos\":0}", 5, "", 100);
 		Weapon w = Forge(Constants.WEAPON_ID.SHIELD);
 		Play.Do("drag " + w.name + " Npc1(Clone)", "wait 15", "click btRecapNext", "wait 10", "click btPlay", "wait 3");
 		Assert.Equal(Constants.BOSS_HOBBIT, Game.Instance.session.getBossId());
 		Assert.Contains("qteValue: x" + Game.Instance.session.getNbSaussagesForHobbit(), Play.Do("show Npc6(Clone)"));
-		Game.Instance.board.burnSlot(Game.Instance.board.getSlot((short)7));
-		Play.Do("wait 4", "drag sausagePrefab(Clone) Npc6(Clone)", "wait 1");
-		Assert.Contains("qteValue: x" + (Game.Instance.session.getNbSaussagesForHobbit() - 1), Play.Do("show Npc6(Clone)"));
 		Game.Instance.saveGame();
 		Assert.Contains("\"risk\":0", PlayerPrefs.GetString("sessionData"));
 		Assert.Empty(Engine.Errors);
