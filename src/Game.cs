@@ -44,7 +44,7 @@ public class Game : MonoBehaviour
 
     ////////// Private
     private List<SpriteRenderer> boosters;
-    private List<Life> lives;
+    private List<Life> lives = new List<Life>();
     private bool inventoryMode = false;
     private Inventory inventory;
     private bool villageMode = true; // attribut 2 obligatoire pour l'enregistrement !

@@ -67,6 +67,39 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void ExtraLifeSkillBoughtBeforeTheBoardGivesALifeThere()
+	{
+		Village(500, 3);
+		GameHost.Click(OpenAcademy().skillViewList[5].gameObject);
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(1, Blacksmith.Instance.getSkillLevel(5));
+		Assert.Equal(3, Game.Instance.getNbLife());
+		Play.Do("click btPlay", "wait 3");
+		Assert.Equal(3, Game.Instance.getNbLife());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void QuestsCountTheWeaponsAndMineralsMadeOnTheBoard()
+	{
+		string q = "{\"type\":%,\"currentValue\":0,\"goalValue\":5,\"xp\":200,\"gold\":350,\"qType\":0}";
+		Village(500, 0, extra: ",\"quest\":[" + q.Replace("%", "9") + "," + q.Replace("%", "13") + "]");
+		Play.Do("click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		Blacksmith.Instance.setSkillLevel((short)Constants.WORK_ID.COOPER_STOVE, 1);
+		// three heavy minerals of nature 2 fuse into a 3 on Slot23
+		for (int i = 0; i < 3; i++) board.mineralGun.mineralsQueue[i].setNature(2);
+		Play.Do("drag Slot21 Slot21", "wait 1", "drag Slot22 Slot22", "wait 1", "drag Slot23 Slot23", "wait 2");
+		Assert.Equal(3, board.getSlot(23).getMineralNature());
+		board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
+		for (int c = 0; c < 3; c++)
+			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
+		Assert.Equal("1/5", Game.Instance.questPanel.currentQuests[0].currentValueLabel.text);
+		Assert.Equal("1/5", Game.Instance.questPanel.currentQuests[1].currentValueLabel.text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void KorekSellsOneChestADayFromLevel10()
 	{
 		Village(500, 6);
