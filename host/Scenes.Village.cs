@@ -1,7 +1,7 @@
 // The village screens' and services' editor values: the options page's check boxes and buttons
 // (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
 // popup's frame, the academy's reset button and its price, Korek's button and his chest's type and
-// price in gems, the stats' page tabs, the thief's mission and confirm buttons, and the bank's
+// price in gems, the stats' page tabs, the thief's mission, confirm and reward buttons (wired to their popup), and the bank's
 // share, video and in-app buttons.
 using UnityEngine;
 
@@ -37,9 +37,18 @@ public static partial class Scenes
 		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");
 		chest.typeChest = Constants.CHEST_TYPE.BOSS;
 		chest.nbGem = 5;
-		ThiefChoose thief = game.village.tinyThief.popupNpcSpecialsPrefab.thiefChooseTransform;
-		for (int i = 0; i < 3; i++) Child<buttonThiefChoose>(thief, "buttonThiefChoose" + i).myType = i;
-		Child<buttonThiefValide>(thief, "buttonThiefValide");
+		PopupNpcSpecials npcPopup = game.village.tinyThief.popupNpcSpecialsPrefab;
+		ThiefChoose thief = npcPopup.thiefChooseTransform;
+		thief.myPopup = npcPopup;
+		npcPopup.thiefRewardTransform.myPopup = npcPopup;
+		for (int i = 0; i < 3; i++)
+		{
+			buttonThiefChoose choose = Child<buttonThiefChoose>(thief, "buttonThiefChoose" + i);
+			choose.myType = i;
+			choose.thiefChooseTransform = thief;
+		}
+		Child<buttonThiefValide>(thief, "buttonThiefValide").thiefChooseTransform = thief;
+		Child<buttonThiefMissionCompleted>(npcPopup.thiefRewardTransform, "buttonThiefMissionCompleted").thiefRewardTransform = npcPopup.thiefRewardTransform;
 		for (int i = 0; i < screens.statsPrefab.buttonTab.Length; i++) screens.statsPrefab.buttonTab[i].menuType = i;
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");

@@ -6,10 +6,15 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false)
+	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false, string gameData = null)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
+		if (gameData != null)
+		{
+			PlayerPrefs.SetString("sessionData", "{\"id\":1,\"NpcsDisplayed\":[]}");
+			PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":3,\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]" + gameData + "}");
+		}
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
 			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + extra + "}");
 		if (signedIn) PlayerPrefs.SetInt("logOnGooglePlay", 1);
@@ -159,6 +164,27 @@ public class VillageTests
 		Assert.Equal(1, parts);
 		Assert.Equal(500, PlayerInfo.Instance.getGold());
 		Assert.NotNull(Game.Instance.currentPopup.GetComponent<LegendaryRecipe>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ThiefTakesAPaidMissionThenBringsItsGem()
+	{
+		Village(800, 0, gameData: ",\"thiefDays\":0,\"thiefReward\":-1");
+		Play.Do("click tinyThief", "wait 1", "click buttonThiefChoose2", "click buttonThiefValide", "wait 1");
+		Assert.Equal(800, PlayerInfo.Instance.getGold());
+		Assert.Equal(-1, Game.Instance.getThiefReward());
+		Play.Do("click buttonThiefChoose1", "click buttonThiefValide", "wait 3");
+		Assert.Equal(300, PlayerInfo.Instance.getGold());
+		Assert.Equal(3, Game.Instance.getThiefNbDays());
+		int reward = Game.Instance.getThiefReward();
+		Assert.InRange(reward, 3, 4);
+		Assert.False(GameHost.Find("tinyThief") != null);
+		Village(800, 0, gameData: ",\"thiefDays\":0,\"thiefReward\":" + reward);
+		int gems = Game.Instance.getInventory().getItemQte((short)(18 + reward - 1));
+		Play.Do("click tinyThief", "wait 1", "click buttonThiefMissionCompleted", "wait 3");
+		Assert.Equal(gems + 1, Game.Instance.getInventory().getItemQte((short)(18 + reward - 1)));
+		Assert.Equal(-1, Game.Instance.getThiefNbDays());
 		Assert.Empty(Engine.Errors);
 	}
 
