@@ -1,8 +1,8 @@
 // The village screens' and services' editor values: the options page's check boxes and buttons
 // (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
 // popup's frame, the academy's reset button and its price, Korek's button and his chest's type and
-// price in gems, the stats' page tabs, the thief's mission, confirm and reward buttons (wired to their popup), and the bank's
-// share, video and in-app buttons.
+// price in gems, the stats' page tabs, the thief's mission, confirm and reward buttons (wired to their popup), the bet popup's raise, cancel and
+// close buttons, and the bank's share, video and in-app buttons.
 using UnityEngine;
 
 public static partial class Scenes
@@ -17,6 +17,7 @@ public static partial class Scenes
 		SceneFill.Carries["PopupGoldAndGem"] = new[] { typeof(Popup) };
 		SceneFill.Carries["PopupKorek"] = new[] { typeof(Popup) };
 		SceneFill.Carries["PopupNpcSpecials"] = new[] { typeof(Popup) };
+		SceneFill.Carries["PopupBetInit"] = new[] { typeof(Popup) };
 		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
 	}
 
@@ -50,6 +51,13 @@ public static partial class Scenes
 		Child<buttonThiefValide>(thief, "buttonThiefValide").thiefChooseTransform = thief;
 		Child<buttonThiefMissionCompleted>(npcPopup.thiefRewardTransform, "buttonThiefMissionCompleted").thiefRewardTransform = npcPopup.thiefRewardTransform;
 		for (int i = 0; i < screens.statsPrefab.buttonTab.Length; i++) screens.statsPrefab.buttonTab[i].menuType = i;
+		PopupBetInit bet = game.popupBetInit;
+		buttonAddBet addBet = Child<buttonAddBet>(bet, "buttonAddBet");
+		addBet.betAddQte = 100;
+		addBet.betAmount = bet.betAmountText;
+		addBet.parentPopup = bet;
+		Child<buttonCancelBet>(bet, "buttonCancelBet").parentPopup = bet;
+		Child<buttonClosePopup>(bet, "buttonClosePopup").popup = bet.GetComponent<Popup>();
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
 		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");

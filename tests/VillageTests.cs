@@ -6,13 +6,13 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false, string gameData = null)
+	static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false, string gameData = null, string customer = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		if (gameData != null)
 		{
-			PlayerPrefs.SetString("sessionData", "{\"id\":1,\"NpcsDisplayed\":[]}");
+			PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[" + customer + "]}");
 			PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":3,\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]" + gameData + "}");
 		}
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
@@ -185,6 +185,48 @@ public class VillageTests
 		Play.Do("click tinyThief", "wait 1", "click buttonThiefMissionCompleted", "wait 3");
 		Assert.Equal(gems + 1, Game.Instance.getInventory().getItemQte((short)(18 + reward - 1)));
 		Assert.Equal(-1, Game.Instance.getThiefNbDays());
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>A saved day with the squire waiting for a bronze sword, then the board.</summary>
+	static void DayWithASquire(string bet = "")
+	{
+		Village(1000, 0, extra: bet, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
+		Play.Do("click btPlay", "wait 3");
+	}
+
+	[Fact]
+	public void BetStakeLeavesTheGoldWhenThePopupCloses()
+	{
+		DayWithASquire();
+		Game.Instance.displayPopupBetInit();
+		Play.Do("wait 1", "click buttonCancelBet", "wait 2");
+		Assert.Equal(1000, PlayerInfo.Instance.getGold());
+		Assert.Equal(0, BetManager.Instance.BetValue);
+		Game.Instance.displayPopupBetInit();
+		Play.Do("wait 1", "click buttonAddBet", "click buttonClosePopup", "wait 2");
+		Assert.Equal(800, PlayerInfo.Instance.getGold());
+		Assert.Equal(400, BetManager.Instance.BetValue);
+		Play.Do("click btBetInfo", "wait 1");
+		Assert.Contains("400", GameHost.Show(GameHost.Find("popupBetPrefab(Clone)")));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BetIsPaidAtTheDaysEndOnlyWhenTheDaysPlayKeptIt()
+	{
+		// no weapon left on the board at the day's end: won; six weapons never made: lost
+		int[] sales = new int[2];
+		Constants.BET_TYPE_ID[] types = { Constants.BET_TYPE_ID.NO_WEAPONS_ON_BOARD, Constants.BET_TYPE_ID.SIX_WEAPONS };
+		for (int i = 0; i < 2; i++)
+		{
+			DayWithASquire(",\"betType\":" + (int)types[i] + ",\"betValue\":400,\"betValid\":-1");
+			Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+			Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
+			sales[i] = PlayerInfo.Instance.getGold() - 1000;
+			Assert.Equal(1 - i, Blacksmith.Instance.getNbBetWon());
+		}
+		Assert.Equal(sales[1] + 400, sales[0]);
 		Assert.Empty(Engine.Errors);
 	}
 
