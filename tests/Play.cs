@@ -39,7 +39,7 @@ public static class Play
 	{
 		Game.Instance = null;
 		Renew(typeof(PlayerInfo));
-		Scenes.BeforeWake = () => { if (launched) { Renew(typeof(BetManager)); Renew(typeof(Blacksmith)); Renew(typeof(AchievementManager)); } };
+		Scenes.BeforeWake = () => { if (launched) { Renew(typeof(Blacksmith)); Renew(typeof(BetManager)); Renew(typeof(AchievementManager)); } };
 		Engine.QuitRequested = false;
 		Engine.Errors.Clear();
 		Time.timeScale = 1f;

@@ -189,9 +189,9 @@ public class VillageTests
 	}
 
 	/// <summary>A saved day with the squire waiting for a bronze sword, then the board.</summary>
-	static void DayWithASquire(string bet = "")
+	static void DayWithASquire()
 	{
-		Village(1000, 0, extra: bet, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
+		Village(1000, 0, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
 		Play.Do("click btPlay", "wait 3");
 	}
 
@@ -220,7 +220,9 @@ public class VillageTests
 		Constants.BET_TYPE_ID[] types = { Constants.BET_TYPE_ID.NO_WEAPONS_ON_BOARD, Constants.BET_TYPE_ID.SIX_WEAPONS };
 		for (int i = 0; i < 2; i++)
 		{
-			DayWithASquire(",\"betType\":" + (int)types[i] + ",\"betValue\":400,\"betValid\":-1");
+			DayWithASquire();
+			// a bet of the morning, as a save's load restores it (Play.Restart renews BetManager after that load)
+			BetManager.Instance.initBet((short)types[i], 400, -1);
 			Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
 			Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
 			sales[i] = PlayerInfo.Instance.getGold() - 1000;
