@@ -85,22 +85,28 @@ public class VillageTests
 	}
 
 	[Fact]
-	public void QuestsCountTheWeaponsAndMineralsMadeOnTheBoard()
+	public void QuestsCountTheWeaponsGemsAndMineralsMadeOnTheBoard()
 	{
 		string q = "{\"type\":%,\"currentValue\":0,\"goalValue\":5,\"xp\":200,\"gold\":350,\"qType\":0}";
 		Village(500, 0, extra: ",\"quest\":[" + q.Replace("%", "9") + "," + q.Replace("%", "13") + "]");
+		// the weekly slot is drawn anew when the saved week is not this one
+		Game.Instance.questPanel.loadQuest(QuestPanel.tuesdayQuestId, SimpleJSON.JSON.Parse(q.Replace("%", "17")));
 		Play.Do("click btPlay", "wait 3");
 		Board board = Game.Instance.board;
 		Blacksmith.Instance.setSkillLevel((short)Constants.WORK_ID.COOPER_STOVE, 1);
-		// three heavy minerals of nature 2 fuse into a 3 on Slot23
+		// three heavy minerals of nature 2 fuse into a 3 on Slot7; a gem mold over it and a second 3 makes a gem of nature 3
 		for (int i = 0; i < 3; i++) board.mineralGun.mineralsQueue[i].setNature(2);
-		Play.Do("drag Slot21 Slot21", "wait 1", "drag Slot22 Slot22", "wait 1", "drag Slot23 Slot23", "wait 2");
-		Assert.Equal(3, board.getSlot(23).getMineralNature());
+		Play.Do("drag Slot8 Slot8", "wait 1", "drag Slot13 Slot13", "wait 1", "drag Slot7 Slot7", "wait 2");
+		Assert.Equal(3, board.getSlot(7).getMineralNature());
+		board.mineralGun.getCurrentMineral().setNature(3);
+		board.slotMolds.init(new[] { 3, 0, 1 });
+		Play.Do("drag Slot6 Slot6", "wait 1", "drag slotMolds Slot6", "wait 3");
+		Assert.Equal(3, board.getSlot(0).getGem().getNature());
 		board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
-		for (int c = 0; c < 3; c++)
+		for (int c = 3; c < 6; c++)
 			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
-		Assert.Equal("1/5", Game.Instance.questPanel.currentQuests[0].currentValueLabel.text);
-		Assert.Equal("1/5", Game.Instance.questPanel.currentQuests[1].currentValueLabel.text);
+		foreach (Quest quest in Game.Instance.questPanel.currentQuests)
+			Assert.Equal("1/5", quest.currentValueLabel.text);
 		Assert.Empty(Engine.Errors);
 	}
 
