@@ -6,10 +6,15 @@ using Xunit;
 public class VillageTests
 {
 	/// <summary>A level 10 player past the tutorial and its unlock prompts, in the village.</summary>
-	internal static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false)
+	internal static void Village(int gold, int gems, string skills = "1,1,1,0,0,0,0,0", string extra = "", int xp = 2520, bool signedIn = false, string gameData = null, string customer = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
+		if (gameData != null)
+		{
+			PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[" + customer + "]}");
+			PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":3,\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]" + gameData + "}");
+		}
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
 			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + extra + "}");
 		if (signedIn) PlayerPrefs.SetInt("logOnGooglePlay", 1);
@@ -63,6 +68,45 @@ public class VillageTests
 		Assert.Equal(0, Blacksmith.Instance.getSkillLevel(0));
 		Assert.Equal(8, Blacksmith.Instance.getSkillGemNumber());
 		Assert.Equal(400, PlayerInfo.Instance.getGold());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ExtraLifeSkillBoughtBeforeTheBoardGivesALifeThere()
+	{
+		Village(500, 3);
+		GameHost.Click(OpenAcademy().skillViewList[5].gameObject);
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(1, Blacksmith.Instance.getSkillLevel(5));
+		Assert.Equal(3, Game.Instance.getNbLife());
+		Play.Do("click btPlay", "wait 3");
+		Assert.Equal(3, Game.Instance.getNbLife());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void QuestsCountTheWeaponsGemsAndMineralsMadeOnTheBoard()
+	{
+		string q = "{\"type\":%,\"currentValue\":0,\"goalValue\":5,\"xp\":200,\"gold\":350,\"qType\":0}";
+		Village(500, 0, extra: ",\"quest\":[" + q.Replace("%", "9") + "," + q.Replace("%", "13") + "]");
+		// the weekly slot is drawn anew when the saved week is not this one
+		Game.Instance.questPanel.loadQuest(QuestPanel.tuesdayQuestId, SimpleJSON.JSON.Parse(q.Replace("%", "17")));
+		Play.Do("click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		Blacksmith.Instance.setSkillLevel((short)Constants.WORK_ID.COOPER_STOVE, 1);
+		// three heavy minerals of nature 2 fuse into a 3 on Slot7; a gem mold over it and a second 3 makes a gem of nature 3
+		for (int i = 0; i < 3; i++) board.mineralGun.mineralsQueue[i].setNature(2);
+		Play.Do("drag Slot8 Slot8", "wait 1", "drag Slot13 Slot13", "wait 1", "drag Slot7 Slot7", "wait 2");
+		Assert.Equal(3, board.getSlot(7).getMineralNature());
+		board.mineralGun.getCurrentMineral().setNature(3);
+		board.slotMolds.init(new[] { 3, 0, 1 });
+		Play.Do("drag Slot6 Slot6", "wait 1", "drag slotMolds Slot6", "wait 3");
+		Assert.Equal(3, board.getSlot(0).getGem().getNature());
+		board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
+		for (int c = 3; c < 6; c++)
+			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
+		foreach (Quest quest in Game.Instance.questPanel.currentQuests)
+			Assert.Equal("1/5", quest.currentValueLabel.text);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -126,6 +170,71 @@ public class VillageTests
 		Assert.Equal(1, parts);
 		Assert.Equal(500, PlayerInfo.Instance.getGold());
 		Assert.NotNull(Game.Instance.currentPopup.GetComponent<LegendaryRecipe>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ThiefTakesAPaidMissionThenBringsItsGem()
+	{
+		Village(800, 0, gameData: ",\"thiefDays\":0,\"thiefReward\":-1");
+		Play.Do("click tinyThief", "wait 1", "click buttonThiefChoose2", "click buttonThiefValide", "wait 1");
+		Assert.Equal(800, PlayerInfo.Instance.getGold());
+		Assert.Equal(-1, Game.Instance.getThiefReward());
+		Play.Do("click buttonThiefChoose1", "click buttonThiefValide", "wait 3");
+		Assert.Equal(300, PlayerInfo.Instance.getGold());
+		Assert.Equal(3, Game.Instance.getThiefNbDays());
+		int reward = Game.Instance.getThiefReward();
+		Assert.InRange(reward, 3, 4);
+		Assert.False(GameHost.Find("tinyThief") != null);
+		Village(800, 0, gameData: ",\"thiefDays\":0,\"thiefReward\":" + reward);
+		int gems = Game.Instance.getInventory().getItemQte((short)(18 + reward - 1));
+		Play.Do("click tinyThief", "wait 1", "click buttonThiefMissionCompleted", "wait 3");
+		Assert.Equal(gems + 1, Game.Instance.getInventory().getItemQte((short)(18 + reward - 1)));
+		Assert.Equal(-1, Game.Instance.getThiefNbDays());
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>A saved day with the squire waiting for a bronze sword, then the board.</summary>
+	static void DayWithASquire()
+	{
+		Village(1000, 0, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
+		Play.Do("click btPlay", "wait 3");
+	}
+
+	[Fact]
+	public void BetStakeLeavesTheGoldWhenThePopupCloses()
+	{
+		DayWithASquire();
+		Game.Instance.displayPopupBetInit();
+		Play.Do("wait 1", "click buttonCancelBet", "wait 2");
+		Assert.Equal(1000, PlayerInfo.Instance.getGold());
+		Assert.Equal(0, BetManager.Instance.BetValue);
+		Game.Instance.displayPopupBetInit();
+		Play.Do("wait 1", "click buttonAddBet", "click buttonClosePopup", "wait 2");
+		Assert.Equal(800, PlayerInfo.Instance.getGold());
+		Assert.Equal(400, BetManager.Instance.BetValue);
+		Play.Do("click btBetInfo", "wait 1");
+		Assert.Contains("400", GameHost.Show(GameHost.Find("popupBetPrefab(Clone)")));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BetIsPaidAtTheDaysEndOnlyWhenTheDaysPlayKeptIt()
+	{
+		// no weapon left on the board at the day's end: won; six weapons never made: lost
+		int[] sales = new int[2];
+		Constants.BET_TYPE_ID[] types = { Constants.BET_TYPE_ID.NO_WEAPONS_ON_BOARD, Constants.BET_TYPE_ID.SIX_WEAPONS };
+		for (int i = 0; i < 2; i++)
+		{
+			DayWithASquire();
+			// a bet of the morning, as a save's load restores it (Play.Restart renews BetManager after that load)
+			BetManager.Instance.initBet((short)types[i], 400, -1);
+			Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+			Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
+			sales[i] = PlayerInfo.Instance.getGold() - 1000;
+			Assert.Equal(1 - i, Blacksmith.Instance.getNbBetWon());
+		}
+		Assert.Equal(sales[1] + 400, sales[0]);
 		Assert.Empty(Engine.Errors);
 	}
 
