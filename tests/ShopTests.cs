@@ -6,11 +6,11 @@ using Xunit;
 public class ShopTests
 {
 	/// <summary>A player at the shop's level with that gold (and that inventory save), in the shop from the village.</summary>
-	static Inventory InShop(int gold, string inventoryData = null)
+	static Inventory InShop(int gold, string inventoryData = null, string smith = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true" + smith + "}");
 		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5", "click btShop", "wait 2");
@@ -177,6 +177,56 @@ public class ShopTests
 		inventory = InShop(1000, PlayerPrefs.GetString("inventoryData"));
 		Assert.Equal(count, inventory.getItemQte(item.getId()));
 		Assert.Contains(Engine.SceneObjects.Select(o => o.GetComponent<SlotMerchant>()), x => x != null && x.getElement() != null && x.getElement().GetComponent<Element>().getId() == item.getId() && x.getPrice() == price && x.getQte() == stock);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWeaponKeptInTheChestIsTakenBackToTheBoard()
+	{
+		// As the board's Weapon.getJSONNode writes it.
+		string sword = "{\"type\":" + (int)Constants.OBJECT_TYPE.WEAPON + ",\"id\":" + (int)Constants.WEAPON_ID.SWORD + ",\"qlty\":15,\"magicType\":0,\"magic\":0,\"gem\":0,\"dsct\":false,\"natP1\":1,\"natP2\":1,\"natP3\":1,\"speed\":5,\"damage\":5,\"defense\":5,\"legendary\":-1}";
+		// Skill 7 at level 1: two weapon places in the chest.
+		Inventory inventory = InShop(0, Saved().TrimEnd('}') + ",\"weapon\":[" + sword + ",\"\"]}", ",\"skill\":[0,0,0,0,0,0,0,1]");
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click btInventory", "wait 2", "click tabWeapons", "wait 1");
+		Weapon kept = Engine.SceneObjects.Select(o => o.GetComponent<Weapon>()).Single(w => w != null && w.isInInventory && w.gameObject.activeInHierarchy);
+		Click(kept);
+		Play.Do("click btUse", "wait 2");
+		Assert.False(Game.Instance.isInInventory());
+		Assert.Same(kept.transform, Game.Instance.board.btInventory.getItem());
+		Assert.Null(inventory.inventoryWeapons[0]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>The stone of that id taken from the chest on the board, then dragged onto that slot (it rides a row above the finger).</summary>
+	static void UseStone(int id, int slot)
+	{
+		Play.Do("click btInventory", "wait 2");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2", "drag btInventory Slot" + (slot + 6), "wait 2");
+	}
+
+	[Fact]
+	public void EachStoneActsOnWhatItsIdNeeds()
+	{
+		InShop(0, Saved(10, 1, 11, 1, 13, 1, 14, 1, 15, 1, 17, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		Weapon sword = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("click Slot7", "wait 1", "click Slot8", "wait 1");
+		Mineral mineral = board.getSlot(7).getMineral();
+		short nature = mineral.getNature();
+		board.burnSlot(board.getSlot(20));
+		UseStone(13, 0);
+		UseStone(15, 0);
+		UseStone(17, 0);
+		Assert.True(sword.getMagic() > 0 && sword.isDiscount() && sword.getGem() >= 2);
+		UseStone(14, 7);
+		Assert.Equal(nature + 1, mineral.getNature());
+		UseStone(11, 8);
+		Assert.True(board.getSlot(8).isEmpty());
+		UseStone(10, 20);
+		Assert.False(board.getSlot(20).isBurnt());
+		Assert.Equal(0, new[] { 10, 11, 13, 14, 15, 17 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
 }
