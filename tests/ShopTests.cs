@@ -229,4 +229,79 @@ public class ShopTests
 		Assert.Equal(0, new[] { 10, 11, 13, 14, 15, 17 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void BoostersAndSpellsUsedOnTheBoardActAndEachUseConsumesOne()
+	{
+		Inventory inventory = InShop(0, Saved(25, 1, 30, 1, 31, 1, 33, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click Slot7", "wait 1");
+		Board board = Game.Instance.board;
+		Mineral mineral = board.getSlot(7).getMineral();
+		board.burnSlot(board.getSlot(20));
+		// A life lost, so that the extra life has room.
+		Game.Instance.decrementLife();
+		short nature = mineral.getNature(), life = Game.Instance.getNbLife();
+		// A potion (25) and the spells deburn all (30), extra life (31), minerals level up (33), each cast a few seconds after.
+		foreach (int id in new[] { 25, 30, 31, 33 })
+		{
+			Play.Do("click btInventory", "wait 2", "click tabBoosters", "wait 1");
+			Click(Item(false, id));
+			Play.Do("click buttonUse", "wait 5");
+		}
+		// Only the potion puts its icon in the HUD.
+		Assert.Single(Engine.SceneObjects, o => o.name == "boosterHUDPrefab(Clone)" && o.activeInHierarchy);
+		Assert.Contains((short)25, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.False(board.getSlot(20).isBurnt());
+		Assert.Equal(life + 1, Game.Instance.getNbLife());
+		Assert.Equal(nature + 1, mineral.getNature());
+		Assert.Equal(0, new[] { 25, 30, 31, 33 }.Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>Saved day 5 with the squire waiting 20 turns for a sword (as CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
+	static Npc CustomerWaiting(string inventoryData)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1,\"xp\":300,\"bShop\":true}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}]}");
+		PlayerPrefs.SetString("inventoryData", inventoryData);
+		Play.Restart();
+		Play.ToBoard();
+		return GameHost.Find("Npc3(Clone)").GetComponent<Npc>();
+	}
+
+	static void Take(int id, string tab)
+	{
+		Play.Do("click btInventory", "wait 2", "click " + tab, "wait 1");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2");
+	}
+
+	[Fact]
+	public void PatienceStonePotionAndNoThanksSpellActOnTheWaitingCustomers()
+	{
+		Npc npc = CustomerWaiting(Saved(16, 1, 28, 1, 34, 1));
+		short turns = npc.getNbTurn();
+		Take(16, "tabItems");
+		// The finger a row below the customer, so that the stone riding above it lands on them.
+		GameObject below = new GameObject("belowCustomer");
+		below.transform.position = npc.transform.position - new Vector3(0f, 0.7f, 0f);
+		GameHost.Drag(Game.Instance.board.btInventory.gameObject, below);
+		Engine.Run(2f);
+		// Fifty more turns, less the one that passed.
+		Assert.Equal(turns + 49, npc.getNbTurn());
+		Assert.Null(Game.Instance.board.btInventory.getItem());
+		turns = npc.getNbTurn();
+		// The potion gives a hero half his waiting turns again; the spell sends everyone off happy.
+		Take(28, "tabBoosters");
+		Engine.Run(2f);
+		Assert.True(npc.getNbTurn() > turns);
+		Take(34, "tabBoosters");
+		Engine.Run(5f);
+		Assert.True(npc == null);
+		Assert.Empty(Game.Instance.session.getListOfWaitingAndCurrentNpc());
+		Assert.Equal(0, new[] { 16, 28, 34 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
 }
