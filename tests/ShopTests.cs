@@ -304,4 +304,47 @@ public class ShopTests
 		Assert.Equal(0, new[] { 16, 28, 34 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void GemsPlacedFromTheChestAreLevelledUpThenCollectedBySpells()
+	{
+		Inventory inventory = InShop(0, Saved(18, 2, 32, 1, 35, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		// A gem dragged onto a free slot is placed there.
+		Take(18, "tabItems");
+		Play.Do("drag btInventory Slot6", "wait 2");
+		Take(18, "tabItems");
+		Play.Do("drag btInventory Slot7", "wait 2");
+		Assert.Equal(new[] { 18, 18 }, new[] { 0, 1 }.Select(i => (int)board.getSlot((short)i).getElement().GetComponent<Gem>().getId()));
+		Take(32, "tabBoosters");
+		Engine.Run(5f);
+		Assert.Equal(new[] { 19, 19 }, new[] { 0, 1 }.Select(i => (int)board.getSlot((short)i).getElement().GetComponent<Gem>().getId()));
+		Take(35, "tabBoosters");
+		Engine.Run(5f);
+		Assert.True(board.getSlot(0).isEmpty() && board.getSlot(1).isEmpty());
+		Assert.Equal(2, inventory.getItemQte(19));
+		Assert.Equal(0, new[] { 18, 32, 35 }.Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ThePriceBoosterHalvesTheMerchantsPricesAndKeepsTheShopOpen()
+	{
+		// The merchant's stock as saved, with one price booster in the chest.
+		InShop(1000).saveInventoryAndShop();
+		SimpleJSON.JSONNode saved = SimpleJSON.JSON.Parse(PlayerInfo.Instance.getInventoryData());
+		saved["qte"][27].AsInt = 1;
+		Inventory inventory = InShop(1000, saved.ToString());
+		SlotMerchant slot = Item(true).transform.parent.GetComponent<SlotMerchant>();
+		int price = slot.getPrice();
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 27));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.True(Game.Instance.isInInventory());
+		Assert.Equal(price / 2, slot.getPrice());
+		Assert.Equal(0, inventory.getItemQte(27));
+		Assert.Contains((short)27, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.Empty(Engine.Errors);
+	}
 }
