@@ -151,19 +151,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void AChestOpenedPutsTheItemItDrewIntoTheInventory()
-	{
-		Inventory inventory = InShop(0, Saved());
-		Play.Do("click buttonInventoryBack", "wait 2");
-		Game.Instance.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, "Chest", -1);
-		Play.Do("wait 1", "click chestNormal", "wait 2");
-		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
-		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
-		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
 	public void TheInventoryAndShopAreSavedAndReadBack()
 	{
 		Inventory inventory = InShop(1000);
@@ -258,17 +245,17 @@ public class ShopTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Saved day 5 with the squire waiting 20 turns for a sword (as CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
-	static Npc CustomerWaiting(string inventoryData)
+	/// <summary>Saved day 5 with the squire (or that customer) waiting 20 turns for a sword (as CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
+	static Npc CustomerWaiting(string inventoryData, int id = 3)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1,\"xp\":300,\"bShop\":true}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}]}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":" + id + ",\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}]}");
 		PlayerPrefs.SetString("inventoryData", inventoryData);
 		Play.Restart();
 		Play.ToBoard();
-		return GameHost.Find("Npc3(Clone)").GetComponent<Npc>();
+		return GameHost.Find("Npc" + id + "(Clone)").GetComponent<Npc>();
 	}
 
 	static void Take(int id, string tab)
@@ -345,6 +332,22 @@ public class ShopTests
 		Assert.Equal(price / 2, slot.getPrice());
 		Assert.Equal(0, inventory.getItemQte(27));
 		Assert.Contains((short)27, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHappyCustomersGiftChestPutsItsItemIntoTheInventory()
+	{
+		Npc squire = CustomerWaiting(Saved());
+		Weapon sword = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+		// The day's last customer served (the sword on the board, not the one in his bubble): the recap, then his gift
+		// (a hero's gift is drawn one time in two: the seeded draw gives it, a normal chest).
+		GameHost.Drag(sword.gameObject, squire.gameObject);
+		Play.Do("wait 15", "click chestNormal", "wait 2");
+		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
+		Inventory inventory = Game.Instance.getInventory();
+		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
+		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
 }
