@@ -6,11 +6,11 @@ using Xunit;
 public class ShopTests
 {
 	/// <summary>A player at the shop's level with that gold (and that inventory save), in the shop from the village.</summary>
-	static Inventory InShop(int gold, string inventoryData = null)
+	static Inventory InShop(int gold, string inventoryData = null, string smith = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true" + smith + "}");
 		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5", "click btShop", "wait 2");
@@ -151,19 +151,6 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void AChestOpenedPutsTheItemItDrewIntoTheInventory()
-	{
-		Inventory inventory = InShop(0, Saved());
-		Play.Do("click buttonInventoryBack", "wait 2");
-		Game.Instance.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, "Chest", -1);
-		Play.Do("wait 1", "click chestNormal", "wait 2");
-		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
-		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
-		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
 	public void TheInventoryAndShopAreSavedAndReadBack()
 	{
 		Inventory inventory = InShop(1000);
@@ -177,6 +164,190 @@ public class ShopTests
 		inventory = InShop(1000, PlayerPrefs.GetString("inventoryData"));
 		Assert.Equal(count, inventory.getItemQte(item.getId()));
 		Assert.Contains(Engine.SceneObjects.Select(o => o.GetComponent<SlotMerchant>()), x => x != null && x.getElement() != null && x.getElement().GetComponent<Element>().getId() == item.getId() && x.getPrice() == price && x.getQte() == stock);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWeaponKeptInTheChestIsTakenBackToTheBoard()
+	{
+		// As the board's Weapon.getJSONNode writes it.
+		string sword = "{\"type\":" + (int)Constants.OBJECT_TYPE.WEAPON + ",\"id\":" + (int)Constants.WEAPON_ID.SWORD + ",\"qlty\":15,\"magicType\":0,\"magic\":0,\"gem\":0,\"dsct\":false,\"natP1\":1,\"natP2\":1,\"natP3\":1,\"speed\":5,\"damage\":5,\"defense\":5,\"legendary\":-1}";
+		// Skill 7 at level 1: two weapon places in the chest.
+		Inventory inventory = InShop(0, Saved().TrimEnd('}') + ",\"weapon\":[" + sword + ",\"\"]}", ",\"skill\":[0,0,0,0,0,0,0,1]");
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click btInventory", "wait 2", "click tabWeapons", "wait 1");
+		Weapon kept = Engine.SceneObjects.Select(o => o.GetComponent<Weapon>()).Single(w => w != null && w.isInInventory && w.gameObject.activeInHierarchy);
+		Click(kept);
+		Play.Do("click btUse", "wait 2");
+		Assert.False(Game.Instance.isInInventory());
+		Assert.Same(kept.transform, Game.Instance.board.btInventory.getItem());
+		Assert.Null(inventory.inventoryWeapons[0]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>The stone of that id taken from the chest on the board, then dragged onto that slot (it rides a row above the finger).</summary>
+	static void UseStone(int id, int slot)
+	{
+		Play.Do("click btInventory", "wait 2");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2", "drag btInventory Slot" + (slot + 6), "wait 2");
+	}
+
+	[Fact]
+	public void EachStoneActsOnWhatItsIdNeeds()
+	{
+		InShop(0, Saved(10, 1, 11, 1, 13, 1, 14, 1, 15, 1, 17, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		Weapon sword = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+		Play.Do("click Slot7", "wait 1", "click Slot8", "wait 1");
+		Mineral mineral = board.getSlot(7).getMineral();
+		short nature = mineral.getNature();
+		board.burnSlot(board.getSlot(20));
+		UseStone(13, 0);
+		UseStone(15, 0);
+		UseStone(17, 0);
+		Assert.True(sword.getMagic() > 0 && sword.isDiscount() && sword.getGem() >= 2);
+		UseStone(14, 7);
+		Assert.Equal(nature + 1, mineral.getNature());
+		UseStone(11, 8);
+		Assert.True(board.getSlot(8).isEmpty());
+		UseStone(10, 20);
+		Assert.False(board.getSlot(20).isBurnt());
+		Assert.Equal(0, new[] { 10, 11, 13, 14, 15, 17 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void BoostersAndSpellsUsedOnTheBoardActAndEachUseConsumesOne()
+	{
+		Inventory inventory = InShop(0, Saved(25, 1, 30, 1, 31, 1, 33, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3", "click Slot7", "wait 1");
+		Board board = Game.Instance.board;
+		Mineral mineral = board.getSlot(7).getMineral();
+		board.burnSlot(board.getSlot(20));
+		// A life lost, so that the extra life has room.
+		Game.Instance.decrementLife();
+		short nature = mineral.getNature(), life = Game.Instance.getNbLife();
+		// A potion (25) and the spells deburn all (30), extra life (31), minerals level up (33), each cast a few seconds after.
+		foreach (int id in new[] { 25, 30, 31, 33 })
+		{
+			Play.Do("click btInventory", "wait 2", "click tabBoosters", "wait 1");
+			Click(Item(false, id));
+			Play.Do("click buttonUse", "wait 5");
+		}
+		// Only the potion puts its icon in the HUD.
+		Assert.Single(Engine.SceneObjects, o => o.name == "boosterHUDPrefab(Clone)" && o.activeInHierarchy);
+		Assert.Contains((short)25, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.False(board.getSlot(20).isBurnt());
+		Assert.Equal(life + 1, Game.Instance.getNbLife());
+		Assert.Equal(nature + 1, mineral.getNature());
+		Assert.Equal(0, new[] { 25, 30, 31, 33 }.Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>Saved day 5 with the squire (or that customer) waiting 20 turns for a sword (as CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
+	static Npc CustomerWaiting(string inventoryData, int id = 3)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1,\"xp\":300,\"bShop\":true}");
+		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":" + id + ",\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}]}");
+		PlayerPrefs.SetString("inventoryData", inventoryData);
+		Play.Restart();
+		Play.ToBoard();
+		return GameHost.Find("Npc" + id + "(Clone)").GetComponent<Npc>();
+	}
+
+	static void Take(int id, string tab)
+	{
+		Play.Do("click btInventory", "wait 2", "click " + tab, "wait 1");
+		Click(Item(false, id));
+		Play.Do("click buttonUse", "wait 2");
+	}
+
+	[Fact]
+	public void PatienceStonePotionAndNoThanksSpellActOnTheWaitingCustomers()
+	{
+		Npc npc = CustomerWaiting(Saved(16, 1, 28, 1, 34, 1));
+		short turns = npc.getNbTurn();
+		Take(16, "tabItems");
+		// The finger a row below the customer, so that the stone riding above it lands on them.
+		GameObject below = new GameObject("belowCustomer");
+		below.transform.position = npc.transform.position - new Vector3(0f, 0.7f, 0f);
+		GameHost.Drag(Game.Instance.board.btInventory.gameObject, below);
+		Engine.Run(2f);
+		// Fifty more turns, less the one that passed.
+		Assert.Equal(turns + 49, npc.getNbTurn());
+		Assert.Null(Game.Instance.board.btInventory.getItem());
+		turns = npc.getNbTurn();
+		// The potion gives a hero half his waiting turns again; the spell sends everyone off happy.
+		Take(28, "tabBoosters");
+		Engine.Run(2f);
+		Assert.True(npc.getNbTurn() > turns);
+		Take(34, "tabBoosters");
+		Engine.Run(5f);
+		Assert.True(npc == null);
+		Assert.Empty(Game.Instance.session.getListOfWaitingAndCurrentNpc());
+		Assert.Equal(0, new[] { 16, 28, 34 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void GemsPlacedFromTheChestAreLevelledUpThenCollectedBySpells()
+	{
+		Inventory inventory = InShop(0, Saved(18, 2, 32, 1, 35, 1));
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
+		Board board = Game.Instance.board;
+		// A gem dragged onto a free slot is placed there.
+		Take(18, "tabItems");
+		Play.Do("drag btInventory Slot6", "wait 2");
+		Take(18, "tabItems");
+		Play.Do("drag btInventory Slot7", "wait 2");
+		Assert.Equal(new[] { 18, 18 }, new[] { 0, 1 }.Select(i => (int)board.getSlot((short)i).getElement().GetComponent<Gem>().getId()));
+		Take(32, "tabBoosters");
+		Engine.Run(5f);
+		Assert.Equal(new[] { 19, 19 }, new[] { 0, 1 }.Select(i => (int)board.getSlot((short)i).getElement().GetComponent<Gem>().getId()));
+		Take(35, "tabBoosters");
+		Engine.Run(5f);
+		Assert.True(board.getSlot(0).isEmpty() && board.getSlot(1).isEmpty());
+		Assert.Equal(2, inventory.getItemQte(19));
+		Assert.Equal(0, new[] { 18, 32, 35 }.Sum(i => inventory.getItemQte((short)i)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ThePriceBoosterHalvesTheMerchantsPricesAndKeepsTheShopOpen()
+	{
+		// The merchant's stock as saved, with one price booster in the chest.
+		InShop(1000).saveInventoryAndShop();
+		SimpleJSON.JSONNode saved = SimpleJSON.JSON.Parse(PlayerInfo.Instance.getInventoryData());
+		saved["qte"][27].AsInt = 1;
+		Inventory inventory = InShop(1000, saved.ToString());
+		SlotMerchant slot = Item(true).transform.parent.GetComponent<SlotMerchant>();
+		int price = slot.getPrice();
+		Play.Do("click tabBoosters", "wait 1");
+		Click(Item(false, 27));
+		Play.Do("click buttonUse", "wait 2");
+		Assert.True(Game.Instance.isInInventory());
+		Assert.Equal(price / 2, slot.getPrice());
+		Assert.Equal(0, inventory.getItemQte(27));
+		Assert.Contains((short)27, Blacksmith.Instance.getActiveListOfBoosters());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHappyCustomersGiftChestPutsItsItemIntoTheInventory()
+	{
+		Npc squire = CustomerWaiting(Saved());
+		Weapon sword = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+		// The day's last customer served (the sword on the board, not the one in his bubble): the recap, then his gift
+		// (a hero's gift is drawn one time in two: the seeded draw gives it, a normal chest).
+		GameHost.Drag(sword.gameObject, squire.gameObject);
+		Play.Do("wait 15", "click chestNormal", "wait 2");
+		Element drawn = GameHost.Find("chestNormal").GetComponentsInChildren<Element>(false).Single();
+		Inventory inventory = Game.Instance.getInventory();
+		Assert.Equal(1, inventory.getItemQte(drawn.getId()));
+		Assert.Equal(1, Enumerable.Range(0, 48).Sum(i => inventory.getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
 }
