@@ -480,6 +480,27 @@ public class iTween : MonoBehaviour
         receiver.SendMessage((string)args[name], value);
     }
 
+    // As iTween's conflict check when a tween starts: a running tween of the same kind and method
+    // on the target is dropped for it, unless both have the same arguments, then it is dropped.
+    bool GivesWay()
+    {
+        if (kind == Kind.Value || method == Method.Punch || method == Method.Shake)
+            return false;
+        foreach (iTween other in GetComponents<iTween>())
+        {
+            if (other == this || !other.running || other.stopped || other.kind != kind || other.method != method)
+                continue;
+            bool same = other.args.Count == args.Count;
+            foreach (DictionaryEntry entry in args)
+                same = same && ((string)entry.Key == "id" || (other.args.Contains(entry.Key) && Equals(other.args[entry.Key], entry.Value)));
+            iTween dropped = same ? this : other;
+            dropped.stopped = true;
+            Destroy(dropped);
+            return same;
+        }
+        return false;
+    }
+
     void Update()
     {
         if (stopped)
@@ -491,6 +512,8 @@ public class iTween : MonoBehaviour
             if (delayLeft > 0f)
                 return;
             step = -delayLeft;
+            if (!loop && GivesWay())
+                return;
             running = true;
             Begin();
             Send("onstart", args["onstartparams"]);
