@@ -51,8 +51,15 @@ public class TutorialTests
 		Play.Do("click popupTutoPrefab(Clone)", "wait 2", "click btCloseTutoEvent", "wait 1");
 	}
 
+	/// <summary>The weapon the customer wants (a guard takes any), made by the board's own load path, dragged onto him.</summary>
+	static void Sell(string npc)
+	{
+		NpcWantedWeapon wanted = GameHost.Find(npc).GetComponent<Npc>().getFirstNpcWantedWeapon();
+		Play.Do("drag " + CustomersTests.Forge(wanted == null ? Constants.WEAPON_ID.SWORD : (Constants.WEAPON_ID)wanted.id).name + " " + npc, "wait 3");
+	}
+
 	[Fact]
-	public void NewPlayerFollowsThePopupsToTheFirstWeapon()
+	public void NewPlayerFollowsThePopupsThroughTheTutorialToDayOne()
 	{
 		ToMouldStep();
 		Assert.Equal(3, State);
@@ -68,7 +75,33 @@ public class TutorialTests
 		Assert.Equal(9, State);
 		Assert.Contains("sell", Play.Do("click popupTutoPrefab(Clone)", "wait 2", "show popupTutoEventPrefab(Clone)").ToLowerInvariant());
 		Assert.Equal(10, State);
+		// the forged sword to the first guard, any weapon to the second, Next: the first day's recap
+		Play.Do("click btCloseTutoEvent", "wait 1", "drag " + weapon.getElement().name + " Npc0(Clone)", "wait 3");
+		Sell("Npc1(Clone)");
+		Play.Do("click popupTutoPrefab(Clone)", "wait 8");
+		Assert.Equal(13, State);
+		Assert.True(Game.Instance.isDuringRecap());
+		// day 2: the hero's bubble opened and closed, the weapon he wants sold, the second recap and its level up
+		Play.Do("click btRecapNext", "wait 8", "click btPlay", "wait 5", "click popupTutoPrefab(Clone)", "wait 3", "click Npc2(Clone)", "wait 1", "click popupBubbleWeaponnPrefab(Clone)", "wait 1");
+		Assert.Equal(15, State);
+		Sell("Npc2(Clone)");
+		Assert.Equal(16, State);
+		Play.Do("wait 5", "click buttonOk", "wait 3", "click btRecapNext", "wait 8", "click btAcademy", "wait 2", "click btCloseTutoEvent", "wait 1");
+		GameHost.Click(((Academy)Object.FindObjectOfType(typeof(Academy))).skillViewList[0].gameObject);
+		Play.Do("wait 1", "click buttonBuy", "wait 1", "click buttonGameBack", "wait 3", "click btPlay", "wait 5");
+		Assert.Equal(17, State);
+		// three minerals merged, then two more into a second steel mineral beside it, a mould filled with them
+		Play.Do("click btCloseTutoEvent", "wait 1");
+		Tap(20); Tap(21); Tap(22);
+		Assert.Equal(18, State);
+		Play.Do("wait 2", "click btCloseTutoEvent", "wait 1");
+		Tap(16); Tap(15); Mould(27);
+		Assert.Equal(19, State);
 		Assert.False(PlayerPrefs.HasKey("blacksmithData"));
+		Play.Do("click popupTutoPrefab(Clone)", "wait 2", "click popupTutoPrefab(Clone)", "wait 2");
+		Assert.True(Blacksmith.Instance.HasDoneTuto);
+		Assert.Equal(1, Game.Instance.session.getId());
+		Assert.NotNull(GameHost.Find("Npc0(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 
