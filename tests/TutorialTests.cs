@@ -133,4 +133,69 @@ public class TutorialTests
 		Assert.True(Engine.QuitRequested);
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>A player past the tutorial with that save (level 10 from 2520 xp), at the village.</summary>
+	static void AtVillage(string data)
+	{
+		PlayerPrefs.FilePath = null;
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1" + data + "}");
+		Play.Restart();
+		Play.Do("click MainTitle", "wait 5");
+	}
+
+	static string Popup() { return Game.Instance.currentPopup == null ? null : Game.Instance.currentPopup.name; }
+
+	[Fact]
+	public void EscapeClosesEachOpenPopup()
+	{
+		AtVillage(",\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":2520,\"skill\":[1,1,1,0,0,0,0,0]");
+		Play.Do("click btQuest", "wait 1");
+		Assert.True(Game.Instance.questPanel.isDisplayed);
+		Play.Do("key escape", "wait 1");
+		Assert.False(Game.Instance.questPanel.isDisplayed);
+		Play.Do("click btAcademy", "wait 1");
+		GameHost.Click(((Academy)Object.FindObjectOfType(typeof(Academy))).skillViewList[5].gameObject);
+		Assert.Equal("popupSkillPrefab(Clone)", Popup());
+		Play.Do("key escape", "wait 1");
+		Assert.Null(Popup());
+		GameHost.Click(((Academy)Object.FindObjectOfType(typeof(Academy))).skillViewList[5].gameObject);
+		Play.Do("click buttonBuy", "wait 1");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupGoldAndGem>());
+		Play.Do("key escape", "wait 1");
+		Assert.Null(Popup());
+		Play.Do("click buttonGameBack", "wait 2", "click btShop", "wait 2");
+		GameHost.Click(Engine.SceneObjects.Select(o => o.GetComponent<Element>()).First(e => e != null && e.gameObject.activeInHierarchy && e.collider2D.enabled && e.isForSale()).gameObject);
+		Play.Do("wait 1");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupItem>());
+		Play.Do("key escape", "wait 1");
+		Assert.Null(Popup());
+		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
+		GameHost.Click(CustomersTests.Forge(Constants.WEAPON_ID.SWORD).gameObject);
+		Play.Do("wait 1");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupWeapon>());
+		Play.Do("key escape", "wait 1");
+		Assert.Null(Popup());
+		Assert.False(Game.Instance.village.gameObject.activeSelf);
+		Assert.False(Engine.QuitRequested);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheVillageShowsItsEventsOnceAtTheirLevel()
+	{
+		// an early save that finished the tutorial before the gift: two wisdom stones
+		AtVillage(",\"eAdopter\":false,\"bContract\":true,\"korek\":true");
+		Assert.Contains(LanguageManager.Instance.getString("early_adopter"), Play.Do("show popupRewardPrefab(Clone)"));
+		Assert.Equal(2, Blacksmith.Instance.getSkillGemNumber());
+		// level 6: the contracts panel; level 10: the chest event; each once
+		AtVillage(",\"eAdopter\":true,\"korek\":true,\"xp\":1000");
+		Assert.Contains(LanguageManager.Instance.getString("contracts_panel"), Play.Do("show popupTutoEventPrefab(Clone)"));
+		Assert.True(Blacksmith.Instance.hasSeenContract);
+		AtVillage(",\"eAdopter\":true,\"bContract\":true,\"xp\":2520");
+		Assert.Contains(LanguageManager.Instance.getString("event_buy_chest"), Play.Do("show popupTutoEventPrefab(Clone)"));
+		Play.Do("click btCloseTutoEvent", "wait 1", "click btPlay", "wait 3", "key escape", "wait 4");
+		Assert.Null(Popup());
+		Assert.Empty(Engine.Errors);
+	}
 }
