@@ -3,7 +3,8 @@
 // moves, scales, rotates or fades the target linearly over its time (no ease curves), ending
 // exactly on the final value; punch and shake add an offset that dies out, so they end where they
 // started. Loop / pingPong tweens repeat until stopped; the others set the final value, send
-// onupdate and oncomplete (by name, through SendMessage) and destroy themselves. Argument keys
+// onupdate and oncomplete (by name, through SendMessage) and destroy themselves. A tween that
+// starts where one of its kind runs replaces it, or is dropped when asked the same. Argument keys
 // are case-insensitive.
 using System;
 using System.Collections;
@@ -481,7 +482,8 @@ public class iTween : MonoBehaviour
     }
 
     // As iTween's conflict check when a tween starts: a running tween of the same kind and method
-    // on the target is dropped for it, unless both have the same arguments, then it is dropped.
+    // on the target is dropped for the new one, unless both have the same arguments: then the new
+    // one is dropped (so a tween asked again every frame does not start over).
     bool GivesWay()
     {
         if (kind == Kind.Value || method == Method.Punch || method == Method.Shake)

@@ -147,7 +147,7 @@ public class TutorialTests
 	static string Popup() { return Game.Instance.currentPopup == null ? null : Game.Instance.currentPopup.name; }
 
 	[Fact]
-	public void EscapeClosesEachOpenPopup()
+	public void EscapeClosesEachOpenPopupAndTheBackButtonLeavesTheBoard()
 	{
 		AtVillage(",\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":2520,\"skill\":[1,1,1,0,0,0,0,0]");
 		Play.Do("click btQuest", "wait 1");
@@ -177,6 +177,8 @@ public class TutorialTests
 		Play.Do("key escape", "wait 1");
 		Assert.Null(Popup());
 		Assert.False(Game.Instance.village.gameObject.activeSelf);
+		Play.Do("click buttonGameBack", "wait 4");
+		Assert.True(Game.Instance.village.gameObject.activeSelf);
 		Assert.False(Engine.QuitRequested);
 		Assert.Empty(Engine.Errors);
 	}
