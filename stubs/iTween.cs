@@ -3,7 +3,8 @@
 // moves, scales, rotates or fades the target linearly over its time (no ease curves), ending
 // exactly on the final value; punch and shake add an offset that dies out, so they end where they
 // started. Loop / pingPong tweens repeat until stopped; the others set the final value, send
-// onupdate and oncomplete (by name, through SendMessage) and destroy themselves. Argument keys
+// onupdate and oncomplete (by name, through SendMessage) and destroy themselves. A tween that
+// starts where one of its kind runs replaces it, or is dropped when asked the same. Argument keys
 // are case-insensitive.
 using System;
 using System.Collections;
@@ -480,6 +481,28 @@ public class iTween : MonoBehaviour
         receiver.SendMessage((string)args[name], value);
     }
 
+    // As iTween's conflict check when a tween starts: a running tween of the same kind and method
+    // on the target is dropped for the new one, unless both have the same arguments: then the new
+    // one is dropped (so a tween asked again every frame does not start over).
+    bool GivesWay()
+    {
+        if (kind == Kind.Value || method == Method.Punch || method == Method.Shake)
+            return false;
+        foreach (iTween other in GetComponents<iTween>())
+        {
+            if (other == this || !other.running || other.stopped || other.kind != kind || other.method != method)
+                continue;
+            bool same = other.args.Count == args.Count;
+            foreach (DictionaryEntry entry in args)
+                same = same && ((string)entry.Key == "id" || (other.args.Contains(entry.Key) && Equals(other.args[entry.Key], entry.Value)));
+            iTween dropped = same ? this : other;
+            dropped.stopped = true;
+            Destroy(dropped);
+            return same;
+        }
+        return false;
+    }
+
     void Update()
     {
         if (stopped)
@@ -491,6 +514,8 @@ public class iTween : MonoBehaviour
             if (delayLeft > 0f)
                 return;
             step = -delayLeft;
+            if (!loop && GivesWay())
+                return;
             running = true;
             Begin();
             Send("onstart", args["onstartparams"]);
