@@ -31,7 +31,7 @@ public class DayTests
 	public void TheFastButtonSpeedsTheRecapWhoseLevelUpGivesASkillGemAndKeepsTheHighScore()
 	{
 		CustomersTests.Day(3, 5);
-		Blacksmith.Instance.addXp(115);
+		Blacksmith.Instance.addXp(25);
 		Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
 		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 6");
 		Engine.Send(GameHost.Find("btRecapFast"), "OnMouseDown");
