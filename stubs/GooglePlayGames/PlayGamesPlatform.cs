@@ -1,7 +1,7 @@
 // Plain stand-in of the Google Play Games plugin (namespaces GooglePlayGames,
 // GooglePlayGames.BasicApi, GooglePlayGames.BasicApi.SavedGame), written from the game's calls
-// only; it is not the plugin. Sign-in is accepted at once; reported scores are recorded in
-// ReportedScores and answered true; the achievements and leaderboard screens show nothing. The
+// only; it is not the plugin. Sign-in, scores, achievements and their screens are those of the
+// engine stand-in's local platform (Social.cs): accepted and recorded at once. The
 // cloud save slots are kept in files in SaveDirectory (set by the host, beside PlayerPrefs), or
 // in memory when it is null. Saved-game answers come on the next frame, as the real service's do;
 // the others at once, inside the call.
@@ -15,26 +15,8 @@ using GooglePlayGames.BasicApi;
 
 namespace GooglePlayGames
 {
-	public class PlayGamesPlatform : ISocialPlatform
+	public class PlayGamesPlatform : Local
 	{
-		private class PlayGamesLocalUser : ILocalUser
-		{
-			private bool isAuthenticated;
-
-			public bool authenticated
-			{
-				get { return isAuthenticated; }
-			}
-
-			public void Authenticate(Action<bool> callback)
-			{
-				isAuthenticated = true;
-				if (callback != null) {
-					callback(true);
-				}
-			}
-		}
-
 		private static PlayGamesPlatform instance;
 
 		/// <summary>Folder of the slot files; null keeps the slots in memory only.</summary>
@@ -48,11 +30,6 @@ namespace GooglePlayGames
 		// when it is saved was written elsewhere (another device or run), which is a conflict.
 		private static Dictionary<int, byte[]> knownSlots = new Dictionary<int, byte[]>();
 
-		private PlayGamesLocalUser user = new PlayGamesLocalUser();
-
-		public List<KeyValuePair<string, long>> ReportedScores = new List<KeyValuePair<string, long>>();
-		public List<KeyValuePair<string, double>> ReportedProgress = new List<KeyValuePair<string, double>>();
-
 		/// <summary>Makes the Play Games platform the one Social uses.</summary>
 		public static void Activate()
 		{
@@ -60,11 +37,6 @@ namespace GooglePlayGames
 				instance = new PlayGamesPlatform();
 			}
 			Social.Active = instance;
-		}
-
-		public ILocalUser localUser
-		{
-			get { return user; }
 		}
 
 		/// <summary>Test hook: the in-memory cloud slots emptied, as for a new account.</summary>
@@ -77,31 +49,7 @@ namespace GooglePlayGames
 		/// <summary>Signs the user out (the plugin's SignOut); the cloud slots stay.</summary>
 		public void SignOut()
 		{
-			user = new PlayGamesLocalUser();
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			ReportedScores.Add(new KeyValuePair<string, long>(board, score));
-			if (callback != null) {
-				callback(true);
-			}
-		}
-
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			ReportedProgress.Add(new KeyValuePair<string, double>(achievementID, progress));
-			if (callback != null) {
-				callback(true);
-			}
-		}
-
-		public void ShowAchievementsUI()
-		{
-		}
-
-		public void ShowLeaderboardUI()
-		{
+			user = new LocalUser();
 		}
 
 		/// <summary>Answers OnStateLoaded(true, slot, data); data is null for an empty slot.</summary>

@@ -70,7 +70,7 @@ namespace UnityEngine.SocialPlatforms
 	/// </summary>
 	public class Local : ISocialPlatform
 	{
-		private class LocalUser : ILocalUser
+		protected class LocalUser : ILocalUser
 		{
 			private bool isAuthenticated;
 
@@ -88,7 +88,7 @@ namespace UnityEngine.SocialPlatforms
 			}
 		}
 
-		private LocalUser user = new LocalUser();
+		protected LocalUser user = new LocalUser();
 
 		public List<KeyValuePair<string, long>> ReportedScores = new List<KeyValuePair<string, long>>();
 		public List<KeyValuePair<string, double>> ReportedProgress = new List<KeyValuePair<string, double>>();
