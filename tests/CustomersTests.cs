@@ -9,14 +9,14 @@ public class CustomersTests
 {
 	/// <summary>A saved day 5 with the squire (3) waiting for a bronze sword, then the board.</summary>
 	internal static void Day(int life, int turns) { Day(life, "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":" + turns + ",\"sQte\":1}"); }
-	internal static void Day(int life, string customer, int day = 5, string smith = "", int risk = 0)
+	internal static void Day(int life, string customer, int day = 5, string smith = "", int risk = 0, string inventoryData = null)
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
 		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"risk\":" + risk + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
-		Play.Restart();
+		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
 		Play.Restart();
 		Play.ToBoard();
 	}

@@ -7,10 +7,7 @@ public class DataTests
 	/// <summary>A player with that much xp past the tutorial, at the village.</summary>
 	static string Village(int xp)
 	{
-		PlayerPrefs.FilePath = null;
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":" + xp + "}");
-		Play.Restart();
+		Play.Veteran(",\"xp\":" + xp);
 		Play.Do("click MainTitle", "wait 5");
 		return GameHost.Show(GameHost.Find("Village"));
 	}

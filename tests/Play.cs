@@ -19,12 +19,12 @@ public static class Play
 		Restart();
 	}
 
-	/// <summary>A player past the tutorial, on a phone with only that saved.</summary>
-	public static void Veteran()
+	/// <summary>A player past the tutorial (with those more blacksmith fields), on a phone with only that saved.</summary>
+	public static void Veteran(string smith = "")
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true" + smith + "}");
 		Restart();
 	}
 

@@ -245,16 +245,10 @@ public class ShopTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>Saved day 5 with the squire (or that customer) waiting 20 turns for a sword (as CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
+	/// <summary>Saved day 5 with the squire (or that customer) waiting 20 turns for a sword (through CustomersTests.Day), at the shop's level with that inventory; on the board.</summary>
 	static Npc CustomerWaiting(string inventoryData, int id = 3)
 	{
-		PlayerPrefs.FilePath = null;
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1,\"xp\":300,\"bShop\":true}");
-		PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[{\"id\":" + id + ",\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}]}");
-		PlayerPrefs.SetString("inventoryData", inventoryData);
-		Play.Restart();
-		Play.ToBoard();
+		CustomersTests.Day(3, "{\"id\":" + id + ",\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":20,\"sQte\":1}", 5, ",\"xp\":300,\"bShop\":true", 0, inventoryData);
 		return GameHost.Find("Npc" + id + "(Clone)").GetComponent<Npc>();
 	}
 
