@@ -19,6 +19,9 @@ public static partial class Scenes
 		SceneFill.Carries["PopupNpcSpecials"] = new[] { typeof(Popup) };
 		SceneFill.Carries["PopupBetInit"] = new[] { typeof(Popup) };
 		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
+		// The store's packs are buttons (Bank.buttons lists the bank's, set by BuildVillage).
+		SceneFill.Carries["ButtonBuyInApp"] = new[] { typeof(Button) };
+		SceneFill.Skipped.Add("Bank.buttons");
 	}
 
 	static partial void BuildVillage(Game game)
@@ -60,6 +63,30 @@ public static partial class Scenes
 		Child<buttonClosePopup>(bet, "buttonClosePopup").popup = bet.GetComponent<Popup>();
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
-		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");
+		// The store's packs, ButtonBuyInApp0..6 by product id, texts from their init: all seven in the bank,
+		// the gold ones in the gold popup's gold view, the stone ones in its gem view; the popup's close
+		// button; the village's + buttons and no-ads button; the skill popup's level choices; the options' links.
+		Button offer(Component parent, short id)
+		{
+			ButtonBuyInApp b = Child<ButtonBuyInApp>(parent, "ButtonBuyInApp" + id);
+			b.init(id, b.icon.sprite);
+			return b.GetComponent<Button>();
+		}
+		screens.bankView.buttons = new Button[7];
+		for (short i = 0; i < 7; i++) screens.bankView.buttons[i] = offer(screens.bankView, i);
+		PopupGoldAndGem gold = game.popupGold;
+		for (short i = 0; i < 6; i++) offer(i < 3 ? gold.goldView : gold.gemView, i);
+		Child<buttonClosePopup>(gold, "buttonClosePopup").popup = gold.GetComponent<Popup>();
+		Child<buttonAddGold>(game.village, "buttonAddGold");
+		Child<buttonAddGem>(game.village, "buttonAddGem");
+		Child<ButtonBuyPremium>(game.village, "ButtonBuyPremium");
+		for (int i = 1; i <= 3; i++)
+		{
+			buttonChooseSkill choose = Child<buttonChooseSkill>(game.popupSkillPrefab, "buttonChooseSkill" + i);
+			choose.skillLevel = i;
+			choose.mPopup = game.popupSkillPrefab;
+		}
+		Child<buttonVisitForum>(options, "buttonVisitForum");
+		Child<ButtonMoreGame>(options, "ButtonMoreGame").url = "http://www.studio.example";
 	}
 }

@@ -45,6 +45,16 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void AcademySkillLevelThreeShowsItsSummedPrice()
+	{
+		Village(500, 3);
+		GameHost.Click(OpenAcademy().skillViewList[0].gameObject);
+		Play.Do("click buttonChooseSkill3", "wait 1");
+		Assert.Equal("5", ((PopupSkill)Object.FindObjectOfType(typeof(PopupSkill))).price.text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AcademySkillWithTooFewGemsOpensTheGemPopup()
 	{
 		Village(500, 0);
@@ -268,7 +278,8 @@ public class VillageTests
 	public void PurchaseEndsUnpaidAndOnlyARaisedOneGrants()
 	{
 		Village(500, 0);
-		Play.Do("click btBank", "wait 1", "click ButtonBuyInApp", "wait 1");
+		string output = Play.Do("click btBank", "wait 1", "click ButtonBuyInApp4", "wait 1");
+		Assert.Contains("BuyItem " + PuzzleForgeStoreAssets.STONE_PACK_2_PRODUCT_ID, output);
 		Assert.Equal(500, PlayerInfo.Instance.getGold());
 		Assert.True(PlayerInfo.Instance.shouldDisplayAds());
 		StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.NO_ADDS);

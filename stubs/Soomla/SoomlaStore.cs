@@ -143,9 +143,10 @@ namespace Soomla.Store
 			return balances.TryGetValue(itemId, out balance) ? balance : 0;
 		}
 
-		/// <summary>Unpaid: the market is never reached, nothing is bought and no purchase is raised.</summary>
+		/// <summary>Unpaid: the market is never reached, nothing is bought and no purchase is raised; the item asked for is printed.</summary>
 		public static void BuyItem(string itemId)
 		{
+			Console.WriteLine("BuyItem " + itemId);
 		}
 
 		/// <summary>Takes the amount of the item back from its balance.</summary>
