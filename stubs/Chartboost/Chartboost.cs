@@ -53,6 +53,7 @@ namespace ChartboostSDK
 
 		public static void showInterstitial(CBLocation location)
 		{
+			Console.WriteLine("Chartboost.showInterstitial " + location);
 			if (didDismissInterstitial != null) {
 				didDismissInterstitial(location);
 			}
@@ -87,6 +88,7 @@ namespace ChartboostSDK
 
 		public static void showMoreApps(CBLocation location)
 		{
+			Console.WriteLine("Chartboost.showMoreApps " + location);
 		}
 	}
 }

@@ -66,6 +66,7 @@ public static class FB
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback, WWWForm formData)
 	{
+		System.Console.WriteLine("FB.API " + query + " " + formData.fields["message"]);
 		Answer(callback, "{\"id\":\"" + (nextId++) + "\"}");
 	}
 
@@ -78,12 +79,14 @@ public static class FB
 		string picture, string mediaSource, string actionName, string actionLink, string reference,
 		Dictionary<string, string[]> properties, FacebookDelegate callback)
 	{
+		System.Console.WriteLine("FB.Feed " + linkCaption + " " + linkDescription);
 		Answer(callback, "{\"id\":\"" + (nextId++) + "\"}");
 	}
 
 	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds,
 		int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
+		System.Console.WriteLine("FB.AppRequest " + message);
 		Answer(callback, "{\"request\":\"" + (nextId++) + "\",\"to\":[]}");
 	}
 

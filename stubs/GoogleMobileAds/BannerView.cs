@@ -39,6 +39,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
+			System.Console.WriteLine("BannerView.LoadAd");
 		}
 
 		public void Destroy()

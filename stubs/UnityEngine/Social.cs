@@ -104,6 +104,7 @@ namespace UnityEngine.SocialPlatforms
 			if (callback != null) {
 				callback(true);
 			}
+			Console.WriteLine("ReportScore " + board + " " + score);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
@@ -112,14 +113,17 @@ namespace UnityEngine.SocialPlatforms
 			if (callback != null) {
 				callback(true);
 			}
+			Console.WriteLine("ReportProgress " + achievementID + " " + progress);
 		}
 
 		public void ShowAchievementsUI()
 		{
+			Console.WriteLine("ShowAchievementsUI");
 		}
 
 		public void ShowLeaderboardUI()
 		{
+			Console.WriteLine("ShowLeaderboardUI");
 		}
 	}
 }
