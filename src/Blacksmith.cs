@@ -899,7 +899,7 @@ public class Blacksmith
     public bool[] getLegendaryRecipeBoolArray(short pIndex)
     {
         // The recipe is a 7-bit mask with one bit per part. After the reverse, the array starts at
-        // the highest bit. A mask of 127 means every part is unlocked.
+        // bit 0 (part 0), as unlockRecipePart sets it. A mask of 127 means every part is unlocked.
         bool[] tabRes = TextUtilsTQ.getBoolArrayFromInt(this.legendaryRecipeUnlock[pIndex], 7);
         System.Array.Reverse(tabRes);
         return tabRes;

@@ -9,6 +9,11 @@ public class EventsListener : MonoBehaviour {
 		// exists.
 		handlerStore = new StoreEventHandler();
 	}
+
+	void OnDestroy () {
+		StoreEvents.OnMarketPurchase -= handlerStore.onMarketPurchase;
+		StoreEvents.OnCurrencyBalanceChanged -= handlerStore.OnCurrencyBalanceChanged;
+	}
 		
 	// Update is called once per frame
 	void Update () {

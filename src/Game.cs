@@ -44,7 +44,7 @@ public class Game : MonoBehaviour
 
     ////////// Private
     private List<SpriteRenderer> boosters;
-    private List<Life> lives = new List<Life>();
+    private List<Life> lives;
     private bool inventoryMode = false;
     private Inventory inventory;
     private bool villageMode = true; // attribut 2 obligatoire pour l'enregistrement !
@@ -402,26 +402,24 @@ public class Game : MonoBehaviour
             life = Blacksmith.Instance.getNumberOfLife();
 
         Life tLifeTmp;
-        int tCount = lives.Count;
         bool tLifeAlreadyExist = false;
 
-        for (int i = 0; i < tCount; i++)
-        {
-            tLifeTmp = lives[i];
-            if (!tLifeTmp.isActive())
-            {
-                tLifeTmp.setActive(true);
-                tLifeAlreadyExist = true;
-                break;
-            }
-        }
-
-
-        // Always appends one more icon after the reuse attempt. The new icon is lit only if no
-        // empty slot was found to light, so exactly one icon is lit per call.
         if (lives != null)
         {
-            tCount = lives.Count;
+            int tCount = lives.Count;
+            for (int i = 0; i < tCount; i++)
+            {
+                tLifeTmp = lives[i];
+                if (!tLifeTmp.isActive())
+                {
+                    tLifeTmp.setActive(true);
+                    tLifeAlreadyExist = true;
+                    break;
+                }
+            }
+
+            // Always appends one more icon after the reuse attempt. The new icon is lit only if no
+            // empty slot was found to light, so exactly one icon is lit per call.
             tLifeTmp = Instantiate(lifePrefab) as Life;
             lives.Add(tLifeTmp);       
             tLifeTmp.transform.position = new Vector3(TuesdayCamera.getXRightBorder() - tCount * 0.4f - 0.25f, 6.9f, 0f);
@@ -1325,7 +1323,7 @@ public class Game : MonoBehaviour
 
         screenManager.displayBlackFade(0.3f);
 
-        // At tutorial state 16 with Battle Technique already learned, the tutorial is advanced
+        // At tutorial state 16 with Mineral Master already learned, the tutorial is advanced
         // before the board opens.
         if (!session.hasDoneTuto() && session.getCurrentTutoState() == 16) 
         {

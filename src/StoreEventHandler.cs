@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 public class StoreEventHandler {
 	public StoreEventHandler() {
-		// Subscribes on construction and never unsubscribes, so each new instance adds another
-		// handler and purchases are credited once per instance.
 		StoreEvents.OnMarketPurchase += onMarketPurchase;
 		StoreEvents.OnCurrencyBalanceChanged += OnCurrencyBalanceChanged;
 	}

@@ -31,7 +31,7 @@ public class CustomersTests
 		return w;
 	}
 
-	static int Lives() { return Engine.SceneObjects.Count(g => g.activeInHierarchy && g.GetComponent<Life>() != null && g.GetComponent<Life>().isActive()); }
+	internal static int Lives() { return Engine.SceneObjects.Count(g => g.activeInHierarchy && g.GetComponent<Life>() != null && g.GetComponent<Life>().isActive()); }
 
 	[Fact]
 	public void TheWantedWeaponDraggedOntoTheCustomerPaysItsPriceAndTheCustomerLeaves()
@@ -83,6 +83,10 @@ public class CustomersTests
 		Play.ToBoard();
 		Assert.Equal(1, Game.Instance.session.getId());
 		Assert.Equal(xp, Blacksmith.Instance.getXp());
+		// a purchase after the reload is credited once
+		int gold = PlayerInfo.Instance.getGold();
+		Soomla.Store.StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.GOLD_PACK_1);
+		Assert.Equal(gold + PuzzleForgeStoreAssets.GOLD_NUMBER_PACK_1, PlayerInfo.Instance.getGold());
 		Assert.Empty(Engine.Errors);
 	}
 

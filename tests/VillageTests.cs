@@ -79,8 +79,9 @@ public class VillageTests
 		Play.Do("click buttonBuy", "wait 1");
 		Assert.Equal(1, Blacksmith.Instance.getSkillLevel(5));
 		Assert.Equal(3, Game.Instance.getNbLife());
-		Play.Do("click btPlay", "wait 3");
+		Play.Do("click buttonGameBack", "wait 2", "click btPlay", "wait 3");
 		Assert.Equal(3, Game.Instance.getNbLife());
+		Assert.Equal(3, CustomersTests.Lives());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -273,8 +274,7 @@ public class VillageTests
 		Assert.True(PlayerInfo.Instance.shouldDisplayAds());
 		StoreEvents.RaiseMarketPurchase(PuzzleForgeStoreAssets.NO_ADDS);
 		Play.Do("wait 1");
-		// Each launch's handler stays subscribed (StoreEventHandler), so earlier launches of the run credit too.
-		Assert.True(PlayerInfo.Instance.getGold() >= 500 + PuzzleForgeStoreAssets.GOLD_NUMBER_PREMIUM);
+		Assert.Equal(500 + PuzzleForgeStoreAssets.GOLD_NUMBER_PREMIUM, PlayerInfo.Instance.getGold());
 		Assert.False(PlayerInfo.Instance.shouldDisplayAds());
 		Assert.Empty(Engine.Errors);
 	}
