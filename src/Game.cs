@@ -402,24 +402,26 @@ public class Game : MonoBehaviour
             life = Blacksmith.Instance.getNumberOfLife();
 
         Life tLifeTmp;
+        int tCount = lives == null ? 0 : lives.Count;
         bool tLifeAlreadyExist = false;
 
+        for (int i = 0; i < tCount; i++)
+        {
+            tLifeTmp = lives[i];
+            if (!tLifeTmp.isActive())
+            {
+                tLifeTmp.setActive(true);
+                tLifeAlreadyExist = true;
+                break;
+            }
+        }
+
+
+        // Always appends one more icon after the reuse attempt. The new icon is lit only if no
+        // empty slot was found to light, so exactly one icon is lit per call.
         if (lives != null)
         {
-            int tCount = lives.Count;
-            for (int i = 0; i < tCount; i++)
-            {
-                tLifeTmp = lives[i];
-                if (!tLifeTmp.isActive())
-                {
-                    tLifeTmp.setActive(true);
-                    tLifeAlreadyExist = true;
-                    break;
-                }
-            }
-
-            // Always appends one more icon after the reuse attempt. The new icon is lit only if no
-            // empty slot was found to light, so exactly one icon is lit per call.
+            tCount = lives.Count;
             tLifeTmp = Instantiate(lifePrefab) as Life;
             lives.Add(tLifeTmp);       
             tLifeTmp.transform.position = new Vector3(TuesdayCamera.getXRightBorder() - tCount * 0.4f - 0.25f, 6.9f, 0f);
