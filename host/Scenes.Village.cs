@@ -50,7 +50,7 @@ public static partial class Scenes
 		}
 		Child<buttonThiefValide>(thief, "buttonThiefValide").thiefChooseTransform = thief;
 		Child<buttonThiefMissionCompleted>(npcPopup.thiefRewardTransform, "buttonThiefMissionCompleted").thiefRewardTransform = npcPopup.thiefRewardTransform;
-		for (int i = 0; i < screens.statsPrefab.buttonTab.Length; i++) screens.statsPrefab.buttonTab[i].menuType = i;
+		BuildStats(screens.statsPrefab);
 		PopupBetInit bet = game.popupBetInit;
 		buttonAddBet addBet = Child<buttonAddBet>(bet, "buttonAddBet");
 		addBet.betAddQte = 100;
@@ -61,5 +61,20 @@ public static partial class Scenes
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
 		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");
+	}
+
+	/// <summary>The stats' tabs and the page each opens, with its ten weapon positions and its paging buttons.</summary>
+	static void BuildStats(Stats stats)
+	{
+		for (int i = 0; i < stats.buttonTab.Length; i++) stats.buttonTab[i].menuType = i;
+		System.Type[] pages = { typeof(OtherStats), typeof(HerosStatView), typeof(LegendaryWeapons), typeof(CatalogWeapons), typeof(BestWeapons) };
+		for (int i = 0; i < pages.Length; i++)
+		{
+			if (i >= 2) SceneFill.ArrayLengths[pages[i].Name + ".weaponPositions"] = 10;
+			SceneFill.Add(stats.menu[i].gameObject, pages[i]);
+			SceneFill.Fill(stats.menu[i].gameObject);
+			foreach (buttonStatPagination nav in stats.menu[i].GetComponentsInChildren<buttonStatPagination>(true))
+				nav.direction = nav.name == "buttonNavNext" ? 1 : -1;
+		}
 	}
 }

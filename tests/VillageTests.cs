@@ -130,13 +130,44 @@ public class VillageTests
 	[Fact]
 	public void StatsShowTheCountsAndTurnPages()
 	{
-		Village(500, 0, extra: ",\"nbWeaponForged\":12");
+		Village(500, 0, extra: ",\"nbWeaponForged\":12,\"npcMeet\":[0,0,0,1]");
 		Play.Do("click btStats", "wait 1");
 		Assert.Contains("weaponsForged: 12", GameHost.Show(GameHost.Find("statsPrefab(Clone)")));
-		Play.Do("click buttonTab1", "wait 1");
-		Stats stats = (Stats)Object.FindObjectOfType(typeof(Stats));
-		Assert.True(stats.menu[1].gameObject.activeSelf);
-		Assert.False(stats.menu[0].gameObject.activeSelf);
+		Assert.Contains("nameText: ???", Play.Do("click buttonTab1", "wait 1", "show menu1"));
+		string squire = Play.Do("click buttonNavNext", "wait 1", "show menu1");
+		Assert.Contains("nameText: Tobias the Squire", squire);
+		Assert.Contains("description: Tobias dreams", squire);
+		Assert.Contains("nameText: ???", Play.Do("click buttonNavPrec", "wait 1", "show menu1"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void StatsCatalogueTurnsThroughTheNaturesReached()
+	{
+		Village(500, 0, extra: ",\"maxNatWeapons\":[0,0,0,0,0,0,0,0,0,2]");
+		Assert.Contains("title: Bronze weapons", Play.Do("click btStats", "wait 1", "click buttonTab3", "wait 1", "show menu3"));
+		Assert.Contains("title: Steel weapons", Play.Do("click buttonNavNext", "wait 1", "show menu3"));
+		Assert.Null(GameHost.Find("buttonNavNext"));
+		Assert.Contains("title: Bronze weapons", Play.Do("click buttonNavPrec", "wait 1", "show menu3"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void StatsBestWeaponsPageHoldsTheBestForgedOfEachType()
+	{
+		string spear = "{\"id\":1,\"natP1\":1,\"natP2\":1,\"natP3\":1,\"qlty\":3,\"damage\":3,\"speed\":2,\"defense\":1,\"legendary\":-1,\"magic\":0,\"gem\":0,\"price\":7}";
+		Village(500, 0, extra: ",\"bestWeapons\":[\"\"," + spear + "]");
+		Play.Do("click btStats", "wait 1", "click buttonTab4", "wait 1", "click spearPrefab(Clone)", "wait 1");
+		Assert.Contains("weaponTypeName: Spear", Play.Do("show popupWeaponPrefab(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void StatsLegendaryPageHoldsTheLegendaryWeaponsForged()
+	{
+		Village(500, 0, extra: ",\"legendary\":[false,false,false,false,true]");
+		Play.Do("click btStats", "wait 1", "click buttonTab2", "wait 1", "click spearPrefab(Clone)", "wait 1");
+		Assert.Contains("weaponName: Stormcaller", Play.Do("show popupWeaponPrefab(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -163,7 +194,7 @@ public class VillageTests
 		Village(500, 0, extra: ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":0,\"gold\":0,\"qType\":1}]");
 		Play.Do("click btQuest", "wait 1");
 		GameHost.Click(Game.Instance.questPanel.currentQuests[0].buttonReclame.gameObject);
-		Play.Do("wait 1");
+		Assert.Contains("nbPartsValue: 1/", Play.Do("wait 5", "show menu2"));
 		int parts = 0;
 		for (short i = 0; i < Constants.LEGENDARY_WEAPON_NUMBER; i++)
 			foreach (bool part in Blacksmith.Instance.getLegendaryRecipeBoolArray(i)) if (part) parts++;
