@@ -1,4 +1,3 @@
-// Strings file (Resources/strings_en.txt): one "key=value" per line; "#" starts a comment line; a key ending in "[]" repeats, one line per entry in index order; "\n" in a value is a line break.
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -38,7 +37,9 @@ public class LanguageManager
     private Dictionary<string, List<string>> stringArrays = new Dictionary<string, List<string>>();
 
     /// <summary>
-    /// Only the first "=" splits a line, so a value may hold "=" itself.
+    /// One "key=value" per line; "#" starts a comment line; a key ending in "[]" repeats, one line
+    /// per entry in index order; "\n" in a value is a line break. Only the first "=" splits a line,
+    /// so a value may hold "=" itself.
     /// </summary>
     private void loadStrings(string pFileName)
     {

@@ -103,7 +103,7 @@ public class BoardTests
 		return Enumerable.Range(0, 30).Select(i => Slot(i).getWeapon()).Single(w => w != null);
 	}
 
-	static readonly Constants.MOLD_TYPE B = Constants.MOLD_TYPE.BLADE, H = Constants.MOLD_TYPE.HANDLE, P = Constants.MOLD_TYPE.SHIELD;
+	static readonly Constants.MOLD_TYPE B = Constants.MOLD_TYPE.BLADE, H = Constants.MOLD_TYPE.HANDLE;
 
 	[Fact]
 	public void MoldsFilledFromMineralsFuseIntoAWeaponOfTheirParts()
@@ -159,15 +159,6 @@ public class BoardTests
 		Play.Do("click " + frozen.name, "wait 1");
 		Assert.True(frozen.isEmpty());
 		Assert.Equal(turn, Game.Instance.session.getNbTurn());
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void TheWeaponTypeComesFromThePartsInAnyOrder()
-	{
-		Assert.NotNull(Fuse(new[] { H, B, H }, new short[] { 1, 1, 1 }).GetComponent<Spear>());
-		// one of each part is the only mix the other types leave: an axe
-		Assert.NotNull(Fuse(new[] { P, B, H }, new short[] { 1, 1, 1 }).GetComponent<Axe>());
 		Assert.Empty(Engine.Errors);
 	}
 

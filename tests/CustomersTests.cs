@@ -13,7 +13,7 @@ public class CustomersTests
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":5,\"eAdopter\":true,\"betType\":-1,\"betValue\":0,\"betValid\":-1,\"maxSessionReached\":5,\"advQuestLvl\":1" + smith + "}");
 		PlayerPrefs.SetString("sessionData", "{\"id\":" + day + ",\"risk\":" + risk + ",\"NpcsDisplayed\":[" + customer + "]}");
 		PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":" + life + ",\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]}");
 		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);

@@ -24,7 +24,7 @@ public static class Play
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true" + smith + "}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"betType\":-1,\"betValue\":0,\"betValid\":-1" + smith + "}");
 		Restart();
 	}
 
@@ -39,7 +39,7 @@ public static class Play
 	{
 		Game.Instance = null;
 		Renew(typeof(PlayerInfo));
-		Scenes.BeforeWake = () => { if (launched) { Renew(typeof(Blacksmith)); Renew(typeof(BetManager)); Renew(typeof(AchievementManager)); } };
+		Scenes.BeforeWake = () => { if (launched) { Renew(typeof(BetManager)); Renew(typeof(Blacksmith)); Renew(typeof(AchievementManager)); } };
 		Engine.QuitRequested = false;
 		Engine.Errors.Clear();
 		Time.timeScale = 1f;

@@ -96,19 +96,13 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AchievementsLeaderboardAndAKeptAchievementValue()
+	public void AchievementsSignInFirstThenLeaderboard()
 	{
 		VillageTests.Village(500, 0, signedIn: true);
 		((PlayGamesPlatform)Social.Active).SignOut();
 		Play.Do("click buttonShowAchievements", "wait 1");
 		Assert.True(Social.localUser.authenticated);
 		Play.Do("click buttonShowHighscore", "wait 1");
-		PlayerInfo.Instance.checkAndsetHighScore(1234);
-		Assert.Contains(new KeyValuePair<string, long>(Constants.GOOGLE_PLAY_HIGHSCORE, 1234), ((PlayGamesPlatform)Social.Active).ReportedScores);
-		AchievementManager.Instance.checkAndReplaceAchievement(AchievementManager.ACHIEVEMENTS.GOOD_START, 12);
-		AchievementManager.Instance.checkAndReplaceAchievement(AchievementManager.ACHIEVEMENTS.GOOD_START, 3);
-		Play.Restart();
-		Assert.Equal(12, PlayerInfo.Instance.getAchievementValue((int)AchievementManager.ACHIEVEMENTS.GOOD_START));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -10,7 +10,7 @@ public class ShopTests
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true" + smith + "}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"betType\":-1,\"betValue\":0,\"betValid\":-1,\"xp\":300,\"gold\":" + gold + ",\"bShop\":true,\"bContract\":true" + smith + "}");
 		if (inventoryData != null) PlayerPrefs.SetString("inventoryData", inventoryData);
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5", "click btShop", "wait 2");
@@ -122,22 +122,6 @@ public class ShopTests
 	static Slot[] Slots() { return Engine.SceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Slot>()).Where(x => x != null).ToArray(); }
 
 	[Fact]
-	public void AStoneDraggedOntoTheBoardDoesWhatItsIdSaysAndTheTurnAdvances()
-	{
-		buttonInventory chest = StoneInHand(12);
-		Slot[] slots = Slots();
-		int turn = Game.Instance.session.getNbTurn();
-		// The burning stone onto the second row: the slot under it (looked up along the drag) burns.
-		GameHost.Drag(chest.gameObject, slots[6].gameObject);
-		Engine.Run(2f);
-		Assert.Equal(1, slots.Count(x => x.isBurnt()));
-		Assert.Null(chest.getItem());
-		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
-		Assert.Equal(1, Game.Instance.getInventory().getItemQte(12));
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
 	public void AStoneWithNothingToActOnSlidesBackToTheChest()
 	{
 		buttonInventory chest = StoneInHand(11);
@@ -195,14 +179,13 @@ public class ShopTests
 	[Fact]
 	public void EachStoneActsOnWhatItsIdNeeds()
 	{
-		InShop(0, Saved(10, 1, 11, 1, 13, 1, 14, 1, 15, 1, 17, 1));
+		InShop(0, Saved(10, 1, 11, 1, 12, 1, 13, 1, 14, 1, 15, 1, 17, 1));
 		Play.Do("click buttonInventoryBack", "wait 2", "click btPlay", "wait 3");
 		Board board = Game.Instance.board;
 		Weapon sword = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
 		Play.Do("click Slot7", "wait 1", "click Slot8", "wait 1");
 		Mineral mineral = board.getSlot(7).getMineral();
 		short nature = mineral.getNature();
-		board.burnSlot(board.getSlot(20));
 		UseStone(13, 0);
 		UseStone(15, 0);
 		UseStone(17, 0);
@@ -211,9 +194,14 @@ public class ShopTests
 		Assert.Equal(nature + 1, mineral.getNature());
 		UseStone(11, 8);
 		Assert.True(board.getSlot(8).isEmpty());
+		// the burning stone burns the slot under it, and a stone's use is a turn
+		int turn = Game.Instance.session.getNbTurn();
+		UseStone(12, 20);
+		Assert.True(board.getSlot(20).isBurnt());
+		Assert.Equal(turn + 1, Game.Instance.session.getNbTurn());
 		UseStone(10, 20);
 		Assert.False(board.getSlot(20).isBurnt());
-		Assert.Equal(0, new[] { 10, 11, 13, 14, 15, 17 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
+		Assert.Equal(0, new[] { 10, 11, 12, 13, 14, 15, 17 }.Sum(i => Game.Instance.getInventory().getItemQte((short)i)));
 		Assert.Empty(Engine.Errors);
 	}
 

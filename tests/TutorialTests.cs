@@ -139,7 +139,7 @@ public class TutorialTests
 	{
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1" + data + "}");
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"betType\":-1,\"betValue\":0,\"betValid\":-1" + data + "}");
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5");
 	}

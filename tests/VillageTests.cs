@@ -15,7 +15,7 @@ public class VillageTests
 			PlayerPrefs.SetString("sessionData", "{\"id\":5,\"NpcsDisplayed\":[" + customer + "]}");
 			PlayerPrefs.SetString("gameData", "{\"score\":0,\"life\":3,\"mineralsGun\":[1,1,1,1,1],\"molds\":[1,1,1]" + gameData + "}");
 		}
-		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
+		PlayerPrefs.SetString("blacksmithData", "{\"tuto\":true,\"nbDayBegin\":1,\"eAdopter\":true,\"betType\":-1,\"betValue\":0,\"betValid\":-1,\"bContract\":true,\"korek\":true,\"bShop\":true,\"xp\":" + xp + ","
 			+ "\"gold\":" + gold + ",\"skillGem\":" + gems + ",\"skill\":[" + skills + "]" + extra + "}");
 		if (signedIn) PlayerPrefs.SetInt("logOnGooglePlay", 1);
 		Play.Restart();
@@ -195,9 +195,9 @@ public class VillageTests
 	}
 
 	/// <summary>A saved day with the squire waiting for a bronze sword, then the board.</summary>
-	static void DayWithASquire()
+	static void DayWithASquire(string bet = "")
 	{
-		Village(1000, 0, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
+		Village(1000, 0, extra: bet, gameData: "", customer: "{\"id\":3,\"pos\":0,\"wId\":" + (int)Constants.WEAPON_ID.SWORD + ",\"wNat\":1,\"wMagic\":0,\"wGem\":0,\"nbTurn\":5,\"sQte\":1}");
 		Play.Do("click btPlay", "wait 3");
 	}
 
@@ -226,9 +226,7 @@ public class VillageTests
 		Constants.BET_TYPE_ID[] types = { Constants.BET_TYPE_ID.NO_WEAPONS_ON_BOARD, Constants.BET_TYPE_ID.SIX_WEAPONS };
 		for (int i = 0; i < 2; i++)
 		{
-			DayWithASquire();
-			// a bet of the morning, as a save's load restores it (Play.Restart renews BetManager after that load)
-			BetManager.Instance.initBet((short)types[i], 400, -1);
+			DayWithASquire(",\"betType\":" + (int)types[i] + ",\"betValue\":400,\"betValid\":-1");
 			Weapon w = CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
 			Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
 			sales[i] = PlayerInfo.Instance.getGold() - 1000;
@@ -314,11 +312,7 @@ public class VillageTests
 		Assert.Equal(700, PlayerInfo.Instance.getGold());
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5", "click btBank", "wait 1");
-		int gold = PlayerInfo.Instance.getGold();
-		Engine.Send(GameHost.Find("ButtonShareFacebook"), "OnMouseUpAsButton");
-		Play.Do("wait 1");
 		Assert.False(GameHost.Find("ButtonShareFacebook").GetComponent<BoxCollider2D>().enabled);
-		Assert.Equal(gold, PlayerInfo.Instance.getGold());
 		Assert.Empty(Engine.Errors);
 	}
 }

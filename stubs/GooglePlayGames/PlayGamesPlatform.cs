@@ -1,7 +1,7 @@
 // Plain stand-in of the Google Play Games plugin (namespaces GooglePlayGames,
 // GooglePlayGames.BasicApi, GooglePlayGames.BasicApi.SavedGame), written from the game's calls
 // only; it is not the plugin. Sign-in, scores, achievements and their screens are those of the
-// engine stand-in's local platform (Social.cs): accepted and recorded at once. The
+// engine stand-in's local platform (Social.cs): accepted and answered at once. The
 // cloud save slots are kept in files in SaveDirectory (set by the host, beside PlayerPrefs), or
 // in memory when it is null. Saved-game answers come on the next frame, as the real service's do;
 // the others at once, inside the call.

@@ -2,19 +2,14 @@
 // lights, 2D physics bodies and colliders, camera and assets. They keep the values the code sets and
 // draw, play and simulate nothing; the camera maps screen to world, colliders are hit-tested boxes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Material : Object { public Color color = Color.white; }
-
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		Material ownMaterial;
-		public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } set { ownMaterial = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer
@@ -22,14 +17,13 @@ namespace UnityEngine
 		public Sprite sprite;
 		public Color color = Color.white;
 	}
-	public class TrailRenderer : Renderer { public float time; }
+	public class TrailRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1f;
 	}
 
 	public class ParticleSystem : Component
@@ -38,29 +32,18 @@ namespace UnityEngine
 		public float duration = 1f;
 		public float startDelay;
 		public float startLifetime = 1f;
-		public float startSize = 1f;
-		public float startSpeed = 1f;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
-		public bool loop;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { }
+		public void Play() { }
 	}
 	public class ParticleEmitter : Component
 	{
 		public float maxSize = 1f;
 		public float minSize = 1f;
 		public Vector3 localVelocity;
-		public bool emit = true;
 	}
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class AudioClip : Object { }
@@ -68,29 +51,21 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float pitch = 1f;
-		public float volume = 1f;
 		public bool loop;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void PlayDelayed(float delay) { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
+		public void Pause() { }
 	}
 
-	public class Light : Behaviour { public float intensity = 1f; public Color color = Color.white; }
+	public class Light : Behaviour { }
 
 	public class Rigidbody2D : Component
 	{
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag;
-		public float gravityScale = 1f;
 		public bool fixedAngle;
-		public bool isKinematic;
-		public Vector2 velocity;
-		public float angularVelocity;
-		public void AddForce(Vector2 force) { velocity = velocity + force * (1f / mass); }
-		public void AddTorque(float torque) { angularVelocity += torque / mass; }
+		public void AddForce(Vector2 force) { }
+		public void AddTorque(float torque) { }
 	}
 
 	public class Collider2D : Behaviour { }
@@ -98,7 +73,6 @@ namespace UnityEngine
 	{
 		public Vector2 size = new Vector2(1f, 1f);
 		public Vector2 center;
-		public Vector2 offset { get { return center; } set { center = value; } }
 		internal bool Contains(Vector2 point)
 		{
 			Vector3 s = transform.lossyScale;
@@ -110,14 +84,11 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public Color backgroundColor = Color.black;
 		public static Camera main { get { return (Camera)Engine.FindObjectOfType(typeof(Camera)); } }
 		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
@@ -137,7 +108,7 @@ namespace UnityEngine
 	{
 		public int width = 64, height = 64;
 	}
-	public enum TextureFormat { RGB24, RGBA32, ARGB32 }
+	public enum TextureFormat { RGB24 }
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }

@@ -25,7 +25,6 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static string pendingLevel;
 		internal static int loadedLevel;
-		public static int FrameCount;
 		/// <summary>The exceptions that the game's messages threw (logged, as Unity does).</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		/// <summary>Answers of outside services that come on a later frame (run as the next frame starts).</summary>
@@ -137,7 +136,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame: invokes, Start, Update, coroutines, then end-of-frame work.</summary>
 		public static void Frame()
 		{
-			FrameCount++;
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += FrameStep;
@@ -208,10 +206,6 @@ namespace UnityEngine
 			if (r.stack.Count > 0) routines.Add(r); else r.handle.done = true;
 			return r.handle;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Routine r in routines.Where(x => x.owner == (object)owner).ToArray()) { routines.Remove(r); r.handle.done = true; }
-		}
 		/// <summary>Runs the routine up to its next wait.</summary>
 		static void Advance(Routine r)
 		{
@@ -246,10 +240,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invocations.Any(i => i.owner == (object)owner && i.method == method);
 		}
 
 		// ---------------------------------------------------------------- destroy
@@ -356,7 +346,7 @@ namespace UnityEngine
 				if (f.DeclaringType == typeof(Component) || f.DeclaringType == typeof(MonoBehaviour)) continue;
 				if (f.DeclaringType == typeof(Transform) && (f.Name == "parentTransform" || f.Name == "children")) continue;
 				if (f.IsInitOnly) continue;
-				if (!engine && (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.IsNotSerialized)) continue;
+				if (!engine && (!f.IsPublic || f.IsNotSerialized)) continue;
 				if (!engine && !Serializable(f.FieldType)) continue;
 				f.SetValue(to, Remap(f.GetValue(from), map));
 			}

@@ -30,9 +30,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjectOfType(typeof(T)); }
 	}
 
 	public sealed class GameObject : Object
@@ -82,12 +80,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> list = new List<T>();
@@ -113,20 +105,16 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
 				if (!c.destroyed && c is MonoBehaviour) Engine.Call(c, methodName, value);
 		}
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{
@@ -136,19 +124,13 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider2D collider2D { get { return owner.collider2D; } }
 		public Rigidbody2D rigidbody2D { get { return owner.rigidbody2D; } }
-		public ParticleSystem particleSystem { get { return owner.GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Behaviour : Component
@@ -177,14 +159,9 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, null)); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -211,7 +188,6 @@ namespace UnityEngine
 				Engine.ActiveChanged(owner, was);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 
 		public Vector3 position
 		{
@@ -229,8 +205,6 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
@@ -242,6 +216,4 @@ namespace UnityEngine
 		public readonly Type type;
 		public RequireComponent(Type type) { this.type = type; }
 	}
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 	}
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -24,12 +24,10 @@ namespace UnityEngine
 		/// <summary>The object the pointer holds (the host's drag): a ray cast from under it passes through it.</summary>
 		public static GameObject held;
 		static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
-		static bool mouseHeld;
 		/// <summary>The host's part: the key goes up during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { released.Add(key); }
-		public static void SetMouseButton(bool held) { mouseHeld = held; }
+		public static void SetMouseButton(bool held) { }
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
-		public static bool GetMouseButton(int button) { return mouseHeld; }
 		internal static void EndFrame() { released.Clear(); }
 	}
 
@@ -106,21 +104,17 @@ namespace UnityEngine
 			asset.name = path;
 			return asset;
 		}
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D

@@ -1,9 +1,8 @@
 // Part of the plain stand-in of the Unity engine: UnityEngine.Social and the
 // UnityEngine.SocialPlatforms types the game uses, written from the game's calls only; it is not
 // Unity's code. Until a platform is activated (PlayGamesPlatform.Activate), Social.Active is the
-// local platform, as in Unity: sign-in is accepted and reported scores are recorded.
+// local platform, as in Unity: sign-in is accepted and reports are answered at once.
 using System;
-using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -65,8 +64,8 @@ namespace UnityEngine.SocialPlatforms
 
 	/// <summary>
 	/// The platform Social.Active holds when no other was activated. Sign-in succeeds at once;
-	/// each reported score is kept in ReportedScores (board id, score) and answered true; the
-	/// achievements and leaderboard screens show nothing.
+	/// each reported score or progress is answered true; the achievements and leaderboard screens
+	/// show nothing.
 	/// </summary>
 	public class Local : ISocialPlatform
 	{
@@ -90,9 +89,6 @@ namespace UnityEngine.SocialPlatforms
 
 		protected LocalUser user = new LocalUser();
 
-		public List<KeyValuePair<string, long>> ReportedScores = new List<KeyValuePair<string, long>>();
-		public List<KeyValuePair<string, double>> ReportedProgress = new List<KeyValuePair<string, double>>();
-
 		public ILocalUser localUser
 		{
 			get { return user; }
@@ -100,7 +96,6 @@ namespace UnityEngine.SocialPlatforms
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			ReportedScores.Add(new KeyValuePair<string, long>(board, score));
 			if (callback != null) {
 				callback(true);
 			}
@@ -108,7 +103,6 @@ namespace UnityEngine.SocialPlatforms
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			ReportedProgress.Add(new KeyValuePair<string, double>(achievementID, progress));
 			if (callback != null) {
 				callback(true);
 			}
