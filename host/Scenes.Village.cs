@@ -18,6 +18,8 @@ public static partial class Scenes
 		SceneFill.Carries["PopupKorek"] = new[] { typeof(Popup) };
 		SceneFill.Carries["PopupNpcSpecials"] = new[] { typeof(Popup) };
 		SceneFill.Carries["PopupBetInit"] = new[] { typeof(Popup) };
+		SceneFill.Carries["PopupBet"] = new[] { typeof(Popup) };
+		SceneFill.PrefabFields.Add("Options.creditPopup");
 		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
 	}
 
@@ -58,6 +60,10 @@ public static partial class Scenes
 		addBet.parentPopup = bet;
 		Child<buttonCancelBet>(bet, "buttonCancelBet").parentPopup = bet;
 		Child<buttonClosePopup>(bet, "buttonClosePopup").popup = bet.GetComponent<Popup>();
+		// the close buttons of the bet info and credits popups (a prefab of its own) and of the quest panel
+		Child<buttonClosePopup>(game.popupBetPrefab, "buttonClosePopup").popup = game.popupBetPrefab.GetComponent<Popup>();
+		Child<buttonClosePopup>(options.creditPopup, "buttonClosePopup").popup = options.creditPopup;
+		Child<buttonCloseQuestPanel>(game.questPanel, "buttonCloseQuestPanel").questPanel = game.questPanel;
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
 		Child<ButtonBuyInApp>(screens.bankView, "ButtonBuyInApp");

@@ -159,13 +159,16 @@ public class CustomersTests
 	}
 
 	[Fact]
-	public void AWeaponSoldToTheAdventurerWinsItsQuestAndRaisesTheQuestLevel()
+	public void AWeaponSoldToTheAdventurerWinsItsQuestAndRaisesTheQuestLevelSavedAfterItsNext()
 	{
 		Day(3, "{\"id\":23,\"pos\":0,\"wStatAdv\":0}");
 		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
 		Play.Do("drag " + w.name + " Npc23(Clone)", "wait 30");
 		Assert.Equal(2, Blacksmith.Instance.getAdventurerQuestLevel());
 		Assert.Contains(LanguageManager.Instance.getString("adventure_title") + "1", Play.Do("show recapAdventurerPrefab(Clone)"));
+		Play.Do("click btNext", "wait 15", "click btRecapNext", "wait 10");
+		Assert.Equal(6, Game.Instance.session.getId());
+		Assert.Contains("\"advQuestLvl\":2", PlayerPrefs.GetString("blacksmithData"));
 		Assert.Empty(Engine.Errors);
 	}
 

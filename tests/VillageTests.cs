@@ -158,6 +158,15 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void QuestPanelClosesByItsButton()
+	{
+		Village(500, 0);
+		Play.Do("click btQuest", "wait 1", "click buttonCloseQuestPanel", "wait 1", "click btAcademy", "wait 1");
+		Assert.NotNull(Object.FindObjectOfType(typeof(Academy)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void LegendQuestClaimUnlocksARecipePartInsteadOfGold()
 	{
 		Village(500, 0, extra: ",\"quest\":[{\"type\":8,\"currentValue\":30,\"goalValue\":30,\"xp\":0,\"gold\":0,\"qType\":1}]");
@@ -202,7 +211,7 @@ public class VillageTests
 	}
 
 	[Fact]
-	public void BetStakeLeavesTheGoldWhenThePopupCloses()
+	public void BetStakeLeavesTheGoldWhenThePopupClosesAndItsInfoClosesByItsButton()
 	{
 		DayWithASquire();
 		Game.Instance.displayPopupBetInit();
@@ -215,6 +224,8 @@ public class VillageTests
 		Assert.Equal(400, BetManager.Instance.BetValue);
 		Play.Do("click btBetInfo", "wait 1");
 		Assert.Contains("400", GameHost.Show(GameHost.Find("popupBetPrefab(Clone)")));
+		Play.Do("click buttonClosePopup", "wait 1", "click buttonGameBack", "wait 3");
+		Assert.True(Game.Instance.village.gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -261,6 +272,15 @@ public class VillageTests
 		Assert.Equal(1, PlayerPrefs.GetInt("batteryConserveOn"));
 		Assert.Contains("OpenURL http://www.studio.example", output);
 		Assert.False(FB.IsLoggedIn);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void OptionsCreditsCloseByTheirButton()
+	{
+		Village(500, 0);
+		Play.Do("click buttonOptions", "wait 1", "click options_team", "wait 1", "click buttonClosePopup", "wait 1");
+		Assert.Contains("OpenURL", Play.Do("click options_www"));
 		Assert.Empty(Engine.Errors);
 	}
 
