@@ -25,10 +25,13 @@ public static class GameHost
 		Engine.Run(1f);
 	}
 
-	/// <summary>The first active object of that name in the scene.</summary>
+	/// <summary>The first active object of that name in the scene; NAME#N the N-th (from 1) in the scene's order.</summary>
 	public static GameObject Find(string name)
 	{
-		return Engine.SceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		int n, at = name.LastIndexOf('#');
+		if (at < 0 || !int.TryParse(name.Substring(at + 1), out n)) n = 1;
+		else name = name.Substring(0, at);
+		return Engine.SceneObjects.Where(o => o.name == name && o.activeInHierarchy).ElementAtOrDefault(n - 1);
 	}
 
 	static void PointAt(GameObject go)

@@ -1,6 +1,6 @@
 // The village screens' and services' editor values: the options page's check boxes and buttons
 // (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
-// popup's frame, the academy's reset button and its price, Korek's button and his chest's type and
+// popup's frame, the skill popup's level explanations, the academy's reset button and its price, Korek's button and his chest's type and
 // price in gems, the stats' page tabs, the thief's mission, confirm and reward buttons (wired to their popup), the bet popup's raise, cancel and
 // close buttons, and the bank's share, video and in-app buttons.
 using UnityEngine;
@@ -11,6 +11,8 @@ public static partial class Scenes
 	{
 		// Academy.init makes its rows; the editor left the array empty.
 		SceneFill.ArrayLengths["Academy.skillViewList"] = 0;
+		// The skill popup holds each skill's three level explanations.
+		SceneFill.ArrayLengths["PopupSkill.skillExplications"] = 24;
 		SceneFill.Carries["ScreenManager.optionsPrefab"] = new[] { typeof(Options) };
 		foreach (string f in new[] { "Options.soundButton", "Options.musicButton", "Options.batteryButton" })
 			SceneFill.Carries[f] = new[] { typeof(buttonOptions) };

@@ -35,11 +35,13 @@ public class VillageTests
 	{
 		Village(500, 3);
 		int rack = Blacksmith.Instance.getNumberOfWeaponSlotInInventory();
-		GameHost.Click(OpenAcademy().skillViewList[7].gameObject);
+		// the rows by skill: the second (Jeweler) to level 2, then the eighth (Rack)
+		Play.Do("click btAcademy", "wait 1", "click skillView(Clone)#2", "wait 1", "click buttonBuy", "wait 1", "click skillView(Clone)#8", "wait 1");
 		Assert.Equal("1", ((PopupSkill)Object.FindObjectOfType(typeof(PopupSkill))).price.text);
 		Play.Do("click buttonBuy", "wait 1");
+		Assert.Equal(2, Blacksmith.Instance.getSkillLevel(1));
 		Assert.Equal(1, Blacksmith.Instance.getSkillLevel(7));
-		Assert.Equal(2, Blacksmith.Instance.getSkillGemNumber());
+		Assert.Equal(0, Blacksmith.Instance.getSkillGemNumber());
 		Assert.True(Blacksmith.Instance.getNumberOfWeaponSlotInInventory() > rack);
 		Assert.Empty(Engine.Errors);
 	}
