@@ -2,7 +2,7 @@
 // only; it is not the SDK and reaches no network. A rewarded video is ready once it is cached. A shown ad is over at
 // once, inside the call: an interstitial fires didDismissInterstitial then didCloseInterstitial;
 // a rewarded video fires didCompleteRewardedVideo (with REWARD) then didDismissRewardedVideo and
-// didCloseRewardedVideo. The more-apps page shows nothing.
+// didCloseRewardedVideo. The more-apps page shows nothing. Each ad shown prints a line.
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@
 // HttpMethod in namespace Facebook, as the game uses them), written from the game's calls only;
 // it is not the SDK and reaches no network. Login always succeeds; every call answers its
 // callback at once with an FBResult whose Text is a JSON answer of success (no "cancelled",
-// no "error"; an app request answers a "request" id).
+// no "error"; an app request answers a "request" id). What is posted or sent prints a line.
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook;

@@ -1,5 +1,5 @@
 // Plain stand-in of the Google Mobile Ads (AdMob) plugin (namespace GoogleMobileAds.Api), written
-// from the game's calls only; it is not the plugin. A banner loads nothing and shows nothing.
+// from the game's calls only; it is not the plugin. A banner loads nothing and shows nothing; its load prints a line.
 namespace GoogleMobileAds.Api
 {
 	public class AdSize

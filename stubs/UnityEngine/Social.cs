@@ -65,7 +65,7 @@ namespace UnityEngine.SocialPlatforms
 	/// <summary>
 	/// The platform Social.Active holds when no other was activated. Sign-in succeeds at once;
 	/// each reported score or progress is answered true; the achievements and leaderboard screens
-	/// show nothing.
+	/// show nothing; each prints a line of what it received.
 	/// </summary>
 	public class Local : ISocialPlatform
 	{
