@@ -55,22 +55,28 @@ public static class GameHost
 		Engine.Frame();
 	}
 
-	/// <summary>Mouse down on the first object, a drag of half a second to the second, a rest there, up over it.</summary>
+	/// <summary>Mouse down on the first object, a drag of half a second until the dragged piece lies over the second, a rest there, up.</summary>
 	public static void Drag(GameObject from, GameObject to)
 	{
 		Vector3 start = Camera.main.WorldToScreenPoint(from.transform.position);
-		Vector3 end = Camera.main.WorldToScreenPoint(to.transform.position);
 		Input.mousePosition = start;
 		Input.held = from;
 		Input.SetMouseButton(true);
 		Engine.Send(from, "OnMouseDown");
 		Engine.Frame();
+		// the piece the game moves (the object, or the child it holds: a mould, an item) may ride off the finger (0.7 above it):
+		// after each frame the finger heads for the target less the offset of the piece that moved most from the finger
+		List<Transform> parts = from.transform.Cast<Transform>().Prepend(from.transform).ToList();
+		List<Vector3> rest = parts.Select(t => t.position).ToList();
+		Vector3 offset = Vector3.zero;
 		int steps = 15;
 		for (int i = 1; i <= steps; i++)
 		{
-			Input.mousePosition = Vector3.Lerp(start, end, (float)i / steps);
+			Input.mousePosition = Vector3.Lerp(start, Camera.main.WorldToScreenPoint(to.transform.position - offset), (float)i / steps);
 			Engine.Send(from, "OnMouseDrag");
 			Engine.Frame();
+			int piece = Enumerable.Range(0, parts.Count).OrderByDescending(k => ((Vector2)(parts[k].position - rest[k])).sqrMagnitude).First();
+			if ((Vector2)parts[piece].position != (Vector2)rest[piece]) offset = (Vector2)(parts[piece].position - Camera.main.ScreenToWorldPoint(Input.mousePosition));
 		}
 		// the finger rests a moment over the target before it lifts
 		for (int i = 0; i < 6; i++) { Engine.Send(from, "OnMouseDrag"); Engine.Frame(); }

@@ -10,11 +10,16 @@ public static partial class Scenes
 		// each weapon prefab of the board carries its Weapon beside its own script
 		foreach (string w in new[] { "sword", "armor", "axe", "claw", "mace", "shield", "shieldBlade", "shovel", "spear", "stick" })
 			SceneFill.Carries["Board." + w + "Prefab"] = new[] { typeof(Weapon) };
+		// a magic weapon's effect sets the sorting layer of its trail
+		SceneFill.Carries["Board.magicWeaponParticles"] = new[] { typeof(TrailSortingLayer), typeof(TrailRenderer) };
 	}
 
 	static partial void BuildBoard(Game game)
 	{
 		game.gameViewPrefab.board.gameObject.AddComponent<SlotNames>();
+		// the falling water drop takes no touch; the moulds' rail waits below the board
+		UnityEngine.Object.Destroy(game.gameViewPrefab.board.waterDrop.GetComponent<BoxCollider2D>());
+		game.gameViewPrefab.board.slotMolds.transform.localPosition = new Vector3(0.5f, -3.5f, 0f);
 	}
 }
 

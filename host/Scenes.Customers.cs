@@ -27,6 +27,8 @@ public static partial class Scenes
 			box.size = new Vector2(1.5f, 2.5f);
 			box.center = new Vector2(0f, 1f);
 		}
+		// the customers stand above the board
+		game.gameViewPrefab.bgTop.transform.localPosition = new Vector3(0f, 5f, 0f);
 		// the chest stands in front of the board; its box covers the chest and its open lid, where a weapon dragged above the finger is dropped
 		game.gameViewPrefab.board.btInventory.transform.localPosition = new Vector3(0f, 0f, -1f);
 		BoxCollider2D chest = game.gameViewPrefab.board.btInventory.GetComponent<BoxCollider2D>();

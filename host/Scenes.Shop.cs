@@ -12,6 +12,8 @@ public static partial class Scenes
 	{
 		// The inventory prefab: each tab button carries its ButtonTab with its index (0 items, 1 boosters, 2 weapons), and the back button.
 		Inventory inventory = game.inventoryPrefab;
+		// the shop stands where the camera goes to show it
+		inventory.transform.position = new Vector3(9.85f, 1f, 0f);
 		string[] tabs = { "tabItems", "tabBoosters", "tabWeapons" };
 		for (int i = 0; i < tabs.Length; i++)
 		{

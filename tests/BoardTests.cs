@@ -96,8 +96,7 @@ public class BoardTests
 			Slot(6 + c).getMineral().setNature(natures[c]);
 			Slot(12 + c).getMineral().setNature(natures[c]);
 			if (c == 2 && beforeLast != null) beforeLast();
-			// a mold is held 0.7 above the finger: dragged to Slot6 it lands on Slot0
-			Play.Do("drag slotMolds Slot" + (6 + c), "wait 1");
+			Play.Do("drag slotMolds Slot" + c, "wait 1");
 		}
 		Play.Do("wait 3");
 		return Enumerable.Range(0, 30).Select(i => Slot(i).getWeapon()).Single(w => w != null);
@@ -132,15 +131,25 @@ public class BoardTests
 	{
 		AtBoard(0);
 		Molt first = Board.slotMolds.getCurrentMold();
-		Play.Do("click Slot6", "wait 1", "drag slotMolds Slot12", "wait 1");
+		Play.Do("click Slot6", "wait 1", "drag slotMolds Slot6", "wait 1");
 		Assert.NotNull(Slot(6).getMineral());
-		Play.Do("drag slotMolds Slot18", "wait 1");
+		Play.Do("drag slotMolds Slot12", "wait 1");
 		Assert.True(Slot(12).isEmpty());
 		Assert.Same(first, Board.slotMolds.getCurrentMold());
 		Board.slotMolds.init(new[] { 3, 0, 1 });
-		Play.Do("click Slot7", "wait 1", "drag slotMolds Slot6", "wait 2");
+		Play.Do("click Slot7", "wait 1", "drag slotMolds Slot0", "wait 2");
 		Assert.Equal(1, Slot(0).getGem().getNature());
 		Assert.True(Slot(6).isEmpty() && Slot(7).isEmpty());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMouldDraggedOntoABottomRowSlotUnderACustomerLandsThere()
+	{
+		CustomersTests.Day(3, 5);
+		Molt mould = Board.slotMolds.getCurrentMold();
+		Play.Do("click Slot23", "wait 1", "click Slot17", "wait 1", "drag slotMolds Slot29", "wait 2");
+		Assert.Same(mould, Slot(29).getMolt());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -47,6 +47,20 @@ public class CustomersTests
 	}
 
 	[Fact]
+	public void AMagicWeaponShowsItsMagicOnItsCardAndSells()
+	{
+		Day(3, 5);
+		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
+		w.addMagic(2);
+		int gold = Blacksmith.Instance.getGoldWithModificator(w.getPrice());
+		Assert.Contains("magicValue: 2", Play.Do("click " + w.name, "wait 1", "show popupWeaponPrefab(Clone)"));
+		Play.Do("click btClosePopupWeapon", "wait 1", "drag " + w.name + " Npc3(Clone)", "wait 3");
+		Assert.Contains("goldValue: " + gold, Play.Do("show gameViewPrefab(Clone)"));
+		Assert.Null(GameHost.Find("Npc3(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AWrongWeaponIsRefusedAndTheBubbleSaysWhy()
 	{
 		Day(3, 5);

@@ -184,12 +184,12 @@ public class ShopTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// <summary>The stone of that id taken from the chest on the board, then dragged onto that slot (it rides a row above the finger).</summary>
+	/// <summary>The stone of that id taken from the chest on the board, then dragged onto that slot.</summary>
 	static void UseStone(int id, int slot)
 	{
 		Play.Do("click btInventory", "wait 2");
 		Click(Item(false, id));
-		Play.Do("click buttonUse", "wait 2", "drag btInventory Slot" + (slot + 6), "wait 2");
+		Play.Do("click buttonUse", "wait 2", "drag btInventory Slot" + slot, "wait 2");
 	}
 
 	[Fact]
@@ -265,10 +265,7 @@ public class ShopTests
 		Npc npc = CustomerWaiting(Saved(16, 1, 28, 1, 34, 1));
 		short turns = npc.getNbTurn();
 		Take(16, "tabItems");
-		// The finger a row below the customer, so that the stone riding above it lands on them.
-		GameObject below = new GameObject("belowCustomer");
-		below.transform.position = npc.transform.position - new Vector3(0f, 0.7f, 0f);
-		GameHost.Drag(Game.Instance.board.btInventory.gameObject, below);
+		GameHost.Drag(Game.Instance.board.btInventory.gameObject, npc.gameObject);
 		Engine.Run(2f);
 		// Fifty more turns, less the one that passed.
 		Assert.Equal(turns + 49, npc.getNbTurn());
@@ -294,9 +291,9 @@ public class ShopTests
 		Board board = Game.Instance.board;
 		// A gem dragged onto a free slot is placed there.
 		Take(18, "tabItems");
-		Play.Do("drag btInventory Slot6", "wait 2");
+		Play.Do("drag btInventory Slot0", "wait 2");
 		Take(18, "tabItems");
-		Play.Do("drag btInventory Slot7", "wait 2");
+		Play.Do("drag btInventory Slot1", "wait 2");
 		Assert.Equal(new[] { 18, 18 }, new[] { 0, 1 }.Select(i => (int)board.getSlot((short)i).getElement().GetComponent<Gem>().getId()));
 		Take(32, "tabBoosters");
 		Engine.Run(5f);

@@ -100,11 +100,11 @@ public class VillageTests
 		Assert.Equal(3, board.getSlot(7).getMineralNature());
 		board.mineralGun.getCurrentMineral().setNature(3);
 		board.slotMolds.init(new[] { 3, 0, 1 });
-		Play.Do("drag Slot6 Slot6", "wait 1", "drag slotMolds Slot6", "wait 3");
+		Play.Do("drag Slot6 Slot6", "wait 1", "drag slotMolds Slot0", "wait 3");
 		Assert.Equal(3, board.getSlot(0).getGem().getNature());
 		board.slotMolds.init(new[] { (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.BLADE, (int)Constants.MOLD_TYPE.HANDLE });
 		for (int c = 3; c < 6; c++)
-			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + (6 + c), "wait 1");
+			Play.Do("click Slot" + (6 + c), "wait 1", "click Slot" + (12 + c), "wait 1", "drag slotMolds Slot" + c, "wait 1");
 		foreach (Quest quest in Game.Instance.questPanel.currentQuests)
 			Assert.Equal("1/5", quest.currentValueLabel.text);
 		Assert.Empty(Engine.Errors);
