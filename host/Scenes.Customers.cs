@@ -1,5 +1,5 @@
 // Editor values of the customers job: the flags of each NPC prefab (guards 0-1, heroes, bosses, the adventurer 23)
-// the scripts the editor put on the dragon and the adventurer, the Weapon of each weapon prefab, the chest's box.
+// the scripts the editor put on the dragon and the adventurer, the Weapon of each weapon prefab, the chest's place.
 using UnityEngine;
 
 public static partial class Scenes
@@ -29,11 +29,8 @@ public static partial class Scenes
 		}
 		// the customers stand above the board
 		game.gameViewPrefab.bgTop.transform.localPosition = new Vector3(0f, 5f, 0f);
-		// the chest stands in front of the board; its box covers the chest and its open lid, where a weapon dragged above the finger is dropped
+		// the chest stands in front of the board, below its last row
 		game.gameViewPrefab.board.btInventory.transform.localPosition = new Vector3(0f, 0f, -1f);
-		BoxCollider2D chest = game.gameViewPrefab.board.btInventory.GetComponent<BoxCollider2D>();
-		chest.size = new Vector2(1.2f, 2f);
-		chest.center = new Vector2(0f, 0.5f);
 		foreach (PopupBubble bubble in new[] { game.popupBubbleWeaponnPrefab, game.popupBubbleGuard, game.popupBubbleAdventurer })
 			if (bubble.buttonSkip.GetComponent<buttonNoThanks>() != null) bubble.buttonSkip.GetComponent<buttonNoThanks>().popup = bubble;
 		SceneFill.Add(npcs[Constants.BOSS_DRAGON].gameObject, typeof(BossDragon));
