@@ -23,6 +23,9 @@ public static partial class Scenes
 		SceneFill.Carries["PopupBet"] = new[] { typeof(Popup) };
 		SceneFill.PrefabFields.Add("Options.creditPopup");
 		SceneFill.Carries["Quest.buttonReclame"] = new[] { typeof(buttonReclameQuest) };
+		// the stats' weapon pages each show ten weapons
+		foreach (string page in new[] { "LegendaryWeapons", "CatalogWeapons", "BestWeapons" })
+			SceneFill.ArrayLengths[page + ".weaponPositions"] = 10;
 		// The store's packs are buttons (Bank.buttons lists the bank's, set by BuildVillage).
 		SceneFill.Carries["ButtonBuyInApp"] = new[] { typeof(Button) };
 		SceneFill.Skipped.Add("Bank.buttons");
@@ -98,14 +101,13 @@ public static partial class Scenes
 		Child<ButtonMoreGame>(options, "ButtonMoreGame").url = "http://www.studio.example";
 	}
 
-	/// <summary>The stats' tabs and the page each opens, with its ten weapon positions and its paging buttons.</summary>
+	/// <summary>The stats' tabs and the page each opens, with its paging buttons.</summary>
 	static void BuildStats(Stats stats)
 	{
 		for (int i = 0; i < stats.buttonTab.Length; i++) stats.buttonTab[i].menuType = i;
 		System.Type[] pages = { typeof(OtherStats), typeof(HerosStatView), typeof(LegendaryWeapons), typeof(CatalogWeapons), typeof(BestWeapons) };
 		for (int i = 0; i < pages.Length; i++)
 		{
-			if (i >= 2) SceneFill.ArrayLengths[pages[i].Name + ".weaponPositions"] = 10;
 			SceneFill.Add(stats.menu[i].gameObject, pages[i]);
 			SceneFill.Fill(stats.menu[i].gameObject);
 			foreach (buttonStatPagination nav in stats.menu[i].GetComponentsInChildren<buttonStatPagination>(true))
