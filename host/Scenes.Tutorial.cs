@@ -24,7 +24,7 @@ public static partial class Scenes
 		// The back button at the bottom left of the board and of the village's screens (buttonGameBack.Start places it by its parent).
 		Scenes.Child<buttonGameBack>(game.gameViewPrefab.board, "buttonGameBack");
 		ScreenManager screens = game.GetComponent<ScreenManager>();
-		foreach (Component screen in new Component[] { screens.academyPrefab, screens.statsPrefab, screens.bankView })
+		foreach (Component screen in new Component[] { screens.academyPrefab, screens.statsPrefab, screens.bankView, screens.optionsPrefab })
 			Scenes.Child<buttonGameBack>(screen, "buttonGameBack");
 	}
 }

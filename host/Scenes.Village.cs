@@ -1,7 +1,7 @@
 // The village screens' and services' editor values: the options page's check boxes and buttons
 // (options_<action>), the village's options button, the quests' claim buttons, the gold and gem
-// popup's frame, the skill popup's level explanations, the academy's reset button and its price, Korek's button and his chest's type and
-// price in gems, the stats' page tabs, the thief's mission, confirm and reward buttons (wired to their popup), the bet popup's raise, cancel and
+// popup's frame, the skill popup's level explanations, the academy's reset button and its price, Korek's button, his chest's type and
+// price in gems and his popup's close button, the stats' page tabs, the thief's mission, confirm, reward and close buttons (wired to their popup), the bet popup's raise, cancel and
 // close buttons, and the bank's share, video and in-app buttons.
 using UnityEngine;
 
@@ -48,6 +48,7 @@ public static partial class Scenes
 		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");
 		chest.typeChest = Constants.CHEST_TYPE.BOSS;
 		chest.nbGem = 5;
+		Child<buttonClosePopup>(screens.academyPrefab.popupKorekPrefab, "buttonClosePopup").popup = screens.academyPrefab.popupKorekPrefab.GetComponent<Popup>();
 		PopupNpcSpecials npcPopup = game.village.tinyThief.popupNpcSpecialsPrefab;
 		ThiefChoose thief = npcPopup.thiefChooseTransform;
 		thief.myPopup = npcPopup;
@@ -60,6 +61,7 @@ public static partial class Scenes
 		}
 		Child<buttonThiefValide>(thief, "buttonThiefValide").thiefChooseTransform = thief;
 		Child<buttonThiefMissionCompleted>(npcPopup.thiefRewardTransform, "buttonThiefMissionCompleted").thiefRewardTransform = npcPopup.thiefRewardTransform;
+		Child<buttonClosePopup>(npcPopup, "buttonClosePopup").popup = npcPopup.GetComponent<Popup>();
 		BuildStats(screens.statsPrefab);
 		PopupBetInit bet = game.popupBetInit;
 		buttonAddBet addBet = Child<buttonAddBet>(bet, "buttonAddBet");
@@ -101,9 +103,11 @@ public static partial class Scenes
 		Child<ButtonMoreGame>(options, "ButtonMoreGame").url = "http://www.studio.example";
 	}
 
-	/// <summary>The stats' tabs and the page each opens, with its paging buttons.</summary>
+	/// <summary>The stats' tabs and the page each opens, with its paging buttons; the counts stand on the first page, the gold on the screen.</summary>
 	static void BuildStats(Stats stats)
 	{
+		foreach (System.Reflection.FieldInfo f in typeof(Stats).GetFields())
+			if (f.GetValue(stats) is Component count && f.Name != "goldPlayer") count.transform.parent = stats.menu[0];
 		for (int i = 0; i < stats.buttonTab.Length; i++) stats.buttonTab[i].menuType = i;
 		System.Type[] pages = { typeof(OtherStats), typeof(HerosStatView), typeof(LegendaryWeapons), typeof(CatalogWeapons), typeof(BestWeapons) };
 		for (int i = 0; i < pages.Length; i++)

@@ -23,7 +23,7 @@ public static partial class Scenes
 	static void Editor()
 	{
 		foreach (string f in new[] { "Game.popupBubbleGuard", "Game.popupBubbleAdventurer", "Game.popupGold", "Game.popupBetInit",
-			"ScreenManager.fullAdView", "ScreenManager.bankView",
+			"ScreenManager.fullAdView", "ScreenManager.bankView", "Academy.skillView",
 			"ItemManager.mineral", "ItemManager.gem", "ItemManager.mold", "ItemManager.stone", "ItemManager.booster", "ItemManager.collectible",
 			"Board.magicParticleSystem", "Board.waterDrop", "Board.slotBurn" })
 			SceneFill.PrefabFields.Add(f);

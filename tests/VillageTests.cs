@@ -145,8 +145,10 @@ public class VillageTests
 	{
 		Village(500, 0, extra: ",\"nbWeaponForged\":12,\"npcMeet\":[0,0,0,1]");
 		Play.Do("click btStats", "wait 1");
-		Assert.Contains("weaponsForged: 12", GameHost.Show(GameHost.Find("statsPrefab(Clone)")));
-		Assert.Contains("nameText: ???", Play.Do("click buttonTab1", "wait 1", "show menu1"));
+		Assert.Contains("weaponsForged: 12", Play.Do("show menu0"));
+		string heroes = Play.Do("click buttonTab1", "wait 1", "show menu1");
+		Assert.Contains("nameText: ???", heroes);
+		Assert.DoesNotContain("weaponsForged", heroes);
 		string squire = Play.Do("click buttonNavNext", "wait 1", "show menu1");
 		Assert.Contains("nameText: Tobias the Squire", squire);
 		Assert.Contains("description: Tobias dreams", squire);
@@ -318,11 +320,15 @@ public class VillageTests
 	}
 
 	[Fact]
-	public void OptionsCreditsCloseByTheirButton()
+	public void CreditsKorekAndThiefPopupsCloseByTheirButton()
 	{
-		Village(500, 0);
+		Village(50, 0, extra: ",\"korekChest\":true", gameData: ",\"thiefDays\":0,\"thiefReward\":-1");
+		Play.Do("click tinyThief", "wait 1", "click buttonThiefChoose0", "click buttonThiefValide", "wait 1", "click buttonClosePopup", "wait 1");
+		Assert.Null(Popup());
 		Play.Do("click buttonOptions", "wait 1", "click options_team", "wait 1", "click buttonClosePopup", "wait 1");
 		Assert.Contains("OpenURL", Play.Do("click options_www"));
+		Play.Do("click buttonGameBack", "wait 2", "click btAcademy", "wait 1", "click buttonMasterKorek", "wait 1", "click buttonClosePopup", "wait 1", "click skillView(Clone)#1", "wait 1");
+		Assert.NotNull(Game.Instance.currentPopup.GetComponent<PopupSkill>());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -72,6 +72,7 @@ public static class FB
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
 	{
+		System.Console.WriteLine("FB.API " + query + " " + string.Join(" ", formData));
 		Answer(callback, "{\"success\":true}");
 	}
 
