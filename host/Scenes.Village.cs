@@ -33,6 +33,8 @@ public static partial class Scenes
 
 	static partial void BuildVillage(Game game)
 	{
+		// a popup's close button, wired to that popup
+		void closes(Component popup) { Child<buttonClosePopup>(popup, "buttonClosePopup").popup = popup.GetComponent<Popup>(); }
 		ScreenManager screens = game.GetComponent<ScreenManager>();
 		for (int i = 0; i < game.questPanel.currentQuests.Length; i++)
 			game.questPanel.currentQuests[i].buttonReclame.GetComponent<buttonReclameQuest>().index = i;
@@ -48,7 +50,7 @@ public static partial class Scenes
 		buttonKorekBuyChest chest = Child<buttonKorekBuyChest>(screens.academyPrefab.popupKorekPrefab.buyChestTransform, "buttonKorekBuyChest");
 		chest.typeChest = Constants.CHEST_TYPE.BOSS;
 		chest.nbGem = 5;
-		Child<buttonClosePopup>(screens.academyPrefab.popupKorekPrefab, "buttonClosePopup").popup = screens.academyPrefab.popupKorekPrefab.GetComponent<Popup>();
+		closes(screens.academyPrefab.popupKorekPrefab);
 		PopupNpcSpecials npcPopup = game.village.tinyThief.popupNpcSpecialsPrefab;
 		ThiefChoose thief = npcPopup.thiefChooseTransform;
 		thief.myPopup = npcPopup;
@@ -61,7 +63,7 @@ public static partial class Scenes
 		}
 		Child<buttonThiefValide>(thief, "buttonThiefValide").thiefChooseTransform = thief;
 		Child<buttonThiefMissionCompleted>(npcPopup.thiefRewardTransform, "buttonThiefMissionCompleted").thiefRewardTransform = npcPopup.thiefRewardTransform;
-		Child<buttonClosePopup>(npcPopup, "buttonClosePopup").popup = npcPopup.GetComponent<Popup>();
+		closes(npcPopup);
 		BuildStats(screens.statsPrefab);
 		PopupBetInit bet = game.popupBetInit;
 		buttonAddBet addBet = Child<buttonAddBet>(bet, "buttonAddBet");
@@ -69,10 +71,10 @@ public static partial class Scenes
 		addBet.betAmount = bet.betAmountText;
 		addBet.parentPopup = bet;
 		Child<buttonCancelBet>(bet, "buttonCancelBet").parentPopup = bet;
-		Child<buttonClosePopup>(bet, "buttonClosePopup").popup = bet.GetComponent<Popup>();
+		closes(bet);
 		// the close buttons of the bet info and credits popups (a prefab of its own) and of the quest panel
-		Child<buttonClosePopup>(game.popupBetPrefab, "buttonClosePopup").popup = game.popupBetPrefab.GetComponent<Popup>();
-		Child<buttonClosePopup>(options.creditPopup, "buttonClosePopup").popup = options.creditPopup;
+		closes(game.popupBetPrefab);
+		closes(options.creditPopup);
 		Child<buttonCloseQuestPanel>(game.questPanel, "buttonCloseQuestPanel").questPanel = game.questPanel;
 		Child<ButtonShareFacebook>(screens.bankView, "ButtonShareFacebook");
 		Child<buttonVideoAds>(screens.bankView, "buttonVideoAds");
@@ -89,7 +91,7 @@ public static partial class Scenes
 		for (short i = 0; i < 7; i++) screens.bankView.buttons[i] = offer(screens.bankView, i);
 		PopupGoldAndGem gold = game.popupGold;
 		for (short i = 0; i < 6; i++) offer(i < 3 ? gold.goldView : gold.gemView, i);
-		Child<buttonClosePopup>(gold, "buttonClosePopup").popup = gold.GetComponent<Popup>();
+		closes(gold);
 		Child<buttonAddGold>(game.village, "buttonAddGold");
 		Child<buttonAddGem>(game.village, "buttonAddGem");
 		Child<ButtonBuyPremium>(game.village, "ButtonBuyPremium");
