@@ -259,8 +259,8 @@ public class Blacksmith
         this.nbWeaponForged = 0;
         this.skillGem = 0;
         this.nbMineralCraft = 0;
-        // Goes through the max-only setter, so this cannot lower an existing value above 1.
-        this.maxSessionReached = 1;
+        // Set on the backing field, since the max-only setter cannot lower a value above 1.
+        this.mMaxSessionReached = 1;
         this.nbGemCraft = 0;
         this.mNbDaysFromBeginning = 1;
         this.hasDoneTuto = false;
@@ -328,8 +328,9 @@ public class Blacksmith
                 questPanel.loadQuest(i, data["quest"][i]);
             }
         }
-        // This runs whether or not the data parsed.
-        questPanel.setTuesdayWeek(data["tuesdayWeek"].AsInt);
+        // This runs whether or not the data parsed; data that did not parse gives week 0, as a
+        // missing key does.
+        questPanel.setTuesdayWeek(data != null ? data["tuesdayWeek"].AsInt : 0);
     }
 
     public void saveData()

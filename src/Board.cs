@@ -343,6 +343,7 @@ public class Board : MonoBehaviour {
 	/// </summary>
 	public void reinitMagicSlot(bool pReinit){
 		int nbGemNatureMax = 0;
+		int nbSlotsForMagic = 0;
 		if(slots != null)
 		{
 			for(int i =0 ; i < numberOfSlots ; i++)
@@ -354,13 +355,15 @@ public class Board : MonoBehaviour {
 					else
 						nbGemNatureMax++;
 				}
+				if(!slots[i].isMagic() && slots[i].isFree())
+					nbSlotsForMagic++;
 			}
 
 			int index;
 			Slot slot;
 			// The quota comes from Blacksmith.getNumberOfMagicSlots(). Example: quota 3 with 1
-			// magic slot already kept adds 2 more.
-			for(int x = nbGemNatureMax; x < Blacksmith.Instance.getNumberOfMagicSlots() ; x++)
+			// magic slot already kept adds 2 more, or fewer when fewer free slots are left.
+			for(int x = nbGemNatureMax; x < Blacksmith.Instance.getNumberOfMagicSlots() && x < nbGemNatureMax + nbSlotsForMagic; x++)
 			{
 				// Random.Range with int arguments excludes the upper bound, so the index is 0 to
 				// 29.
@@ -1366,8 +1369,9 @@ public class Board : MonoBehaviour {
 			}
 		}	
 
-		// slotFree holds every mold used, each once. With n weapons it has at least n + 2 slots:
-		// the first adds 3, each later one at least 1.
+		// slotFree holds every mold used, each once. pSlot was filled from a mineral on one of its
+		// sides, so at most three sides hold molds: n weapons leave at least n + 1 slots (three
+		// sides each with a second mold beyond give six weapons on seven slots).
 		Slot[] slots = new Slot[slotFree.Count];
 		int nbWeapon = 0;
 		short maxGemNature = 0;
@@ -1402,9 +1406,9 @@ public class Board : MonoBehaviour {
 		
 		nbWeapon = 0; 
 		short maxQuality = 1;
-        short minQuality = 1;
+        short minQuality = Constants.MINERAL_NATURE_MAX;
 		// Weapons take the first freed slots in the HashSet's enumeration order. minQuality starts
-		// at 1, so it can only go down.
+		// at the highest nature, so the lowest weapon nature sets it.
 		foreach(Weapon it in listOfWeapon)
 		{
             game.addToScore(it.getQuality() * 10, pSlot.transform.position);
@@ -1457,7 +1461,7 @@ public class Board : MonoBehaviour {
                 }
 
 			tmpMineral.transform.renderer.sortingLayerName = "Elements";
-			// nbWeapon now equals the weapon count. Since slotFree has at least two more slots
+			// nbWeapon now equals the weapon count. Since slotFree has at least one more slot
 			// than there are weapons, this slot is free and holds no weapon.
 			tmpMineral.transform.position = slots[nbWeapon].transform.position;
 			iTween.Stop(tmpMineral.gameObject);

@@ -235,13 +235,18 @@ public class Inventory : MonoBehaviour
         for (int i = 0; i < numberOfSlotsForSale; i++)
         {
             SlotMerchant slotTemp = slotsMerchant[i];
-            // Empty merchant slots write no "shopItem" entry.
+            // An empty merchant slot writes id -1, which keeps the later entries at their index
+            // and reads back as no item.
             if (slotTemp != null && slotsMerchant[i].getElement() != null)
             {
                 data["shopItem"][i]["id"].AsInt = slotsMerchant[i].getElement().GetComponent<Element>().getId();
                 data["shopItem"][i]["qte"].AsInt = slotsMerchant[i].getQte();
                 data["shopItem"][i]["price"].AsInt = slotsMerchant[i].getPrice();
                 data["shopItem"][i]["promo"].AsBool = slotsMerchant[i].isPromo();
+            }
+            else
+            {
+                data["shopItem"][i]["id"].AsInt = -1;
             }
         }
 

@@ -923,9 +923,17 @@ public class Session : MonoBehaviour
             return -1;
         }
 
-        // Returns an index below the number of plain NPCs, not the slot of one of them. It can
-        // point at a boss or empty slot if those come first.
-        return UnityEngine.Random.Range(0, count);
+        // Draws one of the plain NPCs and returns its slot, skipping empty, boss and adventurer
+        // slots.
+        int pick = UnityEngine.Random.Range(0, count);
+        for (int i = 0; i < 3; i++)
+        {
+            if (NpcsDisplayed[i] != null && !NpcsDisplayed[i].isBoss && !NpcsDisplayed[i].isAdventurer && pick-- == 0)
+            {
+                return i;
+            }
+        }
+        return -1;
     }
 
     public void udpateAllNpcDisplayedTurn(float pPercent)
@@ -1221,15 +1229,15 @@ public class Session : MonoBehaviour
         {
             day = NB_SESSION_PER_SEASON;
         }
-        // 40 sessions make a year. Id 40 gives year 2.
-        int year = ((pId) / (NB_SESSION_PER_SEASON * 4)) + 1;
+        // 40 sessions make a year. Id 40 gives year 1, id 41 year 2.
+        int year = ((pId - 1) / (NB_SESSION_PER_SEASON * 4)) + 1;
 
         return LanguageManager.Instance.getString("year") + " " + year + ", " + LanguageManager.Instance.getStringArray("season_names[]", seasonId - 1) + ", " + LanguageManager.Instance.getString("day") + " " + day;
     }
 
     public string getSessionLenght(int pId)
     {
-        int nbDay = pId % 4;
+        int nbDay = pId % NB_SESSION_PER_SEASON;
         int nbYear = pId / (NB_SESSION_PER_SEASON * 4);
         int nbSeason = seasonId - 1;
 

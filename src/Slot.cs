@@ -131,9 +131,9 @@ public class Slot : MonoBehaviour
 		// an occupied, burnt or frozen slot, a disabled gun, or an open popup. The undo snapshot
 		// is saved before the gun fires so that undo restores the state from before this move.
 		if (isActive && !game.gameIsPaused () && !isAddingElement && isFree () && game.board.mineralGun.isLaunchEnable () && game.currentPopup == null) {
-			game.saveForUndo ();
 			Mineral currentMineral = game.board.mineralGun.getCurrentMineral ();
 			if (currentMineral != null && !game.board.isDuringFusion ()) {
+				game.saveForUndo ();
 				// The punch scales with the nature: nature 2 gives -1.0, so heavier minerals
 				// squash the slot more. Only natures above 1 also shake the whole board.
 				float punchScale = -currentMineral.getNature () * 0.5f;
@@ -256,7 +256,7 @@ public class Slot : MonoBehaviour
 					sausage.init (game.session.getNpcPosition (0));
 			}
 			game.board.displayBurnGFX (this);
-		} else if (pForceUpdate) {
+		} else if (pForceUpdate && pNbTurn > 0) {
 			updateColorBurn ();
 		} else if (pNbTurn <= 0) {
 			deburn ();
@@ -303,9 +303,11 @@ public class Slot : MonoBehaviour
 		if (burnSprite != null) {
 			burnSprite.color = new Color (1, 1, 1, 1f);
 			iTween.ScaleTo (burnSprite.gameObject, iTween.Hash ("x", 0.0f, "y", 0.0f, "time", 0.5f, "delay", 0.3f));
-			// Destroy runs 0.5 s later so the 0.3 s delay and the shrink tween can play first. It
-			// is given the renderer component, not its GameObject.
-			Destroy (burnSprite, 0.5f);
+			// Destroy runs 0.5 s later so the 0.3 s delay and the shrink tween can play first. The
+			// overlay's GameObject goes, and the slot lets go of it at once, so a new burn makes a
+			// new overlay.
+			Destroy (burnSprite.gameObject, 0.5f);
+			burnSprite = null;
 			game.board.displaySlotBurntDisapear (this);	
 			game.playSound (SoundManager.SOUND_ID.COOL_DOWN);		
 		}

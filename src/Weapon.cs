@@ -79,7 +79,7 @@ public class Weapon : MonoBehaviour {
 		initPosition = transform.position;		
 		if(discountSprite != null)
 		{
-			discountSprite.renderer.enabled = false;
+			discountSprite.renderer.enabled = discount;
 		}
 		
 	}
@@ -262,9 +262,9 @@ public class Weapon : MonoBehaviour {
 	
 	
 	public void mustDisplayMagic(){
-		// Creates the effect only once, and only when both magic and type are set; magicType 1 to
-		// 4 index the board's particle array from 0.
-		if(magicFX == null && magic > 0 && magicType > 0)
+		// Creates the effect only once, only when both magic and type are set, and never on a
+		// legendary weapon; magicType 1 to 4 index the board's particle array from 0.
+		if(magicFX == null && magic > 0 && magicType > 0 && !isLegendary())
 		{
 			
 			// The effect is parented with a zero local offset so it moves with the weapon.
@@ -428,9 +428,9 @@ public class Weapon : MonoBehaviour {
 	public int getCaracModificator(short pType1, short pQuality1, short pType2, short pQuality2, short pType3, short pQuality3, string pPartString, string pMultiplicator){
 		int returnValue = 0;
 		// An empty or single-space multiplier means the stat gets no part bonus; any other text
-		// must parse as a float or Parse throws.
+		// must parse as a float written with a dot, whatever the phone's locale, or Parse throws.
 		if(pMultiplicator != null && pMultiplicator != string.Empty && pMultiplicator != " "){
-			float multiplicator = float.Parse(pMultiplicator);
+			float multiplicator = float.Parse(pMultiplicator, System.Globalization.CultureInfo.InvariantCulture);
 			returnValue += getAdditionnalModificator(pType1, pQuality1, pPartString, multiplicator);
 			returnValue += getAdditionnalModificator(pType2, pQuality2, pPartString, multiplicator);
 			returnValue += getAdditionnalModificator(pType3, pQuality3, pPartString, multiplicator);

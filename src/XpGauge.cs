@@ -115,11 +115,11 @@ public class XpGauge : MonoBehaviour {
 		if (!duringLevelUp && targetValue > currentValue && currentValue < maxValue) {
 			barCurrent.transform.localPosition = new Vector3(barFilled.transform.localPosition.x+barFilled.transform.localScale.x*initBarFilledWidth*0.1f,barFilled.transform.localPosition.y,barFilled.transform.localPosition.z);
 			// The step is about one bar width unit of XP per frame. For a range of 500 and
-			// maxWidth 10 the step is 50, reduced to what is left to reach the target, and never
-			// less than 1.
+			// maxWidth 10 the step is 50, reduced to what is left to reach the target or the
+			// level's top, and never less than 1.
 			int multFactor = (int)((maxValue-minValue)/maxWidth);
-            if (currentValue + multFactor > targetValue) {
-                multFactor = targetValue - currentValue;
+            if (currentValue + multFactor > Mathf.Min(targetValue, maxValue)) {
+                multFactor = Mathf.Min(targetValue, maxValue) - currentValue;
 			}
             if (multFactor<1) {
                 multFactor = 1;
@@ -148,7 +148,7 @@ public class XpGauge : MonoBehaviour {
             }
 			
 			// reInit restarts the gauge on the next level's range after 3 s and keeps targetValue,
-			// so any XP beyond maxValue carries over.
+			// so the XP beyond maxValue is counted there.
 			if (currentValue >= maxValue) {
 				levelUp();
 				StartCoroutine(reInit());
@@ -192,7 +192,7 @@ public class XpGauge : MonoBehaviour {
 		
         // These calls come after the specific cases and reset every button's mark to match this
         // level only, so a mark from an earlier unlock is cleared.
-        game.village.btAcademy.displayExclamationMark(level == TutorialManager.LEVEL_FOR_UNLOCK_ACADEMY);
+        game.village.btAcademy.displayExclamationMark(level == TutorialManager.LEVEL_FOR_UNLOCK_ACADEMY || level == TutorialManager.LEVEL_FOR_UNLOCK_MAGIC);
         game.village.btStats.displayExclamationMark(level == TutorialManager.LEVEL_FOR_UNLOCK_STAT);
         game.village.btShop.displayExclamationMark(level == TutorialManager.LEVEL_FOR_UNLOCK_SHOP);
 		game.village.btQuest.displayExclamationMark(level == TutorialManager.LEVEL_FOR_UNLOCK_QUEST );

@@ -76,6 +76,18 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void ANewDaysMagicSlotsTakeOnlyTheFreeSlotsLeft()
+	{
+		AtBoard(0);
+		Blacksmith.Instance.setSkillLevel(2, 3);
+		for (int i = 0; i < 28; i++) { Board.mineralGun.getCurrentMineral().setNature(1); Play.Do("click Slot" + i, "wait 0.5"); }
+		Board.reinitMagicSlot();
+		Assert.True(Slot(28).isMagic() && Slot(29).isMagic());
+		Assert.Equal(2, Enumerable.Range(0, 30).Count(i => Slot(i).isMagic()));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AFullBoardEndsTheGame()
 	{
 		AtBoard(0);
@@ -110,6 +122,17 @@ public class BoardTests
 		Weapon weapon = Fuse(new[] { B, B, H }, new short[] { 1, 1, 1 });
 		Assert.NotNull(weapon.GetComponent<Sword>());
 		Assert.True(Slot(6).isEmpty() && Slot(14).isEmpty());
+		Assert.Empty(Engine.Errors);
+		// on a phone whose locale writes decimals with a comma, the data's dotted multipliers give the same weapon
+		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		try
+		{
+			Weapon again = Fuse(new[] { B, B, H }, new short[] { 1, 1, 1 }, () => System.Globalization.CultureInfo.CurrentCulture = comma);
+			Assert.Equal(new[] { weapon.getDamage(), weapon.getSpeed(), weapon.getDefense() }, new[] { again.getDamage(), again.getSpeed(), again.getDefense() });
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
 		Assert.Empty(Engine.Errors);
 	}
 

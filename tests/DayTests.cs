@@ -42,6 +42,8 @@ public class DayTests
 		Assert.Equal(2, Blacksmith.Instance.getLevel());
 		Assert.Equal(1, Blacksmith.Instance.getSkillGemNumber());
 		Assert.Contains("levelText: 2", recap);
+		// the gain that crossed the level's top is counted once
+		Assert.Contains("currentXp: " + Blacksmith.Instance.getXp() + "/", recap);
 		Assert.NotNull(GameHost.Find("newHighscore"));
 		Assert.Equal(Game.Instance.getScore(), PlayerPrefs.GetInt("highScore"));
 		Assert.Empty(Engine.Errors);
@@ -105,13 +107,14 @@ public class DayTests
 	public void TheBoardGunMineralsAndMoldsAreReadBackAtANewStart()
 	{
 		CustomersTests.Day(3, 5);
-		CustomersTests.Forge(Constants.WEAPON_ID.SWORD);
+		CustomersTests.Forge(Constants.WEAPON_ID.SWORD).setDiscount(true);
 		Game.Instance.saveGame();
 		Play.Restart();
 		Play.ToBoard();
 		Weapon w = Game.Instance.board.getSlot((short)0).GetComponentsInChildren<Weapon>(false).Single();
 		Assert.Equal((short)Constants.WEAPON_ID.SWORD, w.getType());
 		Assert.Equal(15, w.getQuality());
+		Assert.True(w.isDiscount() && w.discountSprite.renderer.enabled);
 		Assert.Equal("1,1,1,1,1", string.Join(",", Game.Instance.board.mineralGun.mineralsQueue.Select(m => (int)m.getNature())));
 		Assert.Equal(3, Game.Instance.board.slotMolds.getMolds().Count());
 		Assert.Empty(Engine.Errors);
