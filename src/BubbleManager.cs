@@ -76,9 +76,10 @@ public class BubbleManager : MonoBehaviour {
 
 	public void updateRandomSentence()
 	{
-		// The bound falls by one each try, so a sentence grows more likely until one fires and
-		// resets it to 300.
-		riskOfRandomSentence--;
+		// The bound falls by one each try, down to 1, so a sentence grows more likely until one
+		// fires and resets it to 300.
+		if(riskOfRandomSentence > 1)
+			riskOfRandomSentence--;
 		// Once the bound reaches 1, the roll is always 0.
 		int tRand = Random.Range(0 ,riskOfRandomSentence);
 

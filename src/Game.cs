@@ -974,10 +974,10 @@ public class Game : MonoBehaviour
     {
         if(!recapMode)
         {
-            recapMode = true;
-            
-            // save game before crash
+            // save game before crash, while saveGame still runs outside the recap
             saveGame(true);
+
+            recapMode = true;
 
             if (!gameIsOver())
             {
@@ -1870,7 +1870,10 @@ public class Game : MonoBehaviour
         tex.ReadPixels(new Rect(pLeft, pTop, pWidth, pHeight), 0, 0);
         tex.Apply();
 
-        return tex.EncodeToPNG();
+        byte[] png = tex.EncodeToPNG();
+        // The texture is only needed for the PNG; its native memory is freed at once.
+        Destroy(tex);
+        return png;
     }
 
     /// <summary>

@@ -35,11 +35,11 @@ public class LegendaryWeapons : StatView
 
         // Page count from the total of both lists, capped at 4; for example 25 weapons give 3
         // pages.
-        if (nb < 10)
+        if (nb <= 10)
             NB_PAGE = 1;
-        else if (nb < 20)
+        else if (nb <= 20)
             NB_PAGE = 2;
-        else if (nb < 30)
+        else if (nb <= 30)
             NB_PAGE = 3;
         else
             NB_PAGE = 4;

@@ -163,6 +163,8 @@ public class PlayerInfo
                     inventoryData = pJSONNode["inventoryData"].ToString();
                     sessionData = pJSONNode["sessionData"].ToString();
                     highScore = pJSONNode["hiscore"].AsInt;
+                    // saveCurrentData below does not write the high score, so it is stored here.
+                    PlayerPrefs.SetInt("highScore", highScore);
 
                     // Achievements are not part of the cloud payload, so they are reloaded from
                     // local prefs rather than taken from the incoming copy.

@@ -12,7 +12,7 @@ public class PopupBetInit : MonoBehaviour
 		public IncrementalText playerGold;
 		public Transform npcPosition;
 		public SpriteRenderer iconBet;
-		private short betType;
+		private short betType = -1;
 		private float betMultiplicatorValue;
 		private bool betForNextSession;
 		private Game game;
@@ -28,8 +28,8 @@ public class PopupBetInit : MonoBehaviour
 		}
     
 		/// <summary>
-		/// Does nothing below the unlock level, leaving betType at 0, so OnDestroy still places a
-		/// bet unless cancelBet ran.
+		/// Does nothing below the unlock level, leaving betType at -1, so OnDestroy places no bet
+		/// there either.
 		/// </summary>
 		public void initBet ()
 		{

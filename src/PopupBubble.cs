@@ -15,6 +15,7 @@ public class PopupBubble : MonoBehaviour
 		public TextMesh adventurerQuestNumber;
 		private Npc mNpc;
 		private Game game;
+		private float mWantedWeaponDescriptionShift;
 
 		// Use this for initialization
 		void Start ()
@@ -60,9 +61,10 @@ public class PopupBubble : MonoBehaviour
 				transform.localScale = new Vector3 (1, 1, 1);
 				if (wantedWeaponDescription != null) {
 						int lNbLines = TextUtilsTQ.countLines (npcDesc.text);
-						// Shifts the weapon block down 0.16 per description line; repeated init on
-						// the same bubble shifts it again.
-						wantedWeaponDescription.transform.setYLocalPosition (wantedWeaponDescription.transform.localPosition.y - lNbLines * 0.16f);
+						// Shifts the weapon block down 0.16 per description line from where it
+						// stood before any init; a repeated init first undoes the last shift.
+						wantedWeaponDescription.transform.setYLocalPosition (wantedWeaponDescription.transform.localPosition.y + mWantedWeaponDescriptionShift - lNbLines * 0.16f);
+						mWantedWeaponDescriptionShift = lNbLines * 0.16f;
 						// Npc id 6 gets a sausage grid instead of a wanted weapon.
 						if (mNpc.getId () != 6) {
 							if (pWantedWeapon != null && pNpc.getId() != 6)//temp fix for hobbit
@@ -79,6 +81,10 @@ public class PopupBubble : MonoBehaviour
 						buttonSkip.gameObject.SetActive (true);
 						nbTurnValue.gameObject.SetActive (false);
 						SpriteRenderer lNewInstance;
+						// A repeated init replaces the sausages of the last one.
+						foreach (Sausage lOldInstance in GetComponentsInChildren<Sausage> (true)) {
+								Destroy (lOldInstance.gameObject);
+						}
 						int lNbFrankfurt = game.session.getNbSaussagesForHobbit ();
 						int lNbFrankfurtCurrent = (int)pNpc.getBubbleWeapon ().getQte ();
 						for (int i=0; i<lNbFrankfurt; i++) {

@@ -106,10 +106,10 @@ public class QuestPanel : MonoBehaviour  {
     {
         bool questFound = false;
 
-        // Checking the week first lets a new Tuesday quest set the mark before it is cleared and
-        // rebuilt from the valid quests.
-        checkTuesday();
+        // The mark is cleared before the week is checked, so a new Tuesday quest keeps the mark
+        // it sets; the valid quests set it again.
         game.village.btQuest.displayExclamationMark(false);
+        checkTuesday();
         for (short i = 0; i < numberOfCurrentQuests; i++)
         {
             if (currentQuests[i].isValid())

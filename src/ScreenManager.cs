@@ -90,6 +90,8 @@ public class ScreenManager : MonoBehaviour {
 	}
 	public void displayBlackTransparentBG()
 	{
+		// A hide still pending from an earlier fade would turn this background off.
+		CancelInvoke();
 		oneXoneSprite.transform.setXYScale(TuesdayCamera.getScreenWidth() * 100,TuesdayCamera.getScreenHeight()* 100);
 		oneXoneSprite.transform.setXYLocalPositions(TuesdayCamera.getXLeftBorder(), TuesdayCamera.getYTopBorder());
 		oneXoneSprite.sortingOrder = defaultBGOrder; 

@@ -47,7 +47,8 @@ public class Stats : MonoBehaviour {
 		menu[0].gameObject.SetActive(true);
 		for(int i=1; i< nbMenu; i++)
 		{
-			menu[i].gameObject.SetActive(false); 
+			if(menu[i] != null)
+				menu[i].gameObject.SetActive(false); 
 		}
 		buttonTab[0].GetComponent<SpriteRenderer>().sprite = buttonTab[0].activeSprite;
 		// The third tab shows only once at least one legendary weapon is unlocked.

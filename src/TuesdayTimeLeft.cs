@@ -52,11 +52,12 @@ public class TuesdayTimeLeft : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops at zero; for example 3661 seconds shows 0d 1h 1m 1s, then becomes 3660.
+    /// Shows zero, then stops below it; for example 3661 seconds shows 0d 1h 1m 1s, then becomes
+    /// 3660.
     /// </summary>
     public void updateTime()
     {
-        if (timeLeft > 0)
+        if (timeLeft >= 0)
         {
             TimeSpan ts = TimeSpan.FromSeconds(timeLeft);
             timeLeftTxt.text = Mathf.Floor(ts.Days) + dayLabel + " " + Mathf.Floor(ts.Hours) + hourLabel + " " + Mathf.Floor(ts.Minutes) + minuteLabel + " " + Mathf.Floor(ts.Seconds) + secondLabel;

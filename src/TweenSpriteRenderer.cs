@@ -16,8 +16,9 @@ public class TweenSpriteRenderer : MonoBehaviour
         hash.Add("from", targetSpriteRenderer.color);
         hash.Add("to", targetColor);
         hash.Add("time", tweenDuration);
-        // iTween sends each intermediate colour to OnColorUpdated by name.
+        // iTween sends each intermediate colour to OnColorUpdated by name, on this object.
         hash.Add("onupdate", "OnColorUpdated");
+        hash.Add("onupdatetarget", gameObject);
         iTween.ValueTo(targetSpriteRenderer.gameObject, hash);
     }
 

@@ -280,7 +280,8 @@ public class Village : MonoBehaviour
     public void moveNpcFromPath(List<short> pListOfNpcId)
     {
 
-        int nbToDisplay = pListOfNpcId.Count;
+        // As in displayNpc, ids beyond the NPC slots are not shown.
+        int nbToDisplay = Mathf.Min(pListOfNpcId.Count, npcs.Length);
         for (int i = 0; i < nbToDisplay; i++)
         {
 
@@ -346,9 +347,12 @@ public class Village : MonoBehaviour
                 "delay", delay + i * 0.5f,
                 }));
 
-                // Any non-22 NPC later in the list hides the beam and boss background again.
-                game.getGameView().hideBossBg();
-                game.village.hideLightBeam();
+                // A list without 22 hides the beam and boss background left from another day.
+                if (!pListOfNpcId.Contains(22))
+                {
+                    game.getGameView().hideBossBg();
+                    game.village.hideLightBeam();
+                }
             }
 
 

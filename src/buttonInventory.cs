@@ -217,7 +217,7 @@ public class buttonInventory : MonoBehaviour {
 					Slot slot = ray.transform.GetComponent<Slot>();
 					if(slot != null){
 						game.setCurrentSlot(slot);
-					}else if(ray.transform.parent.GetComponent<Slot>() != null){
+					}else if(ray.transform.parent != null && ray.transform.parent.GetComponent<Slot>() != null){
 						game.setCurrentSlot(ray.transform.parent.GetComponent<Slot>());
 					}else{
 					 	game.setCurrentSlot(null);

@@ -5,13 +5,14 @@ public class buttonShowAchievements : MonoBehaviour {
 
 	private void OnMouseUpAsButton()
 	{
-		// Shows the achievements UI straight away, without waiting for authentication to finish.
+		// Shows the achievements UI once authentication has answered.
 		if(!Social.localUser.authenticated){
 			Social.localUser.Authenticate(success => {
+				Social.ShowAchievementsUI();
 			});
+		}else{
+			Social.ShowAchievementsUI();
 		}
-		
-		Social.ShowAchievementsUI();
 	}
 
 }

@@ -137,9 +137,13 @@ public class CustomersTests
 	{
 		Day(3, 5);
 		Weapon w = Forge(Constants.WEAPON_ID.SWORD);
-		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 15");
+		Play.Do("drag " + w.name + " Npc3(Clone)", "wait 1");
+		int score = Game.Instance.getScore();
+		Play.Do("wait 14");
 		Assert.True(Blacksmith.Instance.getXp() > 0);
 		Assert.Contains("currentXp: " + Blacksmith.Instance.getXp() + "/", Play.Do("show recapPrefab(Clone)"));
+		// the day was saved as it ended, before its recap
+		Assert.Equal(score, SimpleJSON.JSON.Parse(PlayerPrefs.GetString("gameData"))["score"].AsInt);
 		Play.Do("click btRecapNext", "wait 10");
 		Assert.Equal(6, Game.Instance.session.getId());
 		Assert.NotNull(GameHost.Find("btPlay"));

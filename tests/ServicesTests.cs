@@ -79,6 +79,7 @@ public class ServicesTests
 		PlayGamesPlatform.ClearSlots();
 		VillageTests.Village(500, 0, extra: ",\"nbMineralCraft\":9", xp: 3000, signedIn: true);
 		Play.Do("click btPlay", "wait 3");
+		PlayerInfo.Instance.checkAndsetHighScore(700);
 		Game.Instance.saveGame(true);
 		Play.Do("wait 1");
 		((PlayGamesPlatform)Social.Active).SignOut();
@@ -90,6 +91,7 @@ public class ServicesTests
 		Play.Restart();
 		Play.Do("click MainTitle", "wait 5");
 		Assert.Equal(3000, Blacksmith.Instance.getXp());
+		Assert.Equal(700, PlayerInfo.Instance.getHighScore());
 		Assert.Null(GameHost.Find("buttonGooglePlay"));
 		Assert.Empty(Engine.Errors);
 		PlayGamesPlatform.ClearSlots();

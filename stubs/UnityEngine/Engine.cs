@@ -254,6 +254,8 @@ namespace UnityEngine
 		{
 			if ((object)obj == null || obj.destroyed) return;
 			GameObject go = obj as GameObject;
+			// An asset (a texture) has no scene part: it is only marked destroyed.
+			if (go == null && !(obj is Component)) { obj.destroyed = true; return; }
 			if (go == null)
 			{
 				Component c = (Component)obj;
