@@ -342,7 +342,7 @@ public class Board : MonoBehaviour {
 	/// the existing magic slots count toward the quota and only the missing ones are added.
 	/// </summary>
 	public void reinitMagicSlot(bool pReinit){
-		int nbGemNatureMax = 0;
+		int nbMagicSlots = 0;
 		int nbSlotsForMagic = 0;
 		if(slots != null)
 		{
@@ -353,7 +353,7 @@ public class Board : MonoBehaviour {
 					if(pReinit)
 						slots[i].setMagic(false);
 					else
-						nbGemNatureMax++;
+						nbMagicSlots++;
 				}
 				if(!slots[i].isMagic() && slots[i].isFree())
 					nbSlotsForMagic++;
@@ -363,7 +363,7 @@ public class Board : MonoBehaviour {
 			Slot slot;
 			// The quota comes from Blacksmith.getNumberOfMagicSlots(). Example: quota 3 with 1
 			// magic slot already kept adds 2 more, or fewer when fewer free slots are left.
-			for(int x = nbGemNatureMax; x < Blacksmith.Instance.getNumberOfMagicSlots() && x < nbGemNatureMax + nbSlotsForMagic; x++)
+			for(int x = nbMagicSlots; x < Blacksmith.Instance.getNumberOfMagicSlots() && x < nbMagicSlots + nbSlotsForMagic; x++)
 			{
 				// Random.Range with int arguments excludes the upper bound, so the index is 0 to
 				// 29.
@@ -1405,9 +1405,9 @@ public class Board : MonoBehaviour {
 		}
 		
 		nbWeapon = 0; 
-		short maxQuality = 1;
-        short minQuality = Constants.MINERAL_NATURE_MAX;
-		// Weapons take the first freed slots in the HashSet's enumeration order. minQuality starts
+		short maxNature = 1;
+        short minNature = Constants.MINERAL_NATURE_MAX;
+		// Weapons take the first freed slots in the HashSet's enumeration order. minNature starts
 		// at the highest nature, so the lowest weapon nature sets it.
 		foreach(Weapon it in listOfWeapon)
 		{
@@ -1415,13 +1415,13 @@ public class Board : MonoBehaviour {
 			Slot tmpSlot = slots[nbWeapon];
 			createSparks(tmpSlot.transform.position.x,tmpSlot.transform.position.y);
 			tmpSlot.addElement(it.transform);
-            if (it.getNature() < minQuality)
+            if (it.getNature() < minNature)
             {
-                minQuality = it.getNature();
+                minNature = it.getNature();
             }
-            if (it.getMaxNature() > maxQuality)
+            if (it.getMaxNature() > maxNature)
             {
-                maxQuality = it.getMaxNature();
+                maxNature = it.getMaxNature();
             }
             nbWeapon++;
 		}
@@ -1441,23 +1441,23 @@ public class Board : MonoBehaviour {
             game.playSoundDelay(SoundManager.SOUND_ID.GIVE_BONUS, delay + 0.8f);
 
 			Mineral tmpMineral = GameObjectPoolManager.getObject(mineralGun.mineralPrefab.gameObject).GetComponent<Mineral>();
-            // The bonus mineral depends on COOPER_STOVE: above 2 it gets the best quality, at 2 a
-            // random value from minQuality to maxQuality, otherwise minQuality.
+            // The bonus mineral depends on COOPER_STOVE: above 2 it gets the best nature, at 2 a
+            // random value from minNature to maxNature, otherwise minNature.
             if (Blacksmith.Instance.getSkillLevel((short)Constants.WORK_ID.COOPER_STOVE) > 2)
             {
-                tmpMineral.setNature(maxQuality);
+                tmpMineral.setNature(maxNature);
                 game.playSoundDelay(SoundManager.SOUND_ID.GIVE_BONUS, delay + 0.8f);
             }
             else
                 if (Blacksmith.Instance.getSkillLevel((short)Constants.WORK_ID.COOPER_STOVE) > 1)
                 {
-                    tmpMineral.setNature((short)UnityEngine.Random.Range(minQuality, maxQuality + 1));
-                    if (minQuality > 1)
+                    tmpMineral.setNature((short)UnityEngine.Random.Range(minNature, maxNature + 1));
+                    if (minNature > 1)
                         game.playSoundDelay(SoundManager.SOUND_ID.GIVE_BONUS, delay + 0.8f);
                 }
                 else
                 {
-                    tmpMineral.setNature(minQuality);
+                    tmpMineral.setNature(minNature);
                 }
 
 			tmpMineral.transform.renderer.sortingLayerName = "Elements";
@@ -1632,14 +1632,14 @@ public class Board : MonoBehaviour {
 		{
 			// A legendary weapon takes its quality and stats from the maximum quality allowed by
 			// each mold's nature.
-			short naturep1 = Molt.getQualityMaxByNature(pSlot1.getMolt().getNature());
-			short naturep2 = Molt.getQualityMaxByNature(pSlot2.getMolt().getNature());
-			short naturep3 = Molt.getQualityMaxByNature(pSlot3.getMolt().getNature());
-            tmpWeapon.setQuality(naturep1, naturep2, naturep3);
+			short maxQuality1 = Molt.getQualityMaxByNature(pSlot1.getMolt().getNature());
+			short maxQuality2 = Molt.getQualityMaxByNature(pSlot2.getMolt().getNature());
+			short maxQuality3 = Molt.getQualityMaxByNature(pSlot3.getMolt().getNature());
+            tmpWeapon.setQuality(maxQuality1, maxQuality2, maxQuality3);
 			tmpWeapon.setCarac(tmpWeapon.getQuality(),
-			                   pSlot1.getMolt().getType(),naturep1,
-			                   pSlot2.getMolt().getType(),naturep2,
-			                   pSlot3.getMolt().getType(),naturep3,
+			                   pSlot1.getMolt().getType(),maxQuality1,
+			                   pSlot2.getMolt().getType(),maxQuality2,
+			                   pSlot3.getMolt().getType(),maxQuality3,
 			                   tmpWeapon.getType());
 		}
 		tmpWeapon.createAndAppear(pDelay);
