@@ -781,8 +781,8 @@ public class Board : MonoBehaviour {
 	public Slot getSlotAbove(short pIndex)
 	{
 		// 6 is the column count. Indexes 0 to 5, the top line, have no slot above them.
-		if(pIndex - 6 >= 0)
-			return slots[pIndex -6]; 
+		if(pIndex - numberOfColumn >= 0)
+			return slots[pIndex -numberOfColumn]; 
 		else
 			return null;
 	}
@@ -790,8 +790,8 @@ public class Board : MonoBehaviour {
    // retourne le slot en dessous du slot en cours et null si aucun slot est trouvé
 	public Slot getSlotBelow(short pIndex)
 	{
-		if(pIndex + 6 < numberOfSlots)
-			return slots[pIndex + 6]; 
+		if(pIndex + numberOfColumn < numberOfSlots)
+			return slots[pIndex + numberOfColumn]; 
 		else
 			return null;
 	}
@@ -946,7 +946,7 @@ public class Board : MonoBehaviour {
 			short nbMineral = (short)adjacentMineralSlots.Count;
 			// The centre plus at least two matching minerals is needed, and minerals of nature 6
 			// or more no longer fuse. The result stays in pSlot with nature + 1.
-			if(nbMineral >= 2 && nature < 6)
+			if(nbMineral >= 2 && nature < Constants.MINERAL_NATURE_MAX)
 			{
 				++combo;
 				pSlot.getMineral().setNature((short)(nature+1));
@@ -1097,7 +1097,7 @@ public class Board : MonoBehaviour {
 			prefabTmp.Play();
 			// A mold of type 3 does not stay a mold: it is replaced by a gem of the poured nature,
 			// which keeps the mold's magic.
-			if(pSlot.getMolt().getType() == 3)//GEM
+			if(pSlot.getMolt().getType() == Constants.MOLT_GEM_ID)//GEM
 			{
 				Gem tmpGem = Instantiate(gemPrefab) as Gem;
 				tmpGem.setNature( minNature);
