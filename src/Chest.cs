@@ -50,7 +50,7 @@ public class Chest : MonoBehaviour
 				game.playSound(SoundManager.SOUND_ID.CHEST_REWARD_BOSS);
 			}
 			// For boss id 22 the reward is fixed to item id 5 instead of a random roll.
-			if (game.session.getBossId() == 22) {
+			if (game.session.getBossId() == Constants.BOSS_GOD) {
 				createItemWithId(0, 0, 5);
 			} else {
 				createItem(0, 0);
@@ -59,7 +59,7 @@ public class Chest : MonoBehaviour
 		else
 		{
 			game.playSound(SoundManager.SOUND_ID.CHEST_REWARD_ADVENTURER);
-			if (game.session.getBossId() == 22) {
+			if (game.session.getBossId() == Constants.BOSS_GOD) {
 				createRandomItems(0, 5, 2);
 			} else  if(Blacksmith.Instance.getAdventurerQuestLevel() <= 2)
 			{

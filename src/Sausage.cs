@@ -61,7 +61,7 @@ public class Sausage : Element
 			
 			// Checks if the sausage has been put on the hobbit
 			// Feed the hobbit
-			if(hobbit!=null && hobbit.getId() == 6)
+			if(hobbit!=null && hobbit.getId() == Constants.BOSS_HOBBIT)
 			{
 				// Takes one sausage off the hobbit's demand
 				hobbit.getBubbleWeapon().setQte(hobbit.getBubbleWeapon().getQte()-1);

@@ -250,7 +250,7 @@ public class Slot : MonoBehaviour
 			burnSprite.transform.parent = transform;
 			burnSprite.transform.localPosition = new Vector3 (0, 0, 0);
 			updateColorBurn ();
-			if (isEmpty () && game.session.getBossId () == 6) {
+			if (isEmpty () && game.session.getBossId () == Constants.BOSS_HOBBIT) {
 					Sausage sausage = (Instantiate (game.board.sausagePrefab) as Sausage);
 					addElement (sausage.transform);
 					sausage.init (game.session.getNpcPosition (0));
@@ -510,7 +510,7 @@ public class Slot : MonoBehaviour
 			isAddingElement = false;
 			// For boss id 6, a burnt slot is refilled with a sausage when its element is
 			// destroyed, except during an undo.
-			if (isBurnt () && !pForUndo && game.session.getBossId () == 6) {
+			if (isBurnt () && !pForUndo && game.session.getBossId () == Constants.BOSS_HOBBIT) {
 					Sausage sausage = (Instantiate (game.board.sausagePrefab) as Sausage);
 					addElement (sausage.transform);
 					sausage.init (game.session.getNpcPosition (0));
