@@ -66,9 +66,9 @@ public class MineralGun : MonoBehaviour {
 		// Five slots are recorded once by enableFirstLaunch after the appear animation, since the
 		// positions are read from the minerals' final places.
 		mineralsPosition				=	new Vector3[5];
-		if(Blacksmith.Instance.getSkillLevel(3) > 0)
+		if(Blacksmith.Instance.getSkillLevel((short)Constants.SKILL_ID.MINERAL_GUN) > 0)
 		{
-			updateDisplayFromSkill(Blacksmith.Instance.getSkillLevel(3));
+			updateDisplayFromSkill(Blacksmith.Instance.getSkillLevel((short)Constants.SKILL_ID.MINERAL_GUN));
 		}
 
 	}

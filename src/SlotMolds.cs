@@ -231,7 +231,7 @@ public class SlotMolds : MonoBehaviour
         {
             listOfWaitingMolds.Add(2); //water
 
-            if (Blacksmith.Instance.getSkillLevel(1) > 0) //Golem capacity
+            if (Blacksmith.Instance.getSkillLevel((short)Constants.SKILL_ID.JEWELER) > 0) //Golem capacity
             {
                  if(UnityEngine.Random.Range(0, 3) == 0)    //one in three chance of generating one golem mould 
                     listOfWaitingMolds.Add(3);
