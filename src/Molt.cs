@@ -41,12 +41,12 @@ public class Molt : Element {
 			Sprite pSprite;
 			// Type 0 is the blade, 1 the handle, and any other type the plate sprite.
 			switch (type) {
-			case 0:
+			case Constants.MOLT_BLADE_ID:
 			{
 				pSprite						=	Camera.main.GetComponent<TileSpriteManager>().molds_blade[pNature - 1];
 				break;
 			}
-			case 1:
+			case Constants.MOLT_HANDLE_ID:
 			{
 				pSprite						=	Camera.main.GetComponent<TileSpriteManager>().molds_handle[pNature - 1];
 				break;
@@ -77,11 +77,11 @@ public class Molt : Element {
 		
 		// Seven quality steps per nature, e.g. nature 2 with 3 minerals gives 9;
 		// getQualityMaxByNature returns the upper bound, here 14.
-		mQuality					=	(short)((pNature - 1)*7 + (pNumerOfMinerals-1));
+		mQuality					=	(short)((pNature - 1)*Constants.QUALITY_PER_NATURE + (pNumerOfMinerals-1));
 	}
 	
 	public static short	getQualityMaxByNature(short pNature){
-		return (short)((pNature - 1)*7 + 7);
+		return (short)((pNature - 1)*Constants.QUALITY_PER_NATURE + Constants.QUALITY_PER_NATURE);
 		
 	}
 	public short getType(){
