@@ -459,8 +459,7 @@ public class Board : MonoBehaviour {
 		// The cloud effect is told the slot index, which may change how it is displayed depending
 		// on the slot position.
 		CloudGFX clone = Instantiate(cloudGfxPrefab, pSlot.transform.position, Quaternion.identity) as CloudGFX;
-		short index = pSlot.getIndex();
-		clone.displayClouds(index);
+		clone.displayClouds(pSlot.getIndex());
 	}
 
     // retourene TRUE si le slot a été burnt

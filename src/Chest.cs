@@ -39,11 +39,9 @@ public class Chest : MonoBehaviour
 		
 		listOfItems = new List<Element>();
 		
-		int length = itemsPosition.Length;
-		
 		// With fewer than two item slots it is a single-reward chest; more slots mean an
 		// adventurer chest.
-		if(length < 2) {
+		if(itemsPosition.Length < 2) {
 			if(mType == 1) {
 				game.playSound(SoundManager.SOUND_ID.CHEST_REWARD);
 			}else {
