@@ -23,13 +23,13 @@ public class Armor : MonoBehaviour
 			
                 // Type 0 is checked in slot order and the first match becomes the blade. If
                 // neither slot 1 nor 2 is type 0, slot 3 is used without a check.
-                if (pSlot1.getMolt().getType() == 0)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot1.getMolt().getNature());
                         setPlate1(pSlot2.getMolt().getNature());
                         setPlate2(pSlot3.getMolt().getNature());
                 }
-                else if (pSlot2.getMolt().getType() == 0)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot2.getMolt().getNature());
                         setPlate1(pSlot1.getMolt().getNature());

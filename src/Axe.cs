@@ -23,13 +23,13 @@ public class Axe : MonoBehaviour
 			
                 // The first type-0 slot becomes the blade. If neither slot 1 nor 2 is type 0, slot
                 // 3 is taken as the blade without a check.
-                if (pSlot1.getMolt().getType() == 0)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot1.getMolt().getNature());
 						
                         // Of the two slots left, the handle is the first one checked if it is type
                         // 1, otherwise the other one. The plate gets whichever remains.
-                        if (pSlot2.getMolt().getType() == 1)
+                        if (pSlot2.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                         {
                                 setHandle(pSlot2.getMolt().getNature());
                                 setPlate(pSlot3.getMolt().getNature());
@@ -40,11 +40,11 @@ public class Axe : MonoBehaviour
                                 setPlate(pSlot2.getMolt().getNature());
                         }
                 }
-                else if (pSlot2.getMolt().getType() == 0)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot2.getMolt().getNature());
 						
-                        if (pSlot1.getMolt().getType() == 1)
+                        if (pSlot1.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                         {
                                 setHandle(pSlot1.getMolt().getNature());
                                 setPlate(pSlot3.getMolt().getNature());
@@ -59,7 +59,7 @@ public class Axe : MonoBehaviour
                 {
                         setBlade(pSlot3.getMolt().getNature());
 						
-                        if (pSlot1.getMolt().getType() == 1)
+                        if (pSlot1.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                         {
                                 setHandle(pSlot1.getMolt().getNature());
                                 setPlate(pSlot2.getMolt().getNature());

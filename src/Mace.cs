@@ -23,13 +23,13 @@ public class Mace : MonoBehaviour
                 weapon.setQuality(pSlot1,  pSlot2,  pSlot3, Constants.WEAPON_ID.MACE);
 			
                 // If neither slot 1 nor 2 is type 1, slot 3 becomes the handle without a check.
-                if (pSlot1.getMolt().getType() == 1)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                 {
                         setHandle(pSlot1.getMolt().getNature());
                         setPlate1(pSlot2.getMolt().getNature());
                         setPlate2(pSlot3.getMolt().getNature());
                 }
-                else if (pSlot2.getMolt().getType() == 1)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                 {
                         setHandle(pSlot2.getMolt().getNature());
                         setPlate1(pSlot1.getMolt().getNature());

@@ -22,13 +22,13 @@ public class ShieldBlade : MonoBehaviour
                 weapon.setQuality(pSlot1,  pSlot2,  pSlot3, Constants.WEAPON_ID.SHIELDBLADE);
 
                 // If neither slot 1 nor 2 is type 2, slot 3 becomes the plate without a check.
-                if (pSlot1.getMolt().getType() == 2)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_PLATE_ID)
                 {
                         setPlate(pSlot1.getMolt().getNature());
                         setBlade1(pSlot2.getMolt().getNature());
                         setBlade2(pSlot3.getMolt().getNature());
                 }
-                else if (pSlot2.getMolt().getType() == 2)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_PLATE_ID)
                 {
                         setPlate(pSlot2.getMolt().getNature());
                         setBlade1(pSlot1.getMolt().getNature());

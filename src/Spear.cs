@@ -22,13 +22,13 @@ public class Spear : MonoBehaviour
                 weapon.setQuality(pSlot1,  pSlot2,  pSlot3, Constants.WEAPON_ID.SPEAR);
 
                 // If neither slot 1 nor 2 is type 0, slot 3 becomes the blade without a check.
-                if (pSlot1.getMolt().getType() == 0)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot1.getMolt().getNature());
                         setHandle1(pSlot2.getMolt().getNature());
                         setHandle2(pSlot3.getMolt().getNature());
                 }
-                else if (pSlot2.getMolt().getType() == 0)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_BLADE_ID)
                 {
                         setBlade(pSlot2.getMolt().getNature());
                         setHandle1(pSlot1.getMolt().getNature());

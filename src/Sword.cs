@@ -22,13 +22,13 @@ public class Sword : MonoBehaviour
                 weapon.setQuality(pSlot1, pSlot2, pSlot3, Constants.WEAPON_ID.SWORD);
 
                 // If neither slot 1 nor 2 is type 1, slot 3 becomes the handle without a check.
-                if (pSlot1.getMolt().getType() == 1)
+                if (pSlot1.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                 {
                         setHandle(pSlot1.getMolt().getNature());
                         setBlade1(pSlot2.getMolt().getNature());
                         setBlade2(pSlot3.getMolt().getNature());
                 }
-                else if (pSlot2.getMolt().getType() == 1)
+                else if (pSlot2.getMolt().getType() == Constants.MOLT_HANDLE_ID)
                 {
                         setHandle(pSlot2.getMolt().getNature());
                         setBlade1(pSlot1.getMolt().getNature());
