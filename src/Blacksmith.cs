@@ -106,7 +106,7 @@ public class Blacksmith
         this.npcSatisfiedForCurrentDay = new short[nbNpc];
         this.npcSatisfiedAtStart = new short[nbNpc];
 
-        skills = new short[8];
+        skills = new short[Constants.SKILLS_NUMBER];
 
         // If the stored data does not parse, smithData is null and every field is reset by
         // initSave.
@@ -175,7 +175,7 @@ public class Blacksmith
 				this.npcSatisfiedForCurrentDay[i]  = (short)smithData["npcSatisfiedForCurrentDay"][i].AsInt;
 				this.npcSatisfiedAtStart[i]  = (short)smithData["npcSatisfiedAtStart"][i].AsInt;
 			}
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < Constants.SKILLS_NUMBER; i++)
             {
                 var smithDataSkill = smithData["skill"][i];
                 // A skill that is absent or empty stays at 0. Otherwise it is cast to short with
@@ -279,7 +279,7 @@ public class Blacksmith
               
 
        
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < Constants.SKILLS_NUMBER; i++)
         {
             this.skills[i] = 0;
         }
@@ -385,7 +385,7 @@ public class Blacksmith
             dataToSave["maxNatWeapons"][i].AsInt = this.maxNatureByType[i];
         }
 
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < Constants.SKILLS_NUMBER; i++)
         {
             dataToSave["skill"][i].AsInt = this.skills[i];
         }
@@ -697,15 +697,15 @@ public class Blacksmith
     public short getNumberOfBurnTurn()
     {
         // Skill 4 shortens burning by 10 per level: level 3 gives 30 turns.
-        return (short)(60 - this.getSkillLevel(4) * 10);
+        return (short)(60 - this.getSkillLevel((short)Constants.SKILL_ID.ICE_ANVIL) * 10);
     }
     public short getNumberOfLife()
     {
-        return (short)(2 + this.getSkillLevel(5));
+        return (short)(2 + this.getSkillLevel((short)Constants.SKILL_ID.FIDELITY_CARD));
     }
     public short getNumberOfWeaponSlotInInventory()
     {
-        return (short)(this.getSkillLevel(7) * 2);
+        return (short)(this.getSkillLevel((short)Constants.SKILL_ID.RACK) * 2);
     }
     public short getLevel()
     {
@@ -726,12 +726,12 @@ public class Blacksmith
 
     public int getNumberOfMagicSlots()
     {
-        return this.getSkillLevel(2);
+        return this.getSkillLevel((short)Constants.SKILL_ID.MAGICIAN);
     }
 
     private float getGoldSkillModificator(int pGold)
     {
-        return pGold * this.getSkillLevel(6) * 0.05f;
+        return pGold * this.getSkillLevel((short)Constants.SKILL_ID.HAGGLE) * 0.05f;
     }
     public int getGoldWithModificator(int pGold)
     {
@@ -761,7 +761,7 @@ public class Blacksmith
     }
     public bool hasAllSkills()
     {
-        for(int i=0; i<8; i++)
+        for(int i=0; i<Constants.SKILLS_NUMBER; i++)
         {
             // Every skill must sit at exactly 3. A skill set above 3 would count as not complete.
             if(skills[i] != 3)
@@ -810,16 +810,16 @@ public class Blacksmith
         short res = 1;
         int prob = Random.Range(0, 100);
 
-        if(getSkillLevel(3) > 2)
+        if(getSkillLevel((short)Constants.SKILL_ID.MINERAL_GUN) > 2)
         {
             if(prob < 6) res = 2;
             else if(prob < 10) res = 3;
             else if(prob < 12) res = 4;
-        }else if(getSkillLevel(3) > 1)
+        }else if(getSkillLevel((short)Constants.SKILL_ID.MINERAL_GUN) > 1)
         {
             if(prob < 4) res = 2;
             else if(prob < 6) res = 3;
-        }else if(getSkillLevel(3) > 0)
+        }else if(getSkillLevel((short)Constants.SKILL_ID.MINERAL_GUN) > 0)
         {
             if(prob < 2) res = 2;
         }
