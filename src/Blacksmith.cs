@@ -298,9 +298,9 @@ public class Blacksmith
             this.npcMeet[i] = 0;
             // A fresh NPC starts at satisfaction 3 on the 0..10 scale that addSatisfaction clamps
             // to.
-            this.npcSatisfied[i] = 3;
+            this.npcSatisfied[i] = Constants.SATISFACTION_DEFAULT;
             this.npcSatisfiedForCurrentDay[i] = 0;
-            this.npcSatisfiedAtStart[i] = 3;
+            this.npcSatisfiedAtStart[i] = Constants.SATISFACTION_DEFAULT;
         }
     }
 
@@ -513,7 +513,7 @@ public class Blacksmith
 
         // A full-price sale to NPC id 22 unlocks OH_MY_GOD. A sale on an NPC's last turn unlocks
         // LAST_ACTION_HERO.
-        if(!pWeapon.isDiscount() && pNpc.getId() == 22)
+        if(!pWeapon.isDiscount() && pNpc.getId() == Constants.BOSS_GOD)
         {
             AchievementManager.Instance.checkAndReplaceAchievement(AchievementManager.ACHIEVEMENTS.OH_MY_GOD, 1);
         }
@@ -540,7 +540,7 @@ public class Blacksmith
         this.npcSatisfiedForCurrentDay[pId] += pSatisfaction;
         this.npcSatisfied[pId] += pSatisfaction;
         if(npcSatisfied[pId] < 0)  this.npcSatisfied[pId] = 0;
-        else if( npcSatisfied[pId] > 10) this.npcSatisfied[pId] = 10;
+        else if( npcSatisfied[pId] > Constants.SATISFACTION_MAX) this.npcSatisfied[pId] = Constants.SATISFACTION_MAX;
 
         AchievementManager.Instance.checkAndReplaceAchievement(AchievementManager.ACHIEVEMENTS.ETERNAL_GRATITUDE, npcSatisfied[pId]);
     }
@@ -901,7 +901,7 @@ public class Blacksmith
     {
         // The recipe is a 7-bit mask with one bit per part. After the reverse, the array starts at
         // bit 0 (part 0), as unlockRecipePart sets it. A mask of 127 means every part is unlocked.
-        bool[] tabRes = TextUtilsTQ.getBoolArrayFromInt(this.legendaryRecipeUnlock[pIndex], 7);
+        bool[] tabRes = TextUtilsTQ.getBoolArrayFromInt(this.legendaryRecipeUnlock[pIndex], Constants.LEGENDARY_RECIPE_SIZE);
         System.Array.Reverse(tabRes);
         return tabRes;
     }
@@ -913,7 +913,7 @@ public class Blacksmith
     }
     public void unlockAllRecip(short pLegendaryWeaponIndex)
     {
-        this.legendaryRecipeUnlock[pLegendaryWeaponIndex] = 127;
+        this.legendaryRecipeUnlock[pLegendaryWeaponIndex] = Constants.LEGENDARY_MAX_BINARY_SIZE;
     }
 
     public List<short> getListOfLegendaryWeaponUnlocked()
@@ -934,7 +934,7 @@ public class Blacksmith
         for(short i=0; i< rSize ; i++)
         {
             // Partially unlocked means at least one part but not all seven bits.
-            if(this.legendaryRecipeUnlock[i] > 0 && this.legendaryRecipeUnlock[i] < 127) tabRes.Add(i);
+            if(this.legendaryRecipeUnlock[i] > 0 && this.legendaryRecipeUnlock[i] < Constants.LEGENDARY_MAX_BINARY_SIZE) tabRes.Add(i);
         }
         return tabRes;
     }
@@ -946,7 +946,7 @@ public class Blacksmith
         // array. The two must agree, or this reads past the array.
         for(short i=0; i<Constants.LEGENDARY_WEAPON_NUMBER; i++)
         {
-            if(this.legendaryRecipeUnlock[i] < 127) tabRes.Add(i);
+            if(this.legendaryRecipeUnlock[i] < Constants.LEGENDARY_MAX_BINARY_SIZE) tabRes.Add(i);
         }
 
         return tabRes;
