@@ -580,12 +580,12 @@ public class Blacksmith
     public List<short> getActiveListOfBoosters()
     {
         List<short> booster = new List<short>();
-        if(boosterGem) booster.Add(24);
-        if(boosterMagic) booster.Add(25);
-        if(boosterMineral_1) booster.Add(26);
-        if(boosterSellsUp) booster.Add(27);
-        if(boosterXpUp) booster.Add(29);
-        if(boosterWaitingUp) booster.Add(28);
+        if(boosterGem) booster.Add((short)Constants.ITEM_ID.BOOSTER_GEM);
+        if(boosterMagic) booster.Add((short)Constants.ITEM_ID.BOOSTER_MAGIC);
+        if(boosterMineral_1) booster.Add((short)Constants.ITEM_ID.BOOSTER_MINERAL_LOADER_1);
+        if(boosterSellsUp) booster.Add((short)Constants.ITEM_ID.BOOSTER_SELLS_UP);
+        if(boosterXpUp) booster.Add((short)Constants.ITEM_ID.BOOSTER_XP_UP);
+        if(boosterWaitingUp) booster.Add((short)Constants.ITEM_ID.BOOSTER_WAITING_TIME_UP);
 
         return booster;
     }
@@ -593,12 +593,12 @@ public class Blacksmith
     {
         switch(pBoosterId)
         {
-            case 24 : boosterGem = true; break;
-            case 25 :boosterMagic = true; break;
-            case 26 : boosterMineral_1 = true; break;
-            case 27 : boosterSellsUp = true; break;
-            case 29 : boosterXpUp = true; break;
-            case 28 : boosterWaitingUp = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_GEM : boosterGem = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_MAGIC :boosterMagic = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_MINERAL_LOADER_1 : boosterMineral_1 = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_SELLS_UP : boosterSellsUp = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_XP_UP : boosterXpUp = true; break;
+            case (short)Constants.ITEM_ID.BOOSTER_WAITING_TIME_UP : boosterWaitingUp = true; break;
         }
     }
     public void reinitBoosters()
