@@ -65,14 +65,14 @@ public class ItemManager : MonoBehaviour {
 				element.GetComponent<Stone>().setId((short)(pItemId));
 				break;
 
-			case 101:
+			case Constants.SAUSAGE_ITEM_ID:
 				// Ids 101 and 102 use prefabs from the board rather than fields on this class.
 				element = Instantiate(Camera.main.GetComponent<Game>().board.sausagePrefab) as Element;
 				element.GetComponent<Sausage>().init();
 
 				break;
 
-			case 102:
+			case Constants.WATER_DROP_ITEM_ID:
 				element = Instantiate(Camera.main.GetComponent<Game>().board.waterDrop) as Element;
 				element.GetComponent<WaterDrop>().init();
 
