@@ -20,8 +20,8 @@ public class SlotInventory : MonoBehaviour
 	/// </summary>
 	public void setQte (int pQte)
 	{		
-		if (pQte > 9999) {
-			pQte = 9999;
+		if (pQte > Constants.QTE_MAX) {
+			pQte = Constants.QTE_MAX;
 		}
 		quantity.setTextDirect (pQte);
 		if (pQte <= 0) {
