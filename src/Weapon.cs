@@ -668,7 +668,7 @@ public class Weapon : MonoBehaviour {
 			if(magic == 0){
 				// The magic type is rolled only on the first magic added, inclusive 1 to 4, so
 				// later additions keep the same type and effect.
-				magicType = (short)UnityEngine.Random.Range(1, 4 + 1);
+				magicType = (short)UnityEngine.Random.Range(1, Constants.MAGIC_TYPE_NUMBER + 1);
 			}
 			magic += pMagic;		
 			mustDisplayMagic();
