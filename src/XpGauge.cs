@@ -71,14 +71,14 @@ public class XpGauge : MonoBehaviour {
 		currentValue = initValue;
 		targetValue = pTargetValue;
 		
-		float restrainvalue = ((float)(initValue-pMinValue))/((float)(maxValue-pMinValue));
+		float fillRatio = ((float)(initValue-pMinValue))/((float)(maxValue-pMinValue));
 		
 		// When min equals max the division above gives NaN or infinity, so the bar is shown full.
 		if ((maxValue-pMinValue) == 0) {
-			restrainvalue = 1;
+			fillRatio = 1;
 		}
 		
-		float barFillWidthValue = (maxWidth)*restrainvalue;
+		float barFillWidthValue = (maxWidth)*fillRatio;
 		barFilled.transform.localScale = new Vector3(barFillWidthValue/initBarFilledWidth,1,1);
 		barCurrent.renderer.enabled = false;
 		// barCurrent starts at the right end of barFilled, so new gains draw after the existing
@@ -131,9 +131,9 @@ public class XpGauge : MonoBehaviour {
             // recorded once the bar catches up.
             Blacksmith.Instance.addXp(multFactor);
 			
-			float restrainvalue = ((float)(currentValue-initValue))/((float)(maxValue-minValue));
+			float fillRatio = ((float)(currentValue-initValue))/((float)(maxValue-minValue));
 			
-			float currentBarFillWidthValue = (maxWidth)*restrainvalue;
+			float currentBarFillWidthValue = (maxWidth)*fillRatio;
             barCurrent.transform.localScale = new Vector3(currentBarFillWidthValue / initBarFilledWidth, 1, 1);
 			
 			barCurrent.renderer.enabled = true;
@@ -246,9 +246,9 @@ public class XpGauge : MonoBehaviour {
     /// becomes 0, the next emblem appears and all stars are hidden after 0.6 s.
     /// </summary>
     public void updateEmblem(short pLevel) {
-        int emblemIndex  = getNbStarFromLevel((short)(pLevel-1));
+        int starIndex  = getNbStarFromLevel((short)(pLevel-1));
 
-        SpriteRenderer currentStar = stars[emblemIndex];
+        SpriteRenderer currentStar = stars[starIndex];
 		currentStar.gameObject.SetActive (true);
 
         iTween.ScaleFrom(currentStar.gameObject, iTween.Hash("x", 0f, "y", 0f, "time", 0.3f, "easeType", "easeOutBack"));
