@@ -180,8 +180,8 @@ public class Quest : MonoBehaviour  {
                 break;
 
             case Constants.QUESTS_TYPE.LEGEND:
-                string mission2 = LanguageManager.Instance.getStringArray("quest_names[]", missionType);
-                title.text = mission2.Replace("@", goalValue.ToString());
+                string legendMission = LanguageManager.Instance.getStringArray("quest_names[]", missionType);
+                title.text = legendMission.Replace("@", goalValue.ToString());
                 rewardXpLabel.gameObject.SetActive(false);
                 rewardGoldLabel.gameObject.SetActive(false);
                 typeTitleText.text = LanguageManager.Instance.getString("Lengendary_contract");
