@@ -414,8 +414,7 @@ public class Blacksmith
         }
         dataToSave["tuesdayWeek"].AsInt = questPanel.getTuesdayWeek();
         
-        string dataToSaveStr = dataToSave.ToString();
-        PlayerInfo.Instance.setBlacksmithData(dataToSaveStr);
+        PlayerInfo.Instance.setBlacksmithData(dataToSave.ToString());
     }
 
 

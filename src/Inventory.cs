@@ -252,9 +252,7 @@ public class Inventory : MonoBehaviour
 
         data["shopState"].AsInt = shopStateIndex;
 
-        string result = data.ToString();
-
-        PlayerInfo.Instance.setInventoryData(result);
+        PlayerInfo.Instance.setInventoryData(data.ToString());
     }
 
     public int getItemQte(short pIndex)

@@ -450,8 +450,7 @@ public class Weapon : MonoBehaviour {
 	public int getPrice(){
 		// Example: gem 2, stats summing 30, quality 45 gives 2*GEM_GOLD + 30 + 3^3 = 2*GEM_GOLD +
 		// 57; the quality term grows exponentially, tripling every 15 points.
-		int returnValue = gem * Constants.GEM_GOLD + (damage + speed + defense) + (int) Mathf.Pow(3, quality /15F);
-		return returnValue;
+		return gem * Constants.GEM_GOLD + (damage + speed + defense) + (int) Mathf.Pow(3, quality /15F);
 	}
 	
 	public void createAndAppear(float pDelay){
