@@ -114,12 +114,12 @@ public class Npc : MonoBehaviour
 		name = LanguageManager.Instance.getStringArray("heros_names[]", id);
 		satisfaction = (short)Blacksmith.Instance.getNbNpcSatisfied(id); 
 		// In the tutorial, NPC 19 cannot be clicked and gets no bubble or turn count.
-		if(!game.session.hasDoneTuto() && id == 19){
+		if(!game.session.hasDoneTuto() && id == Constants.TUTO_HERO_ID){
 			GetComponent<BoxCollider2D>().enabled = false;
 		}else
 		if (isHero && !game.isDuringRecap())
 		{
-			if (isBoss && id == 6) {
+			if (isBoss && id == Constants.BOSS_HOBBIT) {
 				
 				bubbleWeapon = Instantiate(game.bubbleWeaponPrefab) as BubbleWeapon;
 				bubbleWeapon.init(game.board.sausagePrefab.GetComponent<Sausage>().cookedSprite);
@@ -150,7 +150,7 @@ public class Npc : MonoBehaviour
 						if (Blacksmith.Instance.isBoosterWaitingUp()) {
 							// Booster adds half the base wait, truncated: 7 turns become 7 + 3 =
 							// 10. addTurn also plays the "good" animation.
-							addTurn((short)((0.5f)*nbTurn));
+							addTurn((short)(Constants.BOOSTER_WAITING_TURN*nbTurn));
 						}
 								
 						bubbleWeapon.updateTurn(nbTurn);
@@ -186,7 +186,7 @@ public class Npc : MonoBehaviour
 		id = pId;
 		difficultyModifier = pDifficulty;
 		
-		if( id == 23){
+		if( id == Constants.ADVENTURER_ID){
 			// NPC 23 is an adventurer asking for a random stat from 0 to 2. Ids 0 and 1 get no
 			// weapon request.
 			init(pId, pDifficulty, null, (short)Random.Range(0,3));
@@ -224,7 +224,7 @@ public class Npc : MonoBehaviour
 			}
 			// Dragon (id 20) fires when nbTurn % 20 is 2 or -2. Bosses never leave on turn count,
 			// so nbTurn can go negative, and Abs keeps the trigger working there.
-			if(id==20 && Mathf.Abs(nbTurn%20) == 2){
+			if(id==Constants.BOSS_DRAGON && Mathf.Abs(nbTurn%20) == 2){
 				// le dragon crache du feu
 				playAnim("attack");
 				short column = (short)Random.Range(0, game.board.getColumnNumber());
@@ -354,7 +354,7 @@ public class Npc : MonoBehaviour
 		if (!hasAcceptedWeapon) {
 			Game game = Camera.main.GetComponent<Game>();
 			
-			if(game.session.hasDoneTuto() || id != 19){
+			if(game.session.hasDoneTuto() || id != Constants.TUTO_HERO_ID){
 				if (game.isDiplayingMyWeaponPopup(this)) {				
 					game.hideBubbleWeaponPopup(this);
 				}else if(!game.isDiplayingPopup()){
@@ -454,7 +454,7 @@ public class Npc : MonoBehaviour
 		}
 		
 		if (!pIsHappy) {
-			addSatisfaction((short)(-2));
+			addSatisfaction(Constants.SATISFACTION_BAD);
 			game.playSound(SoundManager.SOUND_ID.NPC_LEAVE_BAD);
 			displayDynamicTextBubbleMessage(LanguageManager.Instance.getString("message_leave_bad"));
 		}else  if (isBoss) {
@@ -534,8 +534,8 @@ public class Npc : MonoBehaviour
 		
 		if (satisfaction < 0)
 			satisfaction = 0;
-		if (satisfaction > 10)
-			satisfaction = 10;
+		if (satisfaction > Constants.SATISFACTION_MAX)
+			satisfaction = Constants.SATISFACTION_MAX;
 		
 		// Blacksmith receives the raw delta even when the local value was clamped at 0 or 10.
 		Blacksmith.Instance.addSatisfaction(id, pSatisfaction);

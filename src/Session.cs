@@ -168,7 +168,7 @@ public class Session : MonoBehaviour
             // Id 23 is rebuilt as an adventurer from its saved wanted stat. Ids above 1 get their
             // wanted weapon, remaining turns and bubble quantity back. Ids 0 and 1 are created
             // with no weapon.
-            if (key == 23)
+            if (key == Constants.ADVENTURER_ID)
             {
                 tmpNpc = createNpc(key, null, (short)DataParser["NpcsDisplayed"][i]["wStatAdv"].AsInt, false);
             }
@@ -266,7 +266,7 @@ public class Session : MonoBehaviour
         game.getGameView().bgTop.mustShowSunAndMoon(getSeasonId());
         setDayAndNight();
         // Sessions past 50 show the god crown.
-        game.getGameView().displayCrownGod(pSessionId > 50);
+        game.getGameView().displayCrownGod(pSessionId > Constants.FINAL_BOSS_SESSION_ID);
         game.getGameView().bgTop.setSeason(seasonId, weatherEffect);
 
         AchievementManager.Instance.checkAndReplaceAchievement(AchievementManager.ACHIEVEMENTS.WINTER_IS_COMING, seasonId);
@@ -281,12 +281,12 @@ public class Session : MonoBehaviour
         if (!hasDoneTuto() && NpcsDisplayed[0] == null)
         {
             checkAndDisplayTuto();
-            NpcsDisplayed[0] = createNpc(19, false);
+            NpcsDisplayed[0] = createNpc(Constants.TUTO_HERO_ID, false);
         }
-        else if (id % 50 == 0)
+        else if (id % Constants.FINAL_BOSS_SESSION_ID == 0)
         {
-            NpcsDisplayed[0] = createNpc(22, true);
-            bossId = 22;
+            NpcsDisplayed[0] = createNpc(Constants.BOSS_GOD, true);
+            bossId = Constants.BOSS_GOD;
             Blacksmith.Instance.meetNpc(NpcsDisplayed[0]);
             encounterRisk = 0;
         }
@@ -297,7 +297,7 @@ public class Session : MonoBehaviour
             // are a random unlocked boss other than 22.
             if (UnityEngine.Random.Range(0, 100) < 40)
             {
-                NpcsDisplayed[0] = createNpc(23, null, (short)UnityEngine.Random.Range(0, 3), true);
+                NpcsDisplayed[0] = createNpc(Constants.ADVENTURER_ID, null, (short)UnityEngine.Random.Range(0, 3), true);
                 Blacksmith.Instance.meetNpc(NpcsDisplayed[0]);
             }
             else
@@ -309,7 +309,7 @@ public class Session : MonoBehaviour
                     if (int.Parse(hero.Value[2]) <= id)
                     {
                         int h = int.Parse(hero.Key);
-                        if (Constants.isABoss(h) && h != 22)
+                        if (Constants.isABoss(h) && h != Constants.BOSS_GOD)
                         {
                             lldebug.Add((short)h);
                         }
@@ -351,11 +351,11 @@ public class Session : MonoBehaviour
         int minGuard = 1;
         // Random.Range(int, int) excludes its upper bound. Session 5 draws 2..4, and sessions 7
         // and above draw 2..6. Sessions below 3 give an empty range, and Unity then returns 2.
-        int maxWaitingNpc = UnityEngine.Random.Range(2, Mathf.Min(pSessionId, 8 - minGuard));
+        int maxWaitingNpc = UnityEngine.Random.Range(2, Mathf.Min(pSessionId, NPC_MAX - minGuard));
         var nbGuard = minGuard + maxWaitingNpc;
-        if (nbGuard > 8)
+        if (nbGuard > NPC_MAX)
         {
-            nbGuard = 8;
+            nbGuard = NPC_MAX;
         }
         // Rebuilt as guard + customers capped at 8, so there are at most 7 customers.
         maxWaitingNpc = nbGuard - 1;
@@ -547,7 +547,7 @@ public class Session : MonoBehaviour
                 //Perte d'une vie
                 game.decrementLife();
                 leaveNpc(npc, i, false);
-                npc.addSatisfaction(-2);
+                npc.addSatisfaction(Constants.SATISFACTION_BAD);
             }
         }
 
@@ -837,7 +837,7 @@ public class Session : MonoBehaviour
             if (npc != null && !npc.hasLeftFromSession())
             {
                 npc.gameObject.SetActive(true);
-                if(npc.getId() == 22)
+                if(npc.getId() == Constants.BOSS_GOD)
                 {
                     npc.moveGodTo(0f, 0f);
                     mustShow = false;
@@ -1019,7 +1019,7 @@ public class Session : MonoBehaviour
             catch (Exception) { }
         }
 
-        if(pNpc.getId() == 22)
+        if(pNpc.getId() == Constants.BOSS_GOD)
         {
             pNpc.leaveGod(6f, 1.5f);
         }
@@ -1048,7 +1048,7 @@ public class Session : MonoBehaviour
         {
             if (NpcsDisplayed != null && NpcsDisplayed[i] != null)
             {
-                Blacksmith.Instance.addSatisfaction(NpcsDisplayed[i].getId(), -2);
+                Blacksmith.Instance.addSatisfaction(NpcsDisplayed[i].getId(), Constants.SATISFACTION_BAD);
                 leaveNpc(NpcsDisplayed[i], i, false);
             }
         }
@@ -1061,13 +1061,13 @@ public class Session : MonoBehaviour
                 if ((listOfWaitingNpcId[j] == 0 || listOfWaitingNpcId[j] == 1))
                 {
                     nbGuardFinishId++;
-                    Blacksmith.Instance.addSatisfaction(listOfWaitingNpcId[j], -2);
+                    Blacksmith.Instance.addSatisfaction(listOfWaitingNpcId[j], Constants.SATISFACTION_BAD);
                 }
                 else
                 {
                     // Add throws if this id is already in the finished list.
                     listOfFinishNpc.Add(listOfWaitingNpcId[j], 0);
-                    Blacksmith.Instance.addSatisfaction(listOfWaitingNpcId[j], -2);
+                    Blacksmith.Instance.addSatisfaction(listOfWaitingNpcId[j], Constants.SATISFACTION_BAD);
                 }
             }
         }
@@ -1151,7 +1151,7 @@ public class Session : MonoBehaviour
     public int getNbSaussagesForHobbit()
     {
         // 4 sausages, plus 2 for every 5 sessions, capped at 20. Session 12 gives 4 + 2×2 = 8.
-        return Mathf.Min(20, 4 + 2 * (id / 5));
+        return Mathf.Min(Constants.NB_SAUSAGES_MAX, 4 + 2 * (id / 5));
     }
 
     public short getNbNpcOnVillage()
