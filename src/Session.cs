@@ -177,7 +177,7 @@ public class Session : MonoBehaviour
                 // Only heroes save wId and the other w* keys. A missing key reads as 0 here.
                 tmpNpc = createNpc(key, new NpcWantedWeapon((short)DataParser["NpcsDisplayed"][i]["wId"].AsInt, (short)DataParser["NpcsDisplayed"][i]["wNat"].AsInt, (short)DataParser["NpcsDisplayed"][i]["wMagic"].AsInt, (short)DataParser["NpcsDisplayed"][i]["wGem"].AsInt), 0, false);
                 tmpNpc.setNbTurn((short)DataParser["NpcsDisplayed"][i]["nbTurn"].AsInt);
-                tmpNpc.getBubbleWeapon().setQte((int)DataParser["NpcsDisplayed"][i]["sQte"].AsInt);
+                tmpNpc.getBubbleWeapon().setQte(DataParser["NpcsDisplayed"][i]["sQte"].AsInt);
             }
             else
             {
@@ -302,24 +302,24 @@ public class Session : MonoBehaviour
             }
             else
             {
-                List<short> lldebug = new List<short>();
+                List<short> bossIds = new List<short>();
                 foreach (KeyValuePair<string, string[]> hero in HerosDataBase.Instance.herosCarac)
                 {
                     // Column 2 of the hero table is the first session where that hero can appear.
                     if (int.Parse(hero.Value[2]) <= id)
                     {
-                        int h = int.Parse(hero.Key);
-                        if (Constants.isABoss(h) && h != Constants.BOSS_GOD)
+                        int heroId = int.Parse(hero.Key);
+                        if (Constants.isABoss(heroId) && heroId != Constants.BOSS_GOD)
                         {
-                            lldebug.Add((short)h);
+                            bossIds.Add((short)heroId);
                         }
                     }
                 }
 
-                if (lldebug.Count > 0)
+                if (bossIds.Count > 0)
                 {
-                    ListExtension.Shuffle(lldebug);
-                    bossId = lldebug[0];
+                    ListExtension.Shuffle(bossIds);
+                    bossId = bossIds[0];
                     NpcsDisplayed[0] = createNpc(bossId, true);
                     Blacksmith.Instance.meetNpc(NpcsDisplayed[0]);
                 }
@@ -352,13 +352,13 @@ public class Session : MonoBehaviour
         // Random.Range(int, int) excludes its upper bound. Session 5 draws 2..4, and sessions 7
         // and above draw 2..6. Sessions below 3 give an empty range, and Unity then returns 2.
         int maxWaitingNpc = UnityEngine.Random.Range(2, Mathf.Min(pSessionId, NPC_MAX - minGuard));
-        var nbGuard = minGuard + maxWaitingNpc;
-        if (nbGuard > NPC_MAX)
+        var nbNpcWithGuard = minGuard + maxWaitingNpc;
+        if (nbNpcWithGuard > NPC_MAX)
         {
-            nbGuard = NPC_MAX;
+            nbNpcWithGuard = NPC_MAX;
         }
         // Rebuilt as guard + customers capped at 8, so there are at most 7 customers.
-        maxWaitingNpc = nbGuard - 1;
+        maxWaitingNpc = nbNpcWithGuard - 1;
         // The weapon budget is 2 × session id. Each hero uses column 7 of its table entry from it.
         int weaponsLeft = 2 * id;
 
@@ -817,7 +817,7 @@ public class Session : MonoBehaviour
                         NpcsDisplayed[i] = NpcsDisplayed[i + 1];
                         NpcsDisplayed[i + 1] = null;
 
-                        npc = NpcsDisplayed[i] as Npc;
+                        npc = NpcsDisplayed[i];
                         game.bubbleManager.aNewMoveInList(npc);
                     }
                 }
