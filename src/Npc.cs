@@ -55,7 +55,7 @@ public class Npc : MonoBehaviour
 
 	/* Quete de l'npc
 	 */
-	private NpcWantedWeapon wantedWeaponId; 
+	private NpcWantedWeapon npcWantedWeapon; 
 	/* Quete affichée dans la bulle au dessus de sa tête
 	 */
 	private BubbleWeapon bubbleWeapon; 
@@ -137,7 +137,7 @@ public class Npc : MonoBehaviour
 				if (wantedWeapon != null)
 				{
 					NpcWantedWeapon newWantedWeapon = wantedWeapon;
-					wantedWeaponId = newWantedWeapon;
+					npcWantedWeapon = newWantedWeapon;
 					bubbleWeapon = Instantiate(game.bubbleWeaponPrefab) as BubbleWeapon;
 					bubbleWeapon.init(newWantedWeapon);
 					bubbleWeapon.transform.parent = transform;		
@@ -358,7 +358,7 @@ public class Npc : MonoBehaviour
 				if (game.isDiplayingMyWeaponPopup(this)) {				
 					game.hideBubbleWeaponPopup(this);
 				}else if(!game.isDiplayingPopup()){
-					game.displayBubbleWeaponPopup(this, wantedWeaponId);
+					game.displayBubbleWeaponPopup(this, npcWantedWeapon);
 				}
 			}
 		}
@@ -480,7 +480,7 @@ public class Npc : MonoBehaviour
 	
 	private void validWeapon(NpcWantedWeapon pWeapon)
 	{
-		wantedWeaponId = null;
+		npcWantedWeapon = null;
 		playAnim("good");
 		leave();		
 	}
@@ -560,7 +560,7 @@ public class Npc : MonoBehaviour
 			// Discount halves the price with truncation: 35 becomes 17. Score is ten times that,
 			// 170, then 255 after session 50. Gold gets the blacksmith modifier only after the
 			// score is taken.
-			gold = (int)(gold / 2);
+			gold = gold / 2;
 		}
 		score =  gold*10;
 		if(game.session.getId()>50){
@@ -627,27 +627,27 @@ public class Npc : MonoBehaviour
 			leave();
 			return true;
 		}
-		else if (wantedWeaponId != null)
+		else if (npcWantedWeapon != null)
 		{
 			// && binds tighter than ||. A weapon is accepted on an exact match, or when it has the
 			// same type id and is either legendary or discounted. The discount case does not apply
 			// to a boss.
-			if (pWeapon.getNpcWantedWeapon().compare(wantedWeaponId)
+			if (pWeapon.getNpcWantedWeapon().compare(npcWantedWeapon)
 				|| ((pWeapon.isDiscount() && !isBoss) || pWeapon.isLegendary())
-				&& pWeapon.getNpcWantedWeapon().id == wantedWeaponId.id) {
+				&& pWeapon.getNpcWantedWeapon().id == npcWantedWeapon.id) {
 				sellWeapon(pWeapon);
-				validWeapon(wantedWeaponId);
+				validWeapon(npcWantedWeapon);
 				return true;
 			}else{
 				playAnim("bad");
 				game.playSound(SoundManager.SOUND_ID.SELL_FAIL);
 				// Only the first failing criterion is reported, in the order type, quality, magic,
 				// gem.
-				if (pWeapon.getNpcWantedWeapon().id != wantedWeaponId.id) {
+				if (pWeapon.getNpcWantedWeapon().id != npcWantedWeapon.id) {
 					displayDynamicTextBubbleMessage(LanguageManager.Instance.getString("message_bad_type"));
-				} else if (!pWeapon.getNpcWantedWeapon().getNatureValid(wantedWeaponId)) {
+				} else if (!pWeapon.getNpcWantedWeapon().getNatureValid(npcWantedWeapon)) {
 					displayDynamicTextBubbleMessage(LanguageManager.Instance.getString("message_bad_quality"));
-				} else if (!pWeapon.getNpcWantedWeapon().getMagicValid(wantedWeaponId)) {
+				} else if (!pWeapon.getNpcWantedWeapon().getMagicValid(npcWantedWeapon)) {
 					displayDynamicTextBubbleMessage(LanguageManager.Instance.getString("message_bad_magic"));
 				} else {
 					displayDynamicTextBubbleMessage(LanguageManager.Instance.getString("message_bad_gem"));
@@ -673,7 +673,7 @@ public class Npc : MonoBehaviour
 
 	public NpcWantedWeapon getFirstNpcWantedWeapon()
 	{
-		return wantedWeaponId;
+		return npcWantedWeapon;
 	}
 
 
@@ -707,12 +707,12 @@ public class Npc : MonoBehaviour
 	{
 		foreach (Transform child in transform)
 		{
-			SpriteRenderer baselaySpriteRenderer = child.GetComponent<SpriteRenderer>();
-			if (baselaySpriteRenderer != null)
+			SpriteRenderer childSpriteRenderer = child.GetComponent<SpriteRenderer>();
+			if (childSpriteRenderer != null)
 			{
 				// Only Npc* and UI layers move. sortingOrder is added to, so repeated calls
 				// accumulate.
-				if (baselaySpriteRenderer.sortingLayerName.Contains("Npc") || baselaySpriteRenderer.sortingLayerName == "UI")
+				if (childSpriteRenderer.sortingLayerName.Contains("Npc") || childSpriteRenderer.sortingLayerName == "UI")
 				{
 					child.GetComponent<SpriteRenderer>().sortingLayerName=  pName;
 					child.GetComponent<SpriteRenderer>().sortingOrder += ( pOrder);
@@ -756,8 +756,8 @@ public class Npc : MonoBehaviour
 	public void decalLayer(int pIndex){
 		foreach (Transform child in transform)
 		{
-			SpriteRenderer baselaySpriteRenderer = child.GetComponent<SpriteRenderer>();
-			if (baselaySpriteRenderer != null && baselaySpriteRenderer.sortingLayerName.Contains("Npc"))
+			SpriteRenderer childSpriteRenderer = child.GetComponent<SpriteRenderer>();
+			if (childSpriteRenderer != null && childSpriteRenderer.sortingLayerName.Contains("Npc"))
 			{
 				// Index 0 maps to the plain "Npc" layer, others to "Npc1", "Npc2" and so on.
 				if (pIndex == 0) {
