@@ -102,10 +102,9 @@ public class LegendaryWeaponDataBase
     /// </summary>
     private int getPatternId(string pMold1 , string pNature1 ,string pMold2,string pNature2, string pMold3,string pNature3)
     {
-        int lPatternId = (int)((Constants.GET_MOLD_ID_FROM_NAME(pMold1) + 1) * Mathf.Pow(10, Constants.GET_NATURE_ID_FROM_NAME(pNature1) - 1) +
+        return (int)((Constants.GET_MOLD_ID_FROM_NAME(pMold1) + 1) * Mathf.Pow(10, Constants.GET_NATURE_ID_FROM_NAME(pNature1) - 1) +
                                (Constants.GET_MOLD_ID_FROM_NAME(pMold2) + 1) * Mathf.Pow(10, Constants.GET_NATURE_ID_FROM_NAME(pNature2) - 1) +
                                (Constants.GET_MOLD_ID_FROM_NAME(pMold3) + 1) * Mathf.Pow(10, Constants.GET_NATURE_ID_FROM_NAME(pNature3) - 1));
-        return lPatternId;
     }
 
     /// <summary>
@@ -114,7 +113,7 @@ public class LegendaryWeaponDataBase
     /// </summary>
     public Weapon getWeaponFromLegendaryId(short pId)
     {
-        short lWeaponTypeId=0, lNatureId1=0, lNatureId2=0, lNatureId3=0, lQualityId1=0, lQualityId2=0, lQualityId3=0, lId1 = 0, lId2 = 0, lId3 = 0;
+        short lWeaponTypeId=0, lNatureId1=0, lNatureId2=0, lNatureId3=0, lQualityId1=0, lQualityId2=0, lQualityId3=0, lMoldId1 = 0, lMoldId2 = 0, lMoldId3 = 0;
         string[] lRow;
         int lId;
         foreach(KeyValuePair<string , string[]> pair in legendaryWeaponsCarac)
@@ -125,9 +124,9 @@ public class LegendaryWeaponDataBase
             {
                 legendaryWeaponsCarac.TryGetValue(pair.Key, out lRow);
                 lWeaponTypeId = (short)Constants.GET_WEAPON_ID_FROM_NAME(pair.Key);
-                lId1 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[1]);
-                lId2 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[2]);
-                lId3 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[3]);
+                lMoldId1 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[1]);
+                lMoldId2 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[2]);
+                lMoldId3 = (short)Constants.GET_MOLD_ID_FROM_NAME(lRow[3]);
             }
             else if (lId == pId)
             {
@@ -150,7 +149,7 @@ public class LegendaryWeaponDataBase
         lWeapon.setType(lWeaponTypeId);
         lWeapon.setQuality(lQualityId1, lQualityId2, lQualityId3);
         lWeapon.setNature(lNatureId1, lNatureId2, lNatureId3);
-        lWeapon.setCarac(lWeapon.getQuality(), lId1, lQualityId1, lId2, lQualityId2, lId3, lQualityId3, lWeaponTypeId );
+        lWeapon.setCarac(lWeapon.getQuality(), lMoldId1, lQualityId1, lMoldId2, lQualityId2, lMoldId3, lQualityId3, lWeaponTypeId );
         return lWeapon;
     }
 
