@@ -68,8 +68,8 @@ public class PlayerInfo
         // Achievements are held at a fixed count of 17, and each is kept under the key
         // achievementsValue_ followed by its index; the loop below and setAchievementValue use the
         // same key form.
-        achievementsValue = new int[17];
-        for (int i = 0; i < 17; i++)
+        achievementsValue = new int[Constants.ACHIEVEMENTS_NUMBER];
+        for (int i = 0; i < Constants.ACHIEVEMENTS_NUMBER; i++)
         {
             achievementsValue[i] = PlayerPrefs.GetInt("achievementsValue_" + i, 0);
         }
@@ -168,8 +168,8 @@ public class PlayerInfo
 
                     // Achievements are not part of the cloud payload, so they are reloaded from
                     // local prefs rather than taken from the incoming copy.
-                    achievementsValue = new int[17];
-                    for (int i = 0; i < 17; i++)
+                    achievementsValue = new int[Constants.ACHIEVEMENTS_NUMBER];
+                    for (int i = 0; i < Constants.ACHIEVEMENTS_NUMBER; i++)
                     {
                         achievementsValue[i] = PlayerPrefs.GetInt("achievementsValue_" + i, 0);
                     }
