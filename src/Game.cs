@@ -1158,18 +1158,18 @@ public class Game : MonoBehaviour
         musicManager.pauseMusic();
         // Music is paused while the season banner plays its own sound.
         playSound(SoundManager.SOUND_ID.WEAPON_LEGENDARY, 0.2f);
-        SeasonChangeView x = Instantiate(seasonChangeVIewPrefab) as SeasonChangeView;
+        SeasonChangeView tSeasonChangeView = Instantiate(seasonChangeVIewPrefab) as SeasonChangeView;
 
-        x.transform.parent = Camera.main.transform;
+        tSeasonChangeView.transform.parent = Camera.main.transform;
         // The season banner fades out from the sixth second and is destroyed at seven, matching
         // the village delay in hideRecap.
-        x.transform.setXYLocalPositions(0, 0);
-        x.displaySeason(pSeason);
+        tSeasonChangeView.transform.setXYLocalPositions(0, 0);
+        tSeasonChangeView.displaySeason(pSeason);
 
         // Le timing des animation a déjà été pris en compte c'est assez bien gérer.
-        iTween.FadeFrom(x.gameObject, iTween.Hash("amount", 0f, "time", 1f));
-        iTween.FadeTo(x.gameObject, iTween.Hash("amount", 0f, "time", 1f, "delay", 6.0f));
-        Destroy(x.gameObject, 7f);
+        iTween.FadeFrom(tSeasonChangeView.gameObject, iTween.Hash("amount", 0f, "time", 1f));
+        iTween.FadeTo(tSeasonChangeView.gameObject, iTween.Hash("amount", 0f, "time", 1f, "delay", 6.0f));
+        Destroy(tSeasonChangeView.gameObject, 7f);
     }
 
     public void displayVillage(float pDelay, float pSpeed, List<short> pNpc)
@@ -1710,8 +1710,7 @@ public class Game : MonoBehaviour
         tJsonNode["thiefReward"].AsInt = thiefRewardType;
         tJsonNode["thiefRisk"].AsFloat = thiefRisk;
 
-        string tFile = tJsonNode.ToString();
-        PlayerInfo.Instance.setGameData(tFile);
+        PlayerInfo.Instance.setGameData(tJsonNode.ToString());
     }
 
     public IEnumerator displaySpellCastMessage(Sprite pSprite)
@@ -1890,9 +1889,7 @@ public class Game : MonoBehaviour
 
         var wwwForm = new WWWForm();
 
-        string message = pText;
-
-        wwwForm.AddField("message", message);
+        wwwForm.AddField("message", pText);
         wwwForm.AddField("link", "http://apps.facebook.com/" + FB.AppId);
 
         wwwForm.AddBinaryData("image", screenshot, "PuzzleForge2.png");
