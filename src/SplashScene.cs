@@ -89,10 +89,8 @@ public class SplashScene : MonoBehaviour
     void loadInitAfterTime()
     {
 
-        SplashScene temp = Camera.main.GetComponent<SplashScene>();
-
         // Finding the component on the main camera stands for still being on the splash scene.
-        if (temp != null && !PlayerInfo.Instance.isDuringCloudSync())
+        if (Camera.main.GetComponent<SplashScene>() != null && !PlayerInfo.Instance.isDuringCloudSync())
         {
             cloudCheckBad.gameObject.SetActive(true);
             PlayerInfo.Instance.initData();
