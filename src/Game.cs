@@ -1532,7 +1532,7 @@ public class Game : MonoBehaviour
         // A gain that would bring the score to 2101234567 or more is dropped entirely, not
         // clamped. This keeps the int score well clear of overflow. The display is refreshed
         // either way.
-        if (score + pScoreToAdd < 2101234567)
+        if (score + pScoreToAdd < Constants.SCORE_MAX)
             score += pScoreToAdd;
         gameView.scoreValue.setTextDirect(score);
     }

@@ -41,12 +41,12 @@ public class NpcRecapView : MonoBehaviour {
 		if(nbStarSatisfaction < 0) {
 			nbStarSatisfaction = 0;
 		}
-		if(nbStarSatisfaction > 10) {
-			nbStarSatisfaction = 10;
+		if(nbStarSatisfaction > Constants.SATISFACTION_MAX) {
+			nbStarSatisfaction = Constants.SATISFACTION_MAX;
 		}
 		
 		// NPC indexes 0, 1 and 23 show no satisfaction at all.
-		if(pNpcIndex == 23 || pNpcIndex == 0 || pNpcIndex == 1) {
+		if(pNpcIndex == Constants.ADVENTURER_ID || pNpcIndex == 0 || pNpcIndex == 1) {
 			statisfactionIcon.gameObject.SetActive(false);
 			statisValue.gameObject.SetActive(false);
 		} else {

@@ -124,11 +124,11 @@ public class Recap : MonoBehaviour
 
         if (!game.gameIsOver() && Blacksmith.Instance.getLevel() >= TutorialManager.LEVEL_FOR_UNLOCK_SHOP)
         {
-            if (game.session.getBossId() == 22)
+            if (game.session.getBossId() == Constants.BOSS_GOD)
             {
-                game.displayPopupRewardChest(Constants.CHEST_TYPE.ADVENTURER, LanguageManager.Instance.getString("netherion_win"), 22);
+                game.displayPopupRewardChest(Constants.CHEST_TYPE.ADVENTURER, LanguageManager.Instance.getString("netherion_win"), Constants.BOSS_GOD);
             }
-            else if (pNpcHappierIndex == 23)
+            else if (pNpcHappierIndex == Constants.ADVENTURER_ID)
             {
                 if (game.session.AdventurerQuestDone)
                 {
@@ -138,7 +138,7 @@ public class Recap : MonoBehaviour
             else if (game.session.getBossId() != -1 && pOneHappy)
             {
                 // This branch never sees boss 22, since that case is handled above.
-                if (game.session.getBossId() == 22)
+                if (game.session.getBossId() == Constants.BOSS_GOD)
                 {
                     game.displayPopupRewardChest(Constants.CHEST_TYPE.ADVENTURER, LanguageManager.Instance.getString("happy_customer"), game.session.getBossId());
                 }
@@ -162,9 +162,9 @@ public class Recap : MonoBehaviour
         }
 
         // Losing a boss 22 session still gives a normal chest.
-        if (game.gameIsOver() && game.session.getBossId() == 22)
+        if (game.gameIsOver() && game.session.getBossId() == Constants.BOSS_GOD)
         {
-            game.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, LanguageManager.Instance.getString("netherion_lose"), 22);
+            game.displayPopupRewardChest(Constants.CHEST_TYPE.NORMAL, LanguageManager.Instance.getString("netherion_lose"), Constants.BOSS_GOD);
         }
 
         displayNextButton();
@@ -207,7 +207,7 @@ public class Recap : MonoBehaviour
                 // XP.
                 satisfaction = 10;
             }
-            else if (pNpcId == 23)
+            else if (pNpcId == Constants.ADVENTURER_ID)
             {
                 satisfaction = 10;
             }
@@ -250,7 +250,7 @@ public class Recap : MonoBehaviour
     {
         mIsOver = true;
         // Session 50 is treated as the last one and shows the victory screen.
-        if (!game.gameIsOver() && game.session.getId() == (short)50)
+        if (!game.gameIsOver() && game.session.getId() == Constants.FINAL_BOSS_SESSION_ID)
         {
             game.displayVictory();
         }

@@ -147,7 +147,7 @@ public class ScreenManager : MonoBehaviour {
 	{
 		// Finished NPC id 23 decides which recap is shown: with it, the adventurer fight replaces
 		// the regular recap.
-		if(pSession.getListOfFinishNpc().ContainsKey(23))
+		if(pSession.getListOfFinishNpc().ContainsKey(Constants.ADVENTURER_ID))
 		{
 			displayRecapAdventurer(pSession);
 		}
