@@ -190,13 +190,13 @@ public class Recap : MonoBehaviour
     {
         yield return new WaitForSeconds(pDelay);
 
-        NpcRecapView ncpRecap = Instantiate(firstNpcRecapView, new Vector3(firstNpcRecapViewPosition.transform.position.x, firstNpcRecapViewPosition.transform.position.y - 0.8f * pIndex, 0), Quaternion.identity) as NpcRecapView;
-        ncpRecap.transform.parent = transform;
+        NpcRecapView npcRecap = Instantiate(firstNpcRecapView, new Vector3(firstNpcRecapViewPosition.transform.position.x, firstNpcRecapViewPosition.transform.position.y - 0.8f * pIndex, 0), Quaternion.identity) as NpcRecapView;
+        npcRecap.transform.parent = transform;
 
         int xpValue = 0, difficulty = 0;
         short satisfaction = (short)Blacksmith.Instance.getNbNpcSatisfied(pNpcId);
 
-        SpriteRenderer miniNpc = Instantiate(ncpRecap.miniNpc) as SpriteRenderer;
+        SpriteRenderer miniNpc = Instantiate(npcRecap.miniNpc) as SpriteRenderer;
         miniNpc.transform.parent = transform;
 
         if (isHappy > 0)
@@ -236,8 +236,8 @@ public class Recap : MonoBehaviour
             addToScore(score, false);
         }
 
-        ncpRecap.display(pNpcId, (short)Blacksmith.Instance.getStatisVariationForThisDay(pNpcId), xpValue, score, this);
-        ncpRecap.gameObject.SetActive(true);
+        npcRecap.display(pNpcId, (short)Blacksmith.Instance.getStatisVariationForThisDay(pNpcId), xpValue, score, this);
+        npcRecap.gameObject.SetActive(true);
         game.playSound(SoundManager.SOUND_ID.CLOSE_CHEST, 2);
     }
 

@@ -156,19 +156,19 @@ public class RecapAdventurer : MonoBehaviour {
 			int damageMax = int.Parse(dataNmi[2]);	
 
 			float delayAttack = 0.3f;
-			float delayAttack2 = 0.6f;
+			float delayBetweenHits = 0.6f;
 
 			iTween.Stop(adventurerTransform.gameObject);
 			iTween.MoveTo(adventurerTransform.gameObject, iTween.Hash("x", currentNmi.transform.position.x - 0.2f, "time", 0.3f, "delay", delayAttack));
 			// Three hits land at 0.9, 1.5 and 2.1 s. Random.Range with ints excludes damageMax, so
 			// a hit is at most damageMax - 1.
-			StartCoroutine(waitAndAddDamage(delayAttack2 + delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
-			StartCoroutine(waitAndAddDamage((delayAttack2 * 2)+ delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
-			StartCoroutine(waitAndAddDamage((delayAttack2 * 3)+ delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
+			StartCoroutine(waitAndAddDamage(delayBetweenHits + delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
+			StartCoroutine(waitAndAddDamage((delayBetweenHits * 2)+ delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
+			StartCoroutine(waitAndAddDamage((delayBetweenHits * 3)+ delayAttack,(short)UnityEngine.Random.Range(damageMin,damageMax )));
 			
 			// Resolves the fight at 2.4 s, after the last hit, when the gauge alone decides kill
 			// or death.
-			StartCoroutine(waitAndMove( delayAttack2 * 3.5f + delayAttack));
+			StartCoroutine(waitAndMove( delayBetweenHits * 3.5f + delayAttack));
 		}
 		else
 		{
