@@ -89,7 +89,7 @@ public class BubbleManager : MonoBehaviour {
 			// Roll 0 gives one of 15 random lines; roll 1 gives a weather or season line.
 			if(tRand == 0)
 			{
-				displayBubbleText(LanguageManager.Instance.getStringArray("message_random[]" , Random.Range(0 , 15)) , 0f , game.session.getRandomNpcPosition());
+				displayBubbleText(LanguageManager.Instance.getStringArray("message_random[]" , Random.Range(0 , Constants.NUMBER_OF_RANDOM_BUBBLE_MESSAGE)) , 0f , game.session.getRandomNpcPosition());
 				riskOfRandomSentence = maxRandomSentence;
 			}
 			else if(tRand == 1)
@@ -99,9 +99,9 @@ public class BubbleManager : MonoBehaviour {
 				{
 					// Season 3 with weather shows rain and season 4 shows snow; other seasons use
 					// the season array at season id minus 1.
-					if(game.session.getSeasonId() == 3)
+					if(game.session.getSeasonId() == Constants.SEASON_ID_FALL)
 						displayBubbleText(LanguageManager.Instance.getString("message_rain"), 0f , game.session.getRandomNpcPosition());
-					else if(game.session.getSeasonId() == 4)
+					else if(game.session.getSeasonId() == Constants.SEASON_ID_WINTER)
 						displayBubbleText(LanguageManager.Instance.getString("message_snow"), 0f , game.session.getRandomNpcPosition());
 					else
 						displayBubbleText(LanguageManager.Instance.getStringArray("message_season[]", game.session.getSeasonId() - 1) , 0f , game.session.getRandomNpcPosition());
