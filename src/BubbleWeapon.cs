@@ -51,34 +51,34 @@ public class BubbleWeapon : MonoBehaviour {
 		Sprite lSprite;
 		
 		switch(pWeaponId){
-		case 3:
+		case (short)Constants.WEAPON_ID.AXE:
 			lSprite						=	SpriteInResourcesManager.Instance.getAxeIcon(pNature);
 			break;
 			
-		case 0:
+		case (short)Constants.WEAPON_ID.ARMOR:
 			lSprite						=	SpriteInResourcesManager.Instance.getArmorIcon(pNature);
 			break;
 			
-		case 8:
+		case (short)Constants.WEAPON_ID.SHIELD:
 			lSprite						=	SpriteInResourcesManager.Instance.getShieldIcon(pNature);
 			break;
 			
-		case 5:
+		case (short)Constants.WEAPON_ID.MACE:
 			lSprite						=	SpriteInResourcesManager.Instance.getMaceIcon(pNature);
 			break;
-		case 6:
+		case (short)Constants.WEAPON_ID.CLAW:
 			lSprite						=	SpriteInResourcesManager.Instance.getClawIcon(pNature);
 			break;
-		case 7:
+		case (short)Constants.WEAPON_ID.SHIELDBLADE:
 			lSprite						=	SpriteInResourcesManager.Instance.getShieldBladeIcon(pNature);
 			break;
-		case 4:
+		case (short)Constants.WEAPON_ID.SHOVEL:
 			lSprite						=	SpriteInResourcesManager.Instance.getShovelIcon(pNature);
 			break;
-		case 1:
+		case (short)Constants.WEAPON_ID.SPEAR:
 			lSprite						=	SpriteInResourcesManager.Instance.getSpearIcon(pNature);
 			break;
-		case 9:
+		case (short)Constants.WEAPON_ID.SWORD:
 			lSprite						=	SpriteInResourcesManager.Instance.getSwordIcon(pNature);
 			break;
 		default:

@@ -52,47 +52,47 @@ public class WantedWeaponDescription : MonoBehaviour {
 
 		TileSpriteManager tileSpriteManager = Camera.main.GetComponent<TileSpriteManager>();
 		switch(pNpcWantedWeapon.id){		
-			case 0:
+			case (short)Constants.WEAPON_ID.ARMOR:
 				part1.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part2.sprite = tileSpriteManager.molds_plate[nature-1];
 				part3.sprite = tileSpriteManager.molds_blade[nature-1];
 				break;
-			case 8:
+			case (short)Constants.WEAPON_ID.SHIELD:
 				part1.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part2.sprite = tileSpriteManager.molds_plate[nature-1];
 				part3.sprite = tileSpriteManager.molds_plate[nature-1];
 				break;
-			case 5:
+			case (short)Constants.WEAPON_ID.MACE:
 				part1.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part2.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part3.sprite = tileSpriteManager.molds_handle[nature-1];
 				break;
-			case 3:
+			case (short)Constants.WEAPON_ID.AXE:
 				part1.sprite = tileSpriteManager.molds_blade[nature-1];
 				part2.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part3.sprite = tileSpriteManager.molds_handle[nature-1];
 				break;
-			case 6:
+			case (short)Constants.WEAPON_ID.CLAW:
 				part1.sprite = tileSpriteManager.molds_blade[nature-1];
 				part2.sprite = tileSpriteManager.molds_blade[nature-1];
 				part3.sprite = tileSpriteManager.molds_blade[nature-1];
 				break;
-			case 7:
+			case (short)Constants.WEAPON_ID.SHIELDBLADE:
 				part1.sprite = tileSpriteManager.molds_blade[nature-1];
 				part2.sprite = tileSpriteManager.molds_blade[nature-1];
 				part3.sprite =  tileSpriteManager.molds_plate[nature-1];
 				break;
-			case 4:
+			case (short)Constants.WEAPON_ID.SHOVEL:
 				part1.sprite =  tileSpriteManager.molds_plate[nature-1];
 				part2.sprite = tileSpriteManager.molds_handle[nature-1];
 				part3.sprite = tileSpriteManager.molds_handle[nature-1];
 				break;	
-			case 1:
+			case (short)Constants.WEAPON_ID.SPEAR:
 				part1.sprite = tileSpriteManager.molds_blade[nature-1];
 				part2.sprite = tileSpriteManager.molds_handle[nature-1];
 				part3.sprite =  tileSpriteManager.molds_handle[nature-1];
 				break;
-			case 9:
+			case (short)Constants.WEAPON_ID.SWORD:
 				part1.sprite = tileSpriteManager.molds_blade[nature-1];
 				part2.sprite =  tileSpriteManager.molds_blade[nature-1];
 				part3.sprite = tileSpriteManager.molds_handle[nature-1];
