@@ -66,8 +66,8 @@ public class PopupBubble : MonoBehaviour
 						wantedWeaponDescription.transform.setYLocalPosition (wantedWeaponDescription.transform.localPosition.y + mWantedWeaponDescriptionShift - lNbLines * 0.16f);
 						mWantedWeaponDescriptionShift = lNbLines * 0.16f;
 						// Npc id 6 gets a sausage grid instead of a wanted weapon.
-						if (mNpc.getId () != 6) {
-							if (pWantedWeapon != null && pNpc.getId() != 6)//temp fix for hobbit
+						if (mNpc.getId () != Constants.BOSS_HOBBIT) {
+							if (pWantedWeapon != null && pNpc.getId() != Constants.BOSS_HOBBIT)//temp fix for hobbit
 							{
 								wantedWeaponDescription.init (pWantedWeapon);
 							}
@@ -86,7 +86,7 @@ public class PopupBubble : MonoBehaviour
 								Destroy (lOldInstance.gameObject);
 						}
 						int lNbFrankfurt = game.session.getNbSaussagesForHobbit ();
-						int lNbFrankfurtCurrent = (int)pNpc.getBubbleWeapon ().getQte ();
+						int lNbFrankfurtCurrent = pNpc.getBubbleWeapon ().getQte ();
 						for (int i=0; i<lNbFrankfurt; i++) {
 								lNewInstance = (SpriteRenderer)Instantiate (game.board.sausagePrefab.GetComponent<SpriteRenderer> ());
 								lNewInstance.transform.parent = transform;
@@ -135,7 +135,7 @@ public class PopupBubble : MonoBehaviour
 				if (mNpc != null) {
 							// Npc 22 only reacts and shows a message; it does not leave or cost a
 							// life.
-							if (mNpc.getId () == 22) {// DIEU NoGod
+							if (mNpc.getId () == Constants.BOSS_GOD) {// DIEU NoGod
 									mNpc.playAnim ("bad");
 									game.bubbleManager.displayBubbleText (LanguageManager.Instance.getString ("message_no_god"), 0, 1);
 							} else {
