@@ -34,10 +34,8 @@ public class PopupBetInit : MonoBehaviour
 		public void initBet ()
 		{
 				if (Blacksmith.Instance.getLevel () >= TutorialManager.LEVEL_FOR_UNLOCK_BET) {
-						int lBetAmount = MINIMUM_BET;
-			
 						//test if player got enough gold for bet
-						int lTrueMinimumBet = lBetAmount;
+						int lTrueMinimumBet = MINIMUM_BET;
 						// Caps the shown minimum at the player's gold; with 50 gold the bet starts
 						// at 50, and with 0 gold at 0.
 						if (lTrueMinimumBet > PlayerInfo.Instance.getGold ()) {
@@ -49,7 +47,7 @@ public class PopupBetInit : MonoBehaviour
             
 						// Int Random.Range excludes the top, so types are 0 to 5; allIconsType and
 						// bet_desc[] need at least six entries.
-						betType = (short)Random.Range (0, 6);
+						betType = (short)Random.Range (0, Constants.BET_TYPE_NUMBER);
 						betTypeText.text = LanguageManager.Instance.getStringArray ("bet_desc[]", betType);
 						betAmountText.setTextDirect (lTrueMinimumBet);
 						updateGoldValueFromBet (lTrueMinimumBet);
