@@ -20,15 +20,15 @@ public class buttonAddBet : MonoBehaviour
         lValue += betAddQte;
 
         // Minimum bet is 100, or all the gold if the player has less.
-        int lMax = 100;
-        if (lMax > PlayerInfo.Instance.getGold())
+        int lMinimum = PopupBetInit.MINIMUM_BET;
+        if (lMinimum > PlayerInfo.Instance.getGold())
         {
-            lMax = PlayerInfo.Instance.getGold();
+            lMinimum = PlayerInfo.Instance.getGold();
         }
         // A result under the minimum is raised to it; for example 50 with 500 gold becomes 100.
-        if (lValue < lMax)
+        if (lValue < lMinimum)
         {
-            lValue = lMax;
+            lValue = lMinimum;
         }
 
         if (lValue > PlayerInfo.Instance.getGold())
@@ -37,9 +37,9 @@ public class buttonAddBet : MonoBehaviour
         }
 
         // Applied last, so 1000 is the upper bound whatever the gold.
-        if (lValue > 1000)
+        if (lValue > PopupBetInit.MAXIMUM_BET)
         {
-            lValue = 1000;
+            lValue = PopupBetInit.MAXIMUM_BET;
         }
         betAmount.setTextDirect(lValue);
 		iTween.PunchScale(betAmount.gameObject , iTween.Hash("y",0.05f , "time" , 0.3f));
