@@ -17,35 +17,35 @@ public class buttonBuySkill : MonoBehaviour
         game.closePopup();
         // Price text must hold a plain integer or parsing throws.
         int lPrice = int.Parse(mPopup.price.text);
-        short lWeaponId = (short)mPopup.skillView.getId();
+        short lSkillId = (short)mPopup.skillView.getId();
         if (Blacksmith.Instance.getSkillGemNumber() >= lPrice)
         {
             // Adds the difference between the displayed level and the owned level.
-            Blacksmith.Instance.addSkillLevel(lWeaponId, (short)(mPopup.getCurrentSkillShowned() - Blacksmith.Instance.getSkillLevel(lWeaponId)));
+            Blacksmith.Instance.addSkillLevel(lSkillId, (short)(mPopup.getCurrentSkillShowned() - Blacksmith.Instance.getSkillLevel(lSkillId)));
             Blacksmith.Instance.setSkillGemNumber((short)(Blacksmith.Instance.getSkillGemNumber() - lPrice));
             mPopup.skillView.setLevel(Blacksmith.Instance.getSkillLevel((short)mPopup.skillView.getId()));
 
             // Some skill ids need a game element refreshed at once to apply the new level.
-            if (mPopup.skillView.getId() == 5)
+            if (mPopup.skillView.getId() == (int)Constants.SKILL_ID.FIDELITY_CARD)
             {
                 game.addALife();
             }
-            else if (mPopup.skillView.getId() == 7)
+            else if (mPopup.skillView.getId() == (int)Constants.SKILL_ID.RACK)
             {
                 if (game.getInventory() != null)
                 {
                     game.getInventory().updateWeaponInventorySlotSize();
                 }
             }
-            else if (mPopup.skillView.getId() == 2)
+            else if (mPopup.skillView.getId() == (int)Constants.SKILL_ID.MAGICIAN)
             {
                 game.board.reinitMagicSlot(false);
             }
-            else if (mPopup.skillView.getId() == 4)
+            else if (mPopup.skillView.getId() == (int)Constants.SKILL_ID.ICE_ANVIL)
             {
                 game.board.updateBoardBG((short)mPopup.skillView.getCurrentLevel());
             }
-            else if (mPopup.skillView.getId() == 3)
+            else if (mPopup.skillView.getId() == (int)Constants.SKILL_ID.MINERAL_GUN)
             {
                 game.board.mineralGun.updateDisplayFromSkill((short)mPopup.skillView.getCurrentLevel());
             }
