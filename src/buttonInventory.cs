@@ -71,7 +71,7 @@ public class buttonInventory : MonoBehaviour {
 				}else{
 					goBack();
 				}
-			}else if(item.GetComponent<Element>() != null && item.GetComponent<Element>().getId() == 16){
+			}else if(item.GetComponent<Element>() != null && item.GetComponent<Element>().getId() == (short)Constants.ITEM_ID.STONE_MAGAZINES){
 				Npc npc = null;
 				RaycastHit2D ray = Physics2D.Raycast(item.transform.position, Vector2.zero);
 				if(ray.transform != null && ray.transform.GetComponent<Npc>() != null){
@@ -93,10 +93,10 @@ public class buttonInventory : MonoBehaviour {
 				// there, elementPlace stays true and the stone goes back.
 				if(element != null && element.isAStone()){
 				
-					if(element.getId() == 10){
+					if(element.getId() == (short)Constants.ITEM_ID.STONE_FROZE){
 						game.getCurrentSlot().deburn();
 					
-					}else if(element.getId() == 12){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_HEAT){
 						// Reads the frozen state before burning, because burning changes it; a
 						// frozen slot ends up with deburn applied.
 						bool waEffectDefrost =  game.getCurrentSlot().isFrozen();
@@ -105,13 +105,13 @@ public class buttonInventory : MonoBehaviour {
 							game.getCurrentSlot().deburn();
 						}
 					
-					}else if(element.getId() == 15 && !game.getCurrentSlot().isFree() && game.getCurrentSlot().getElement().GetComponent<Weapon>()){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_DEALS && !game.getCurrentSlot().isFree() && game.getCurrentSlot().getElement().GetComponent<Weapon>()){
 						game.getCurrentSlot().getElement().GetComponent<Weapon>().setDiscount(true);
 						
-					}else if(element.getId() == 11 && !game.getCurrentSlot().isFree()){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_BLACKHOLE && !game.getCurrentSlot().isFree()){
 						game.getCurrentSlot().destroyElement();
 					
-					}else if(element.getId() == 17 && !game.getCurrentSlot().isFree()){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_GEM && !game.getCurrentSlot().isFree()){
 						if(game.getCurrentSlot().getElement().GetComponent<Element>() != null){
 							// Random.Range with ints excludes the upper bound, so 2 to 5 gems are
 							// added.
@@ -120,14 +120,14 @@ public class buttonInventory : MonoBehaviour {
 							game.getCurrentSlot().getElement().GetComponent<Weapon>().addGem((short) Random.Range(2, 6));
 						}
 					
-					}else if(element.getId() == 13){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_MAGIC){
 						if(game.getCurrentSlot().getElement() != null && game.getCurrentSlot().getElement().GetComponent<Weapon>() != null){
 							game.getCurrentSlot().getElement().GetComponent<Weapon>().addMagic((short) Random.Range(2, 6));
 						}else{
 							elementPlace = true;
 						}
 					
-					}else if(element.getId() == 14 && !game.getCurrentSlot().isFree()){
+					}else if(element.getId() == (short)Constants.ITEM_ID.STONE_PHILOSOPHER && !game.getCurrentSlot().isFree()){
 						//increment mineral
 						Mineral mineral = game.getCurrentSlot().getElement().GetComponent<Mineral>();
 						if(mineral != null && mineral.getNature() < Constants.MINERAL_NATURE_MAX){
@@ -203,7 +203,7 @@ public class buttonInventory : MonoBehaviour {
 			if(actionDown && touchTime + delayForInitDrag < Time.time){
 			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			
-			float y = tmp.y + 0.7f;
+			float y = tmp.y + Constants.DRAG_Y_DECAL;
 			item.transform.position = new Vector3(tmp.x, y, -1);
 	
 			// The slot under the item is looked up at most once per dragDelay (0.13 s), not on

@@ -41,7 +41,7 @@ public class buttonUseItem : MonoBehaviour {
             // the copy.
             TransformUtils.setDisplay(element.transform, false);
 			// Booster 27 keeps the inventory open; every other booster closes it after the delay.
-			if(mElement.getId() != 27)
+			if(mElement.getId() != (short)Constants.ITEM_ID.BOOSTER_SELLS_UP)
 			{
 				StartCoroutine(waitAndExecute());
 			}
