@@ -47,8 +47,8 @@ public class buttonScreenFacebook : MonoBehaviour{
 			// e.g. a 4x3 popup on 1280x720 gives 800x600 at (240,60).
 			w = (int) (popupWeapon.GetComponent<Popup>().width * 200);
 			h = (int) (popupWeapon.GetComponent<Popup>().height * 200);
-			x = (int) ((Screen.width - w)/2);
-			y = (int) ((Screen.height - h)/2);
+			x = (Screen.width - w)/2;
+			y = (Screen.height - h)/2;
 		}else{
 			//screenshot rectangle
 			w = Screen.width;
