@@ -21,7 +21,7 @@ public class Popup : MonoBehaviour {
 
     private void Awake()
     {
-        Game script = Camera.main.GetComponent<Game>();
+        Game game = Camera.main.GetComponent<Game>();
         if (middleCenter != null) {
             // Every piece is laid out from the center sprite's texture width, so all nine sprites
             // are assumed to be square tiles of that same size.
@@ -29,12 +29,12 @@ public class Popup : MonoBehaviour {
             this.adjustPopup();
         }
 
-        if (script != null) {
+        if (game != null) {
             // Text-style popups play a different opening sound from object popups.
             if (GetComponent<PopupBubble>() || GetComponent<PopupKorek>() || GetComponent<PopupNpcSpecials>(  ) ) {
-                script.playSound(SoundManager.SOUND_ID.POPUP_TEXTS);
+                game.playSound(SoundManager.SOUND_ID.POPUP_TEXTS);
             } else {
-                script.playSound(SoundManager.SOUND_ID.POPUP_OBJECTS);
+                game.playSound(SoundManager.SOUND_ID.POPUP_OBJECTS);
             }
         }
     }

@@ -233,10 +233,10 @@ public class PopupWeapon : MonoBehaviour {
 		if(pWeapon.isLegendary())
 			return weaponColorName[6];
 
-		int type = pWeapon.getNameIndex(pWeapon.getQuality());
+		int nameIndex = pWeapon.getNameIndex(pWeapon.getQuality());
 
-		if(type > 5) type = 5;
-		return weaponColorName[type];
+		if(nameIndex > 5) nameIndex = 5;
+		return weaponColorName[nameIndex];
 	}
 	
 	void Update () {

@@ -27,9 +27,9 @@ public class buttonSellItem : MonoBehaviour {
 		Game game = Camera.main.GetComponent<Game>();
 		//reduit la quantité de cet item
 		
-		Collectible c = mItem.GetComponent<Collectible>();
-		if(c != null){
-			game.getInventory().addQte(mItem, -c.QteMinForSell);
+		Collectible collectible = mItem.GetComponent<Collectible>();
+		if(collectible != null){
+			game.getInventory().addQte(mItem, -collectible.QteMinForSell);
 			Blacksmith.Instance.incrementCollectSell();
 		}else{
 			game.getInventory().addQte(mItem, -1);
