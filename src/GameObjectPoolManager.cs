@@ -15,7 +15,7 @@ public class GameObjectPoolManager {
 				return go;
 			}
 		}
-		return (GameObject)GameObject.Instantiate(pPrefab) as GameObject;
+		return (GameObject)GameObject.Instantiate(pPrefab);
 	}
 	public static void Destroy(GameObject pGameObject) {
 		// Inactive objects are not added, so an object cannot be pooled twice.
