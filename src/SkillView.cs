@@ -19,10 +19,10 @@ public class SkillView : MonoBehaviour {
 	/// A tap opens the skill popup only when no popup is already shown.
 	/// </summary>
 	void OnMouseUpAsButton() {
-        Game g = Camera.main.GetComponent<Game>();
+        Game game = Camera.main.GetComponent<Game>();
         
-        if (g.currentPopup == null) {
-            g.displaySkillPopup(GetComponent<SkillView>());
+        if (game.currentPopup == null) {
+            game.displaySkillPopup(GetComponent<SkillView>());
             iTween.PunchScale(gameObject,iTween.Hash("amount",new Vector3(0.2f,0.2f,0),"time",0.3f));
         }
 	}
