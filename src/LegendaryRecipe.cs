@@ -69,7 +69,7 @@ public class LegendaryRecipe : MonoBehaviour {
 	public void init(short pLegendaryId) {
 		
 		Sprite[] patterns = LegendaryWeaponDataBase.Instance.getRecipePatternFromId(pLegendaryId);
-		partsPresentInRecipe = new bool[7];
+		partsPresentInRecipe = new bool[Constants.LEGENDARY_RECIPE_SIZE];
 		
 		legendaryId = pLegendaryId;
 		for(int i=0;i < 3;i++) {
@@ -170,7 +170,7 @@ public class LegendaryRecipe : MonoBehaviour {
 	/// </summary>
 	public int getNumberOfPartsKnown(bool[] pBoolArray) {
 		int number = 0;
-		for(int i=0;i < 7;i++) {
+		for(int i=0;i < Constants.LEGENDARY_RECIPE_SIZE;i++) {
 			if(pBoolArray[i]) {
 				number++;
 			}
@@ -223,7 +223,7 @@ public class LegendaryRecipe : MonoBehaviour {
 		
 		// Unlocks the whole recipe once the known parts exactly match the parts the recipe has.
 		bool allUnlocked = true;
-		for(short j=0; j < 7; j++){
+		for(short j=0; j < Constants.LEGENDARY_RECIPE_SIZE; j++){
 			if(partsPresentInRecipe[j] != pBoolArray[j]) {
 				allUnlocked = false;
 				break;
@@ -240,7 +240,7 @@ public class LegendaryRecipe : MonoBehaviour {
 	/// </summary>
 	public short getNewPartIndex(bool[] pPartUnlock) {
 		List<short> candidateList = new List<short>();
-		for(short i=0; i < 7; i++) {
+		for(short i=0; i < Constants.LEGENDARY_RECIPE_SIZE; i++) {
 			if(!pPartUnlock[i] && partsPresentInRecipe[i]) {
 				candidateList.Add(i);
 			}
