@@ -32,12 +32,12 @@ public class BGTop : MonoBehaviour  {
 	public void setSeason(Int16 pSeasonId, bool pWeatherEffect)
 	{
         GetComponent<SpriteRenderer>().sprite = bgSeasons[pSeasonId - 1];
-        if (pSeasonId == 4 && pWeatherEffect)
+        if (pSeasonId == Constants.SEASON_ID_WINTER && pWeatherEffect)
             startSnow();
         else
             stopSnow();
 
-        if (pSeasonId == 3 && pWeatherEffect)
+        if (pSeasonId == Constants.SEASON_ID_FALL && pWeatherEffect)
             rainParticuleSystem.gameObject.SetActive(true);
         else
             rainParticuleSystem.gameObject.SetActive(false);
@@ -58,7 +58,7 @@ public class BGTop : MonoBehaviour  {
     {
         sun.renderer.enabled = pDisplay;
         // The sun shows only in seasons 1 and 2; otherwise it stays hidden even during the day.
-        if(pSeasonId == 1 || pSeasonId == 2)
+        if(pSeasonId == Constants.SEASON_ID_SPRING || pSeasonId == Constants.SEASON_ID_SUMMER)
         {
 			sun.GetComponent<Light>().enabled = pDisplay;
 			sun.renderer.enabled = pDisplay;
