@@ -135,11 +135,11 @@ public class SpriteInResourcesManager  {
 	public Sprite getIconLegendarySeason( int pSeason )
 	{
 		switch(pSeason) {
-		case 1:
+		case Constants.SEASON_ID_SPRING:
 			return getSpriteLoaded(pSeason - 1, ref this.icon_legendary_season, "Sprites/legendaryRecipe/rune_spring"); 
-		case 2:
+		case Constants.SEASON_ID_SUMMER:
 			return getSpriteLoaded(pSeason - 1, ref this.icon_legendary_season, "Sprites/legendaryRecipe/rune_summer"); 
-		case 3:
+		case Constants.SEASON_ID_FALL:
 			return getSpriteLoaded(pSeason - 1, ref this.icon_legendary_season, "Sprites/legendaryRecipe/rune_autumn"); 
 		// The default branch always names the winter rune, but the slot is still pSeason - 1, so
 		// values outside 1 to 4 fall outside the array and return null instead of winter.
