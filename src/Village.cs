@@ -308,7 +308,7 @@ public class Village : MonoBehaviour
 
             // Id 22 drops from above with the light beam and the boss background instead of
             // walking a path.
-            if(pListOfNpcId[i] == 22)
+            if(pListOfNpcId[i] == Constants.BOSS_GOD)
             {
                 game.village.displayLightBeam(1);
                 iTween.MoveFrom(temp.gameObject, iTween.Hash(new object[]
@@ -348,7 +348,7 @@ public class Village : MonoBehaviour
                 }));
 
                 // A list without 22 hides the beam and boss background left from another day.
-                if (!pListOfNpcId.Contains(22))
+                if (!pListOfNpcId.Contains(Constants.BOSS_GOD))
                 {
                     game.getGameView().hideBossBg();
                     game.village.hideLightBeam();
