@@ -69,9 +69,9 @@ public class QuestPanel : MonoBehaviour  {
         DateTime myDate = GetNextWeekday(DateTime.Today, DayOfWeek.Tuesday);
         // Counts down to midnight at the start of the next Tuesday. On a Tuesday that means seven
         // days ahead.
-        TimeSpan elapsedSpan = myDate - DateTime.Now;
+        TimeSpan timeLeftSpan = myDate - DateTime.Now;
 		
-        nextTuesdayQuest.setTimeLeft((int)elapsedSpan.TotalSeconds);
+        nextTuesdayQuest.setTimeLeft((int)timeLeftSpan.TotalSeconds);
     }
 
     public static DateTime GetNextWeekday(DateTime start, DayOfWeek day)
