@@ -53,7 +53,7 @@ public class AdventurerGauge : MonoBehaviour  {
 
 			// During the fill it scales the whole gauge by the raw value, not a fraction of the
 			// max.
-			transform.localScale = new Vector3 ((float)currentValue, 1,1);
+			transform.localScale = new Vector3 (currentValue, 1,1);
 			barCurrent.transform.localScale = new Vector3 (1, 1,1);
 		}
 		else if (targetValue < currentValue) {

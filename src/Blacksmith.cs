@@ -364,8 +364,8 @@ public class Blacksmith
         dataToSave["nbAdvQuest"].AsInt = this.nbQuestsAdventurerAchieved;
         dataToSave["gold"].AsInt = this.gold;
 
-        dataToSave["betType"].AsInt = (int)BetManager.Instance.BetType; 
-        dataToSave["betValid"].AsInt = (int)BetManager.Instance.BetState; 
+        dataToSave["betType"].AsInt = BetManager.Instance.BetType; 
+        dataToSave["betValid"].AsInt = BetManager.Instance.BetState; 
         dataToSave["betValue"].AsInt = BetManager.Instance.BetValue; 
         dataToSave["bContract"].AsBool = hasSeenContract;
         dataToSave["korek"].AsBool = hasSeenKorek;

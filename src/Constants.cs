@@ -225,9 +225,9 @@ public static class Constants
     // Emplacements du même tableau de compétences que SKILL_ID
     public enum WORK_ID
     {
-        COOPER_STOVE = (int)SKILL_ID.MINERAL_MASTER,
-        MORTAR = (int)SKILL_ID.JEWELER,
-        HAND_PLATE = (int)SKILL_ID.ICE_ANVIL,
+        COOPER_STOVE = SKILL_ID.MINERAL_MASTER,
+        MORTAR = SKILL_ID.JEWELER,
+        HAND_PLATE = SKILL_ID.ICE_ANVIL,
     }
 
     // Sauvegarde du board : type 0 = slot vide

@@ -79,7 +79,7 @@ public class Inventory : MonoBehaviour
         // inventoryQte.
         initInventoryQteFromSave();
 
-        slotsInventory = new SlotInventory[(int)Constants.INVENTORY_SLOTS_NUMBER];
+        slotsInventory = new SlotInventory[Constants.INVENTORY_SLOTS_NUMBER];
         slotsInventory[0] = firstSlotInventory;
         firstSlotInventory.init(0);
 

@@ -38,7 +38,7 @@ public class LegendaryWeaponDataBase
     public short getLegendaryWeapondId(Weapon pWeapon)
     {
         string[] lRow;
-        string lWeaponName = Constants.WEAPONS_NAMES[(int)pWeapon.getType()];
+        string lWeaponName = Constants.WEAPONS_NAMES[pWeapon.getType()];
         List<string[]> lListOfRows = new List<string[]>();
         bool lWeaponFound = false;
         int lId;

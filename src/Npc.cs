@@ -192,10 +192,10 @@ public class Npc : MonoBehaviour
 			init(pId, pDifficulty, null, (short)Random.Range(0,3));
 		}else if (id>1){
 			
-			init (pId, pDifficulty, createWatendWeapon(), (short)0);
+			init (pId, pDifficulty, createWatendWeapon(), 0);
 		}else{
 			
-			init(pId, pDifficulty, null, (short)0);
+			init(pId, pDifficulty, null, 0);
 		}
 	}
 	
@@ -203,7 +203,7 @@ public class Npc : MonoBehaviour
 	 */
 	public bool decrementTurn()
 	{
-		return decrementTurn((short)1);
+		return decrementTurn(1);
 	}
 	
 	public bool decrementTurn(short pNbTurn)

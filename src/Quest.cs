@@ -390,11 +390,11 @@ public class Quest : MonoBehaviour  {
     public JSONNode getJSONNode()
     {
         JSONNode jsonQuest = JSON.Parse("{}");
-        jsonQuest["type"].AsInt = (int)missionType;
-        jsonQuest["currentValue"].AsInt = (int)currentValue;
-        jsonQuest["goalValue"].AsInt = (int)goalValue;
-        jsonQuest["xp"].AsInt = (int)rewardXp;
-        jsonQuest["gold"].AsInt = (int)rewardGold;
+        jsonQuest["type"].AsInt = missionType;
+        jsonQuest["currentValue"].AsInt = currentValue;
+        jsonQuest["goalValue"].AsInt = goalValue;
+        jsonQuest["xp"].AsInt = rewardXp;
+        jsonQuest["gold"].AsInt = rewardGold;
         jsonQuest["qType"].AsInt = (int)questType;
         return jsonQuest;
     }

@@ -328,7 +328,7 @@ public class Weapon : MonoBehaviour {
 	public void setCarac(short pQuality, short pType1, short pQuality1, short pType2, short pQuality2, short pType3, short pQuality3, short pArmeType)
 	{
 		string[] curWeaponCarac;
-		if(WeaponsDataBase.Instance.weaponsCarac.TryGetValue(Constants.WEAPONS_NAMES[(int)pArmeType], out curWeaponCarac))
+		if(WeaponsDataBase.Instance.weaponsCarac.TryGetValue(Constants.WEAPONS_NAMES[pArmeType], out curWeaponCarac))
 		{
 			//Attention Bidouille pour avoir un minimum sur les Weapons
 			damage = (short)((pQuality/3) + getCaracModificator(pType1, pQuality1, pType2, pQuality2, pType3, pQuality3, curWeaponCarac[1], curWeaponCarac[2]));
@@ -440,7 +440,7 @@ public class Weapon : MonoBehaviour {
 	
 	public int getAdditionnalModificator(short pMoltType, short pQuality, string pPartString, float pMultiplicatorValue){
 		int returnValue = 0;
-		if(pPartString == Constants.MOLT_NAMES[(int)pMoltType]){
+		if(pPartString == Constants.MOLT_NAMES[pMoltType]){
 			// Truncates toward zero, so 1.5 * 7 gives 10.
 			returnValue = (int)(pMultiplicatorValue * pQuality);
 		}
@@ -748,19 +748,19 @@ public class Weapon : MonoBehaviour {
 		
 		JSONNode rJSONNode = JSON.Parse("{}");			
 		rJSONNode["type"].AsInt = (int)Constants.OBJECT_TYPE.WEAPON;				
-		rJSONNode["id"].AsInt = (int)getType();				
-		rJSONNode["qlty"].AsInt = (int)getQuality();							
-		rJSONNode["magicType"].AsInt = (int)getMagicType();														
-		rJSONNode["magic"].AsInt = (int)getMagic();															
-		rJSONNode["gem"].AsInt = (int)getGem();																		
+		rJSONNode["id"].AsInt = getType();				
+		rJSONNode["qlty"].AsInt = getQuality();							
+		rJSONNode["magicType"].AsInt = getMagicType();														
+		rJSONNode["magic"].AsInt = getMagic();															
+		rJSONNode["gem"].AsInt = getGem();																		
 		rJSONNode["dsct"].AsBool = isDiscount();																
-		rJSONNode["natP1"].AsInt = (int)getNaturePart1();								
-		rJSONNode["natP2"].AsInt = (int)getNaturePart2();						
-		rJSONNode["natP3"].AsInt = (int)getNaturePart3();															
-		rJSONNode["speed"].AsInt = (int)getSpeed();															
-		rJSONNode["damage"].AsInt = (int)getDamage();																
-		rJSONNode["defense"].AsInt = (int)getDefense();
-		rJSONNode["legendary"].AsInt = (int)legendaryId;		
+		rJSONNode["natP1"].AsInt = getNaturePart1();								
+		rJSONNode["natP2"].AsInt = getNaturePart2();						
+		rJSONNode["natP3"].AsInt = getNaturePart3();															
+		rJSONNode["speed"].AsInt = getSpeed();															
+		rJSONNode["damage"].AsInt = getDamage();																
+		rJSONNode["defense"].AsInt = getDefense();
+		rJSONNode["legendary"].AsInt = legendaryId;		
 		
 		return rJSONNode;
 		
@@ -926,15 +926,15 @@ public class Weapon : MonoBehaviour {
 	
 	public int getNameIndex(short pQuality){
 		// Bands are 21 quality points wide: under 22 gives 0 and 106 or more gives 5.
-		if(pQuality < (short) 22){
+		if(pQuality < 22){
 			return 0;
-		}else if(pQuality < (short) 43){
+		}else if(pQuality < 43){
 			return 1;
-		}else if(pQuality < (short) 64){
+		}else if(pQuality < 64){
 			return 2;
-		}else if(pQuality < (short) 85){
+		}else if(pQuality < 85){
 			return 3;
-		}else if(pQuality < (short) 106){
+		}else if(pQuality < 106){
 			return 4;
 		}else{
 			return 5;
