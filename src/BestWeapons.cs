@@ -23,7 +23,7 @@ public class BestWeapons : StatView {
 			if(weapon != null)
 			{
 				weapon.transform.parent = transform;
-				weapon.transform.position = weaponPositions[(int) weapon.getType()].position;
+				weapon.transform.position = weaponPositions[weapon.getType()].position;
 				// A strict comparison means that on equal prices the crown stays on the first
 				// weapon found.
 				if(weapon.getPrice() > currentPrice)

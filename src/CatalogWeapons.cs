@@ -43,7 +43,7 @@ public class CatalogWeapons : StatView {
 		{ 
 			weapon =  Weapon.createWeapon(i, pNature , pNature , pNature );
 			weapon.transform.parent = transform;
-			weapon.transform.position = weaponPositions[ (int)i].position;
+			weapon.transform.position = weaponPositions[i].position;
 			maxNatureInList = Blacksmith.Instance.getMaxWeaponNature(i);
 			// maxWeaponNature only ever grows, to the highest tier unlocked on any weapon type,
 			// and it limits the Next button.

@@ -188,7 +188,7 @@ public class Game : MonoBehaviour
             if (session.hasDoneTuto() || session.getCurrentTutoState() >= 3)
                 board.slotMolds.init();
 
-            session.startNewSession((short)1);
+            session.startNewSession(1);
             startNewGame();
            
         }
@@ -1692,7 +1692,7 @@ public class Game : MonoBehaviour
         // Indices 0 to 4 must match the five entries read back in loadGameDataFromSave.
         for (int i = 0; i <= 4; i++)
         {
-            tJsonNode["mineralsGun"][i].AsInt = (int)board.mineralGun.mineralsQueue[i].getNature();
+            tJsonNode["mineralsGun"][i].AsInt = board.mineralGun.mineralsQueue[i].getNature();
         }
 
         
@@ -1701,7 +1701,7 @@ public class Game : MonoBehaviour
             // When no molds exist the "molds" array is left out. Loading then reads missing
             // entries through AsInt.
             if(board.slotMolds.getMolds() != null)
-                tJsonNode["molds"][i].AsInt = (int)board.slotMolds.getMolds()[i].getType();
+                tJsonNode["molds"][i].AsInt = board.slotMolds.getMolds()[i].getType();
         }
 
 

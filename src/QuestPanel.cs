@@ -127,7 +127,7 @@ public class QuestPanel : MonoBehaviour  {
         {
             // Kingdom quests pay xp and gold. Legendary quests pay nothing here, and instead the
             // panel closes and a new recipe is shown.
-            if((int)pQuest.getQuestType() == (int)Constants.QUESTS_TYPE.KINGDOM)
+            if(pQuest.getQuestType() == Constants.QUESTS_TYPE.KINGDOM)
             {
                 pXpGauge.addValue(pQuest.getXp());
                 game.displayPopupRewardGold(pQuest.getGold(), LanguageManager.Instance.getString("quest_completed"));

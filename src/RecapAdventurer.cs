@@ -62,7 +62,7 @@ public class RecapAdventurer : MonoBehaviour {
 			weapon.transform.localPosition = weaponPosition.localPosition;
 			weaponName.text = weapon.getName();
 			iTween.PunchScale(weapon.gameObject, iTween.Hash("x", 4f, "y",4f,"time" ,1.3f,"easeType", "easeOutBack"));
-			weaponIconCarac.sprite = allWeaponIconCarac[(int)pSession.getLastWeaponCaracAdventurer()];
+			weaponIconCarac.sprite = allWeaponIconCarac[pSession.getLastWeaponCaracAdventurer()];
 			weaponCaracName.text =  Weapon.getWeaponStatName(pSession.getLastWeaponCaracAdventurer());
 			damage.gameObject.SetActive(false);
 
@@ -70,7 +70,7 @@ public class RecapAdventurer : MonoBehaviour {
 			// entries the last one to run sets the gauge and the displayed value.
 			foreach( KeyValuePair<short, short> kp  in pSession.getListOfFinishNpc())
 			{
-				StartCoroutine(waitAndInitGauge(2.0f,(short) 10, kp.Value)); 
+				StartCoroutine(waitAndInitGauge(2.0f,10, kp.Value)); 
 			}
 			 
 			nmisList = new List<short>();
