@@ -483,14 +483,14 @@ public class Session : MonoBehaviour
 
     public void setDayAndNight()
     {
-        // Night falls after 200 turns, 300 in season 2, and 100 in season 4.
+        // Night falls after 200 turns, 300 in summer, and 100 in winter.
         int nbTurnBeforeNight = 200;
 
-        if (getSeasonId() == 2)
+        if (getSeasonId() == Constants.SEASON_ID_SUMMER)
         {
             nbTurnBeforeNight = 300;
         }
-        else if (getSeasonId() == 4)
+        else if (getSeasonId() == Constants.SEASON_ID_WINTER)
         {
             nbTurnBeforeNight = 100;
         }

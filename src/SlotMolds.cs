@@ -177,7 +177,7 @@ public class SlotMolds : MonoBehaviour
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // Raising the mold 0.7 above the pointer keeps it visible under a finger. The slot
             // raycast uses this raised point, not the pointer.
-            float mouseYCorrected = mousePos.y + 0.7f; //offset on mouse pos
+            float mouseYCorrected = mousePos.y + Constants.DRAG_Y_DECAL; //offset on mouse pos
 
             // z of -1 draws the dragged mold in front of the board.
             moltTransform.position = new Vector3(mousePos.x, mouseYCorrected, -1.0f);
